@@ -1,0 +1,3 @@
+abstract class ByteTagBase {
+    public abstract byte GetTag();
+}

@@ -1,0 +1,169 @@
+using Caliburn.Micro;
+using MaterialClient.Common;
+using log4net;
+using MaterialClient.Models;
+using System;
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Input;
+using System.Threading;
+using System.ServiceModel;
+using MaterialClient.Common.Utility;
+using System.Windows.Controls;
+using System.ComponentModel;
+using MaterialClient.Common.Providers.Service;
+using MaterialClient.Common.Providers;
+
+namespace MaterialClient.ViewModels
+{
+    /// <summary>
+    /// Backs the dialog for changing one material's cover images. CoverVMs is the list the dialog
+    /// shows and reorders.
+    /// </summary>
+    public class MaterialChangeCoverViewModel : PropertyChangedBase
+    {
+ 
+        /// <summary>
+        /// Only the material is stored here. No covers are loaded, so CoverVMs starts empty.
+        /// </summary>
+        public MaterialChangeCoverViewModel(MaterialViewModel vm) 
+        {
+            this.materialvm = vm;
+        }
+
+        private Window view;
+        private MaterialClient.ServiceReference1.IMaterialUpload MaterialProxy;
+        //展示框是否可以上传文件
+        private bool CanUploadCover;
+        //当前材料
+        private MaterialViewModel materialvm;
+        //是否删除正在写入的文件
+        private bool isDeleteWriteFile = false;
+        //是否取消
+        private bool isCanle = false;
+        private CoverFile coverFile;
+        private bool canChange = true;
+        private Thread uploadThread;
+        private bool isUploading;
+        private MaterialCoverViewMolde dragCover;
+
+        /// <summary>
+        /// Replacing the whole collection raises a notification. Changes inside it reach the UI
+        /// through the collection's own events.
+        /// </summary>
+        private ObservableCollection<MaterialCoverViewMolde> covervms = new ObservableCollection<MaterialCoverViewMolde>();
+        public ObservableCollection<MaterialCoverViewMolde> CoverVMs
+        {
+            get
+            {
+                return covervms;
+            }
+            set
+            {
+                covervms = value;
+                NotifyOfPropertyChange(() => CoverVMs);
+            }
+        }
+
+        //上传进度条展示
+        private bool active;
+        public bool IsActive
+        {
+            get
+            {
+                return active;
+            }
+            set
+            {
+                active = value;
+                NotifyOfPropertyChange(() => IsActive);
+            }
+        }
+
+        private string changetext;
+        public string ChangeText
+        {
+            get
+            {
+                return changetext;
+            }
+            set
+            {
+                changetext = value;
+                NotifyOfPropertyChange(() => ChangeText);
+            }
+        }
+
+        private double changeProgress;
+        public double ChangeProgress
+        {
+            get
+            {
+                return changeProgress;
+            }
+            set
+            {
+                changeProgress = value;
+                NotifyOfPropertyChange(() => ChangeProgress);
+            }
+        }
+
+        //移动次数，用于计算移动后文件下标
+        private int mouvecount = 1;
+        //拖拽GUID，用于拖拽识别
+        private Guid dragDropGuid = Guid.NewGuid();
+        public void Cover_MouseLeftButtonDown(object sender)
+        {
+        }
+        public void Cover_MouseLeftButtonUp(object sender)
+        {
+        }
+
+        public void Cover_MouseMove(object sender, object view, MouseEventArgs e)
+        {
+        }
+        /// <summary>
+        /// 删除文件
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        public void DeleteCover_Click(object sender, RoutedEventArgs e)
+        {
+        }
+
+        public void MaterialChangeCover_Closing(object sender, CancelEventArgs e)
+        {
+        }
+        /// <summary>
+        /// 点击加号按钮
+        /// </summary>
+        public void CoverButton_Click()
+        {
+        }
+        /// <summary>
+        /// 确认添加
+        /// </summary>
+        /// <param name="sender"></param>
+        public void OK_Click(object sender)
+        {
+        }
+        /// <summary>
+        /// 取消更改
+        /// </summary>
+        /// <param name="sender"></param>
+        public void CanleChange_Click(object sender)
+        {
+            // Only sets a flag; nothing is stopped or closed here.
+            isCanle = true;
+        }
+
+        /// <summary>
+        /// 移动展示图片
+        /// </summary>
+        /// <param name="index"></param>
+        /// <param name="request"></param>
+        public void MoveCover(int index, MaterialCoverViewMolde request)
+        {
+        }
+    }
+}

@@ -1,0 +1,36 @@
+internal sealed class ObjectValue : ValueBase {
+    public ObjectValue() {
+    }
+
+    public object GetValue() {
+        return this.content;
+    }
+
+    public void SetValue(object value) {
+        this.content = value;
+    }
+
+    public override object BoxedValue {
+        get { return this.GetValue(); }
+        set { SetValue(value); }
+    }
+
+    public override int ValueKind {
+        get { return 13; }
+    }
+
+    public override ValueBase CopyFrom(ValueBase source) {
+        anp(source.anp());
+        SetValue(source.BoxedValue);
+        return this;
+    }
+
+    public override ValueBase Clone() {
+        ObjectValue that = new ObjectValue();
+        that.SetValue(this.content);
+        that.anp(this.anp());
+        return that;
+    }
+
+    object content { get; set; }
+}

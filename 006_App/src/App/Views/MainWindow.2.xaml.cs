@@ -1,0 +1,347 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using System.Windows.Markup;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
+
+namespace App.Views
+{
+	public sealed partial class MainWindow : Window, IComponentConnector, IStyleConnector
+	{
+		private void OnShowPanelsClick(object sender, RoutedEventArgs e)
+		{
+			updateHelper.Visibility = Visibility.Visible;
+			progressBar.Visibility = Visibility.Visible;
+			updateHelper.ShowMode(2, this);
+		}
+		private void OnMenuItemMouseMove(object sender, MouseEventArgs e)
+		{
+			 MenuItem menuItem = sender as MenuItem;
+			menuItem.Foreground = new SolidColorBrush(Colors.White);
+			 StackPanel stackPanel = menuItem.Icon as StackPanel;
+			bool flag = stackPanel != null;
+			if (flag)
+			{
+				 Image image = (stackPanel.Children[0] as Image);
+				 string text = image.Source.ToString().Replace("\u0012J", "\u0012O");
+				try
+				{
+					bool flag3 = !image.Source.ToString().Contains("\u0012O");
+					if (flag3)
+					{
+						image.Source = new BitmapImage(new Uri(text, UriKind.RelativeOrAbsolute));
+					}
+				}
+				catch (Exception)
+				{
+				}
+			}
+		}
+		private void OnMenuItemMouseLeave(object sender, MouseEventArgs e)
+		{
+			MenuItem menuItem = sender as MenuItem;
+			menuItem.Foreground = new SolidColorBrush(Colors.Black);
+			 StackPanel stackPanel = menuItem.Icon as StackPanel;
+			bool flag = stackPanel != null;
+			if (flag)
+			{
+				 Image image = (stackPanel.Children[0] as Image);
+				 string text = image.Source.ToString().Replace("\u0012O", "\u0012J");
+				try
+				{
+					bool flag3 = image.Source.ToString().Contains("\u0012O");
+					if (flag3)
+					{
+						image.Source = new BitmapImage(new Uri(text, UriKind.RelativeOrAbsolute));
+					}
+				}
+				catch (Exception)
+				{
+					throw;
+				}
+			}
+		}
+		private void OnRadioIconMouseMove(object sender, MouseEventArgs e)
+		{
+			 Image image = updatesTabButton.Template.FindName("SysDownImg", updatesTabButton) as Image;
+			image.Source = new BitmapImage(new Uri("\u0006ÄÀÆÅÈÇÊÉÌÉÌÉÈÉÌÇÍÉÍÍÄÉÃÉÁÍÀËÆÁÈÊÄÊÅÉÎÊÅÊÈÊÂÈÈÌÄÅÄÈÀÀÀÉÆÅÊÂÏÂÉÆárp.cei", UriKind.Relative));
+		}
+		private void OnRadioIconMouseLeave(object sender, MouseEventArgs e)
+		{
+			bool isUpground = IsUpdating;
+			bool flag = isUpground;
+			if (flag)
+			{
+				 Image image = updatesTabButton.Template.FindName("SysDownImg", updatesTabButton) as Image;
+				image.Source = new BitmapImage(new Uri("\u0006ÄÀÆÅÈÇÊÉÌÉÌÉÈÉÌÇÍÉÍÍÄÉÃÉÁÍÀËÆÁÈÊÄÊÅÉÎÊÅÊÈÊÂÈÈÌÄÅÄÈÀÀÀÉÆÅÊÂÏÂÉÆárp.cei", UriKind.Relative));
+			}
+			else
+			{
+				 Image image2 = updatesTabButton.Template.FindName("SysDownImg", updatesTabButton) as Image;
+				image2.Source = new BitmapImage(new Uri("\u0006ÄÀÆÅÈÇÊÉÌÉÌÉÈÉÌÇÍÉÍÍÄÉÃÉÁÍÀËÆÁÈÊÄÊÅÉÎÊÅÊÈÊÂÈÈÌÄÅÄÈÀÀÀÉÆÅÊÂÏÂÉÆármèÂçÊÂár", UriKind.Relative));
+			}
+		}
+		private void OnDismissClick(object sender, RoutedEventArgs e)
+		{
+			SyncLocalWorksListState(false);
+			updateHelper.SignOutAndRestart();
+		}
+		private void OnCancelClick(object sender, RoutedEventArgs e)
+		{
+			SyncLocalWorksListState(false);
+			updateHelper.SignOutAndRestart();
+		}
+		private void OnFirstLinkMouseDown(object sender, MouseButtonEventArgs e)
+		{
+			Navigate("https://www.baidu.com", true);
+		}
+		private void UpdateFooterMargin(object sender, RoutedEventArgs e)
+		{
+			statusText = (sender as TextBlock);
+			bool flag = favoritesListBox.Items.Count >= 5;
+			if (flag)
+			{
+				statusText.Margin = new Thickness(0.0, 30.0 + (double)(favoritesListBox.Items.Count * 35), 0.0, 0.0);
+			}
+			else
+			{
+				statusText.Margin = new Thickness(0.0, 140.0, 0.0, 0.0);
+			}
+		}
+		private void OnCloseMenuClick(object sender, RoutedEventArgs e)
+		{
+			SyncLocalWorksListState(false);
+		}
+		public void Navigate(string url, bool isExit)
+		{
+			object[] array = new object[]
+			{
+				this,
+				url,
+				isExit
+			};
+			ResourceHost.GetLogger().SyncProcessWindowOpenUrl(ResourceHost.GetResourceStream(), "", array);
+		}
+		private void OnHidePanelClick(object sender, RoutedEventArgs e)
+		{
+			BorderDragPanel.Visibility = Visibility.Collapsed;
+		}
+		private void OnNavigateMouseDown(object sender, MouseButtonEventArgs e)
+		{
+			 object[] array = new object[]
+			{
+				this,
+				sender,
+				e
+			};
+			ResourceHost.GetLogger().SyncProcessWindowOpenUrl(ResourceHost.GetResourceStream(), "", array);
+		}
+		private void RunAnimationLoop()
+		{
+			while (true)
+			{
+				 int num = collapsedHeight;
+				bool flag = num < 0;
+				if (!flag)
+				{
+					bool isInto = isNoticeVisible;
+					if (isInto)
+					{
+						collapsedHeight -= 10;
+					}
+					Thread.Sleep(10);
+					continue;
+				}
+				collapsedHeight = 140;
+				isNoticeVisible = false;
+				bool flag2 = isSearchActive;
+				if (flag2)
+				{
+					RefreshOnUiThread();
+				}
+				else
+				{
+					layoutHelper.Collapse();
+				}
+			}
+		}
+		private void OnPreviewMouseEnter(object sender, MouseEventArgs e)
+		{
+			isSearchActive = true;
+			lastState = sender;
+			collapsedHeight = 140;
+			isNoticeVisible = true;
+		}
+		private void RefreshOnUiThread()
+		{
+			Dispatcher.Invoke(new Action(OnHoverElapsed));
+		}
+		private void OnPreviewMouseLeave(object sender, MouseEventArgs e)
+		{
+			isSearchActive = false;
+			collapsedHeight = 140;
+			isNoticeVisible = true;
+		}
+		private void OnFirstListScrolled(object sender, ScrollChangedEventArgs e)
+		{
+			 ScrollViewer scrollViewer = e.OriginalSource as ScrollViewer;
+			bool flag = scrollViewer != null;
+			if (flag)
+			{
+				targetWidth = scrollViewer.VerticalOffset;
+			}
+		}
+		private void OnSecondListScrolled(object sender, ScrollChangedEventArgs e)
+		{
+			 ScrollViewer scrollViewer = e.OriginalSource as ScrollViewer;
+			bool flag = scrollViewer != null;
+			if (flag)
+			{
+				targetLeft = scrollViewer.VerticalOffset;
+			}
+		}
+		private void OnThirdListScrolled(object sender, ScrollChangedEventArgs e)
+		{
+			 ScrollViewer scrollViewer = e.OriginalSource as ScrollViewer;
+			bool flag = scrollViewer != null;
+			if (flag)
+			{
+				targetTop = scrollViewer.VerticalOffset;
+			}
+		}
+		private void OnFourthListScrolled(object sender, ScrollChangedEventArgs e)
+		{
+			 ScrollViewer scrollViewer = e.OriginalSource as ScrollViewer;
+			bool flag = scrollViewer != null;
+			if (flag)
+			{
+				scrollOffset = scrollViewer.VerticalOffset;
+			}
+		}
+		private void OnScrollWheel(object sender, MouseWheelEventArgs e)
+		{
+			 ScrollViewer contentview = toolsScrollViewer;
+			bool flag = contentview == null;
+			if (!flag)
+			{
+				 double num = Math.Abs(e.Delta / 2);
+				 double num2 = 0.0;
+				bool flag2 = e.Delta > 0;
+				if (flag2)
+				{
+					num2 = Math.Max(0.0, contentview.VerticalOffset - num);
+				}
+				else
+				{
+					num2 = Math.Min(contentview.ScrollableHeight, contentview.VerticalOffset + num);
+				}
+				flag2 = (num2 != contentview.VerticalOffset);
+				if (flag2)
+				{
+					contentview.ScrollToVerticalOffset(num2);
+					e.Handled = true;
+				}
+			}
+		}
+		private void OnListMouseEnter(object sender, MouseEventArgs e)
+		{
+			isAnimating = true;
+		}
+		private void OnAltListMouseEnter(object sender, MouseEventArgs e)
+		{
+			isAnimating = false;
+		}
+		private void OnFooterMouseDown(object sender, MouseButtonEventArgs e)
+		{
+			Navigate("http://s.toolportal.example", true);
+		}
+		private void ShowBalloon(string message)
+		{
+			trayMenuHelper = new BalloonNotificationPanel(this, trayIcon);
+			trayMenuHelper.MessageText.Text = message;
+			trayIcon.ShowCustomBalloon(trayMenuHelper, PopupAnimation.None, 8000);
+		}
+		private void ShowMessage(string caption, string message, string detail)
+		{
+			NotifyRequest request = new NotifyRequest();
+			request.Caption = caption;
+			request.Message = message;
+			request.Detail = detail;
+			request.Owner = this;
+			Dispatcher.Invoke(new Action(request.Show));
+		}
+		private void OnProfileMouseDown(object sender, MouseButtonEventArgs e)
+		{
+			Navigate("https://www.toolportal.example/UnionInformationShare.html?companyId=" + AppConfig.GetInstance().UnionId, true);
+		}
+		private void OnTaggedItemMouseDown(object sender, MouseButtonEventArgs e)
+		{
+			 FrameworkElement frameworkElement = sender as FrameworkElement;
+			Navigate(frameworkElement.Tag as string, true);
+		}
+		private void OnWorksScrolled(object sender, ScrollChangedEventArgs e)
+		{
+			noticeScrollViewer = sender as ScrollViewer;
+			worksEndText.Visibility = Visibility.Collapsed;
+			bool flag = noticeScrollViewer.VerticalOffset == 0.0 || !(noticeScrollViewer.VerticalOffset + 10.0 >= noticeScrollViewer.ScrollableHeight);
+			if (!flag)
+			{
+				maxToolCount += 20;
+				bool flag2 = worksViewResult != null && worksViewResult.Data != null;
+				if (flag2)
+				{
+					updatesListBox.ItemsSource = worksViewResult.Data.Take(maxToolCount);
+					bool flag3 = worksViewResult.Data.Count + 20 <= maxToolCount;
+					if (flag3)
+					{
+						worksEndText.Visibility = Visibility.Visible;
+					}
+				}
+			}
+		}
+		private void OnSupportMouseDown(object sender, MouseButtonEventArgs e)
+		{
+			Navigate("https://www.toolportal.example/userguide/usingknowlegde/appfunction/local.html", false);
+		}
+		private void ShowFilteredWorks(object sender, MouseButtonEventArgs e)
+		{
+			separatorLineTop.Visibility = Visibility.Collapsed;
+			separatorLineBottom.Visibility = Visibility.Visible;
+			maxToolCount = 20;
+			IsTrialMode = true;
+			noticeScrollViewer.ScrollToVerticalOffset(0.0);
+			bool flag = worksViewResult != null && worksViewResult.Data != null;
+			if (flag)
+			{
+				updatesListBox.ItemsSource = worksViewResult.Data.Take(maxToolCount);
+			}
+		}
+		private void ShowAllWorks(object sender, MouseButtonEventArgs e)
+		{
+			separatorLineTop.Visibility = Visibility.Visible;
+			separatorLineBottom.Visibility = Visibility.Collapsed;
+			maxToolCount = 20;
+			IsTrialMode = false;
+			noticeScrollViewer.ScrollToVerticalOffset(0.0);
+			bool flag = worksViewResult != null && worksViewResult.Data != null;
+			if (flag)
+			{
+				updatesListBox.ItemsSource = worksViewResult.Data.Take(maxToolCount);
+			}
+		}
+		private void OnTagLinkMouseDown(object sender, MouseButtonEventArgs e)
+		{
+			 FrameworkElement frameworkElement = sender as FrameworkElement;
+			Navigate("https://www.toolportal.example/workdetail.html?id=" + frameworkElement.Tag, true);
+		}
+		private void OnHelpMouseDown(object sender, MouseButtonEventArgs e)
+		{
+			Navigate("https://www.toolportal.example/userguide/index.html", true);
+		}
+	}
+}

@@ -1,0 +1,779 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media.Animation;
+using System.Windows.Shapes;
+using System.Windows.Threading;
+using Hardcodet.Wpf.TaskbarNotification;
+using BrineNix.ToolBox.Common;
+using BrineNix.ToolBox.Model.Data;
+using BrineNix.ToolBox.Model.Entity;
+
+namespace App.Views
+{
+    public sealed partial class MainWindow : Window
+    {
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        public static extern void SwitchToThisWindow(System.IntPtr hWnd, bool fAltTab);
+
+        [System.Runtime.InteropServices.DllImport("user32.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
+        public static extern bool GetCursorPos(out POINT lpPoint);
+
+        #region 界面元素
+
+        internal MainWindow mainWindowBorder;
+        internal Border headerBorder;
+        internal Grid headerGrid;
+        internal Canvas mainCanvas;
+        internal SidebarPanel toolListPanelHelper;
+        internal ContentPanel noticeHelper;
+        internal Button minimizeButton;
+        internal Button closeButton;
+        internal Button autoStartButton;
+        internal Button refreshButton;
+        internal Button settingsButton;
+        internal Image logoImage;
+        internal Grid noticeGrid;
+        internal Border noticeBorder;
+        internal TextBlock noticeTitleText;
+        internal TextBlock noticeIconText;
+        internal Grid noticeScrollGrid;
+        internal Storyboard scrollStoryboard;
+        internal StackPanel noticeStackPanel;
+        internal TextBlock firstNoticeText;
+        internal TextBlock secondNoticeText;
+        internal FilterPanel toolsBinder;
+        internal ResultsPanel toolTagBlock;
+        internal RadioButton developersTabButton;
+        internal RadioButton recommendsTabButton;
+        internal RadioButton allToolsTabButton;
+        internal RadioButton favoritesTabButton;
+        internal RadioButton historyTabButton;
+        internal TextBlock categoryTitleText;
+        internal Grid toolListGrid;
+        internal ListBox developersListBox;
+        internal ListBox recommendsListBox;
+        internal ListBox allToolsListBox;
+        internal ListBox favoritesListBox;
+        internal Grid searchResultsGrid;
+        internal ScrollViewer toolsScrollViewer;
+        internal ListBox searchResultsListBox;
+        internal ListBox historyListBox;
+        internal Grid commonSearchWindow;
+        internal TextBlock searchHintText;
+        internal Rectangle separatorLineTop;
+        internal Rectangle separatorLineBottom;
+        internal ListBox updatesListBox;
+        internal TextBlock updatesTitleText;
+        internal RadioButton updatesTabButton;
+        internal Button shortcutButton1;
+        internal Button shortcutButton2;
+        internal Button shortcutButton3;
+        internal Button shortcutButton4;
+        internal Button shortcutButton5;
+        internal Button shortcutButton6;
+        internal Button shortcutButton7;
+        internal Button shortcutButton8;
+        internal Button shortcutButton9;
+        internal Button shortcutButton10;
+        internal Button shortcutButton11;
+        internal Button shortcutButton12;
+        internal Grid footerGrid;
+        internal Grid statusGrid;
+        internal TextBlock statusTitleText;
+        internal TextBlock statusDetailText;
+        internal Button statusCloseButton;
+        internal Grid progressGrid;
+        internal Rectangle progressBar;
+        internal SettingsControl updateHelper;
+        internal TaskbarIcon trayIcon;
+        internal Grid contentGrid;
+        internal Grid sidePanel;
+        internal StatusPanel sidePanelController;
+
+        #endregion
+
+        #region 鼠标按下时的坐标
+
+        private double startX = 0;
+
+        private double startY = 0;
+
+        private bool isDragging = false;
+
+        #endregion
+
+        #region 计时器
+
+        private DispatcherTimer refreshTimer;
+        private DispatcherTimer noticeTimer;
+        private DispatcherTimer autoHideTimer;
+        private DispatcherTimer clockTimer;
+        private DispatcherTimer dispatchTimer = new DispatcherTimer();
+        private DispatcherTimer pollTimer = new DispatcherTimer();
+        private DispatcherTimer slideTimer = new DispatcherTimer();
+        private DispatcherTimer animationTimer = new DispatcherTimer();
+        #endregion
+
+        private int refreshCount;
+        private Point lastCursorPosition;
+        private ToolKitsContext toolKitsContext;
+        private ToolKits toolKits;
+        private TextBlock statusText;
+        private BalloonNotificationPanel trayMenuHelper;
+        private bool isSidePanelOpen;
+        private double pendingOffset;
+
+        private string executableDirectory = Environment.CurrentDirectory + @"\cb\";
+
+        private bool isLoaded = false;
+        private bool isUpdateChecked = false;
+        private string currentUserName = string.Empty;
+        private List<string> recentKeywords = new List<string>();
+        private IpcHelper ipcHelper = null;
+        private LoginHelper loginHelper = null;
+        private DataLoader dataLoader = null;
+        private CacheHelper cacheHelper = null;
+        private ViewMode currentViewMode;
+        private ConcurrentDictionary<Guid, ToolKits> toolKitsByGuid = new ConcurrentDictionary<Guid, ToolKits>();
+        private ConcurrentDictionary<string, string> settingsByKey = new ConcurrentDictionary<string, string>();
+        private ConcurrentDictionary<string, List<string>> categoryLists = new ConcurrentDictionary<string, List<string>>();
+        private bool isAutoStartEnabled = false;
+
+        private WorksViewResult worksViewResult = null;
+
+        private IntPtr previousWindowHandle = default(IntPtr);
+        private IntPtr currentWindowHandle = default(IntPtr);
+
+        #region 系统消息
+        private System.Windows.Forms.MenuItem showMenuItem = new System.Windows.Forms.MenuItem();
+        private System.Windows.Forms.MenuItem exitMenuItem = new System.Windows.Forms.MenuItem();
+        private System.Windows.Forms.MenuItem settingsMenuItem = new System.Windows.Forms.MenuItem();
+        private List<Tool> tools = new List<Tool>();
+        #endregion
+
+        private List<Notice> notices = new List<Notice>();
+
+        public new bool IsInitialized = false;
+        private WindowHelper.WindowRect windowRect = default(WindowHelper.WindowRect);
+        private bool isHidden = false;
+        private int maxToolCount = 20;
+        private List<Tool> developerTools = new List<Tool>();
+        private List<Tool> recommendTools = new List<Tool>();
+        private Dictionary<string, FileResult> fileResults = new Dictionary<string, FileResult>();
+        private bool isFileListLoaded = false;
+        private FileDetails currentFileDetails = null;
+        private bool isFirstRun = true;
+        private bool isMouseOver = false;
+        private bool isExpanded = false;
+        private ListBoxItem selectedItem = null;
+        private Tool selectedTool = new Tool();
+        private ToolCodeResult toolCodeResult = null;
+        private bool isBusy = false;
+        private int retryCount = 0;
+        private TcpMessenger appInitializer = new TcpMessenger();
+        private bool isLoggedIn = false;
+        private POINT lastCursorInfo = default(POINT);
+        public bool IsUpdating = false;
+        private object lastState = null;
+        private bool isNoticeVisible = false;
+        private bool isSearchActive = false;
+        private int collapsedHeight = 140;
+        private ToolPopupWindow layoutHelper = new ToolPopupWindow();
+        private double targetWidth = 0;
+        private double targetLeft = 0;
+        private double targetTop = 0;
+        private double scrollOffset = 0;
+        private bool isAnimating = false;
+        private int currentPage = 0;
+        private bool isPageLoading = false;
+        private ScrollViewer noticeScrollViewer = new ScrollViewer();
+
+        private static bool isDebugMode = false;
+        public static bool IsTrialMode = false;
+
+        public MainWindow()
+        {
+            InitializeComponent();
+
+            double width = System.Windows.SystemParameters.PrimaryScreenWidth;
+            double height = System.Windows.SystemParameters.PrimaryScreenHeight;
+
+            this.WindowStartupLocation = WindowStartupLocation.Manual;
+
+            if (width > 435)
+                this.Left = width - 345;
+            else
+                this.Left = 0;
+            Storyboard sbMoveStart = (Storyboard)this.FindResource("MoveStart");
+            sbMoveStart.Completed += new EventHandler(OnTimerTick);
+            sbMoveStart.Begin();
+
+            LoadTools();
+
+            try
+            {
+                if (appInitializer.ClientSocket == null)
+                {
+                    appInitializer.Stop();
+
+                    appInitializer = new TcpMessenger();
+                    appInitializer.AddMessageHandler(new TcpMessenger.MessageReceivedHandler(LoadTools));
+                    appInitializer.AddDisconnectHandler(new TcpMessenger.DisconnectedHandler(RestartAppInitializer));
+                    appInitializer.StartServer();
+                }
+
+            }
+            catch (Exception ex)
+            {
+                ErrorLogger.GetInstance().LogException(ex);
+                if (appInitializer != null)
+                {
+                    appInitializer.Stop();
+                }
+            }
+
+            Task.Factory.StartNew(() =>
+            {
+                CheckConnection();
+            });
+
+            StartRefreshTimer();
+
+            CommandBindings.Add(new CommandBinding(ApplicationCommands.Open, new ExecutedRoutedEventHandler(OnOpenExecuted), new CanExecuteRoutedEventHandler(OnOpenCanExecute)));
+        }
+
+        public ToolKits GetToolKits()
+        {
+            return toolKits;
+        }
+
+        public void SetToolKits(ToolKits value)
+        {
+            toolKits = value;
+        }
+
+        private List<Tool> GetTools()
+        {
+            var result = GetToolKits().Tools != null ? GetToolKits().Tools : new List<Tool>();
+            return result;
+        }
+
+        private ObservableCollection<Tool> GetDevelopers()
+        {
+            var result = GetToolKits().Developers != null ? new ObservableCollection<Tool>(GetToolKits().Developers) : new ObservableCollection<Tool>();
+            return result;
+        }
+
+        private ObservableCollection<Tool> GetRecommends()
+        {
+            var result = GetToolKits().Recommends != null ? new ObservableCollection<Tool>(GetToolKits().Recommends) : new ObservableCollection<Tool>();
+            return result;
+        }
+
+        private void SetTools(List<Tool> menus)
+        {
+            tools = menus;
+        }
+
+        private List<Tool> GetToolList()
+        {
+            return tools;
+        }
+
+        private List<Notice> GetNotices()
+        {
+            return notices;
+        }
+
+        private void OnOpenExecuted(object sender, ExecutedRoutedEventArgs e)
+        {
+            ShowAbout();
+        }
+
+        private void OnOpenCanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = true;
+        }
+
+        private void RestartAppInitializer()
+        {
+            if (appInitializer.ClientSocket == null)
+            {
+                appInitializer.Stop();
+
+                appInitializer = new TcpMessenger();
+                appInitializer.AddMessageHandler(new TcpMessenger.MessageReceivedHandler(LoadTools));
+                appInitializer.AddDisconnectHandler(new TcpMessenger.DisconnectedHandler(RestartAppInitializer));
+                appInitializer.StartServer();
+            }
+        }
+
+        public void NotifyLoaded()
+        {
+            object[] objs = new object[1];
+            objs[0] = this;
+            ResourceHost.GetLogger().DefaultSource(ResourceHost.GetResourceStream(), "", objs);
+        }
+
+        public void LoadTools()
+        {
+            object[] objs = new object[1];
+            objs[0] = this;
+            ResourceHost.GetLogger().DefaultSource(ResourceHost.GetResourceStream(), "", objs);
+        }
+
+        private void OnTimerTick(object sender, EventArgs e)
+        {
+            UpdateView();
+            RefreshLayout();
+        }
+
+        private System.Drawing.Bitmap ComposeBitmap(System.Drawing.Bitmap[] firstBitmap)
+        {
+
+            object[] objs = new object[2];
+            objs[0] = this;
+            objs[1] = firstBitmap;
+            return (System.Drawing.Bitmap)ResourceHost.GetLogger().SourceStatus(ResourceHost.GetResourceStream(), "", objs);
+        }
+
+        private void RefreshView()
+        {
+            object[] objs = new object[1];
+            objs[0] = this;
+            ResourceHost.GetLogger().DefaultSource(ResourceHost.GetResourceStream(), "", objs);
+        }
+
+        public void UpdateView()
+        {
+            object[] objs = new object[1];
+            objs[0] = this;
+            ResourceHost.GetLogger().DefaultSource(ResourceHost.GetResourceStream(), "", objs);
+        }
+
+        private void ShowDetails()
+        {
+            object[] objs = new object[1];
+            objs[0] = this;
+            ResourceHost.GetLogger().DefaultSource(ResourceHost.GetResourceStream(), "", objs);
+        }
+
+        private void HideDetails()
+        {
+            object[] objs = new object[1];
+            objs[0] = this;
+            ResourceHost.GetLogger().DefaultSource(ResourceHost.GetResourceStream(), "", objs);
+        }
+
+        private void ReloadNotices()
+        {
+            object[] objs = new object[1];
+            objs[0] = this;
+            ResourceHost.GetLogger().DefaultSource(ResourceHost.GetResourceStream(), "", objs);
+        }
+
+        private void OnToolTagMouseDown(object sender, MouseButtonEventArgs e)
+        {
+            if (toolTagBlock.Tag != null && !string.IsNullOrWhiteSpace(toolTagBlock.Tag.ToString()))
+            {
+                Navigate(toolTagBlock.Tag.ToString(), true);
+            }
+        }
+
+        private void RefreshLayout()
+        {
+            object[] objs = new object[1];
+            objs[0] = this;
+            ResourceHost.GetLogger().DefaultSource(ResourceHost.GetResourceStream(), "", objs);
+        }
+
+        private void OnHideBarClick(object sender, RoutedEventArgs e)
+        {
+            commonSearchWindow.Visibility = Visibility.Collapsed;
+        }
+
+        private void OnToggleSidePanelClick(object sender, RoutedEventArgs e)
+        {
+            sidePanelController.HostWindow = this;
+
+            if (this.sidePanel.Visibility == Visibility.Collapsed)
+                this.sidePanel.Visibility = Visibility.Visible;
+            else
+                this.sidePanel.Visibility = Visibility.Collapsed;
+        }
+
+        public void AnimateSidePanelTo(int index)
+        {
+            ThicknessAnimation animation = new ThicknessAnimation();
+            animation.To = new Thickness(this.sidePanel.Margin.Left + index * 605, this.sidePanel.Margin.Top, this.Margin.Right, this.Margin.Bottom);
+            animation.Duration = new Duration(TimeSpan.Parse("0:0:0.3"));
+            this.sidePanel.BeginAnimation(Grid.MarginProperty, animation);
+        }
+
+        public void NotifyEvent(string index)
+        {
+            object[] objs = new object[2];
+            objs[0] = this;
+            objs[1] = index;
+            ResourceHost.GetLogger().DefaultSource(ResourceHost.GetResourceStream(), "", objs);
+        }
+
+        private void OnRoutedClick(object sender, RoutedEventArgs e)
+        {
+            object[] objs = new object[3];
+            objs[0] = this;
+            objs[1] = sender;
+            objs[2] = e;
+            ResourceHost.GetLogger().DefaultSource(ResourceHost.GetResourceStream(), "", objs);
+        }
+
+        public void ToggleSidePanel()
+        {
+            sidePanelController.HostWindow = this;
+            if (sidePanel.Visibility == Visibility.Collapsed)
+            {
+                NotifyEvent("ShowKeyword");
+
+                sidePanelController.UpdateFileViewData();
+                if (this.Width != 1000)
+                {
+                    this.Width = 1000;
+                    mainWindowBorder.Left -= 345;
+                }
+                sidePanel.Visibility = Visibility.Visible;
+                sidePanelController.Visibility = Visibility.Visible;
+            }
+            else
+            {
+                this.Width = 310;
+                mainWindowBorder.Left += 345;
+                sidePanel.Visibility = Visibility.Collapsed;
+                sidePanelController.Visibility = Visibility.Collapsed;
+            }
+        }
+
+        private void OnShowSettingsClick(object sender, RoutedEventArgs e)
+        {
+            HelpMovingWindow window;
+            try
+            {
+                //显示新窗口
+                window = new HelpMovingWindow();
+                window.Owner = this;
+                window.ShowActivated = true;
+                window.Show();
+            }
+            catch (Exception)
+            {
+                window = null;
+            }
+        }
+
+        private void OnWindowMouseDown(object sender, MouseButtonEventArgs e)
+        {
+            WindowHelper.GetWindowRect(out windowRect);
+        }
+
+        public double GetScrollOffset()
+        {
+            return pendingOffset;
+        }
+
+        public void SetScrollOffset(double yOffset)
+        {
+            pendingOffset = yOffset;
+        }
+
+        private void OnMouseLeaveHide(object sender, MouseEventArgs e)
+        {
+            if (!isHidden)
+                return;
+
+            Top = -5;
+            Topmost = false;
+            isHidden = false;//限制缩回条功能的操作，用户操作窗口不进行处理
+        }
+
+        private void OnMouseEnterShow(object sender, MouseEventArgs e)
+        {
+            if (isHidden)
+                return;
+
+            if (Top <= 20)
+            {
+                this.SetScrollOffset(Top);
+                this.Top = -this.ActualHeight + 1;
+                this.Topmost = true;
+
+                isHidden = true;//恢复缩回条功能
+
+            }
+        }
+
+        private void ClearSearch()
+        {
+            object[] objs = new object[1];
+            objs[0] = this;
+            ResourceHost.GetLogger().DefaultSource(ResourceHost.GetResourceStream(), "", objs);
+        }
+
+        private void SelectNextTool()
+        {
+            object[] objs = new object[1];
+            objs[0] = this;
+            ResourceHost.GetLogger().DefaultSource(ResourceHost.GetResourceStream(), "", objs);
+        }
+
+        private void SelectPreviousTool()
+        {
+            object[] objs = new object[1];
+            objs[0] = this;
+            ResourceHost.GetLogger().DefaultSource(ResourceHost.GetResourceStream(), "", objs);
+        }
+
+        private void OpenToolFolder()
+        {
+            object[] objs = new object[1];
+            objs[0] = this;
+            ResourceHost.GetLogger().DefaultSource(ResourceHost.GetResourceStream(), "", objs);
+        }
+
+        private void CheckForUpdates()
+        {
+            object[] objs = new object[1];
+            objs[0] = this;
+            ResourceHost.GetLogger().DefaultSource(ResourceHost.GetResourceStream(), "", objs);
+        }
+
+        private void StartUpdateTimer()
+        {
+            object[] objs = new object[1];
+            objs[0] = this;
+            ResourceHost.GetLogger().DefaultSource(ResourceHost.GetResourceStream(), "", objs);
+        }
+
+        private void SyncFavorites()
+        {
+            object[] objs = new object[1];
+            objs[0] = this;
+            ResourceHost.GetLogger().DefaultSource(ResourceHost.GetResourceStream(), "", objs);
+        }
+
+        private void ExportHistory()
+        {
+            object[] objs = new object[1];
+            objs[0] = this;
+            ResourceHost.GetLogger().DefaultSource(ResourceHost.GetResourceStream(), "", objs);
+        }
+
+        private void RunTool(Tool tool)
+        {
+            object[] objs = new object[2];
+            objs[0] = this;
+            objs[1] = tool;
+            ResourceHost.GetLogger().DefaultSource(ResourceHost.GetResourceStream(), "", objs);
+        }
+
+        private void SearchTools(string keyword)
+        {
+            object[] objs = new object[2];
+            objs[0] = this;
+            objs[1] = keyword;
+            ResourceHost.GetLogger().DefaultSource(ResourceHost.GetResourceStream(), "", objs);
+        }
+
+        private void ShowAbout()
+        {
+            object[] objs = new object[1];
+            objs[0] = this;
+            ResourceHost.GetLogger().DefaultSource(ResourceHost.GetResourceStream(), "", objs);
+        }
+
+        private void ShowHelp()
+        {
+            object[] objs = new object[1];
+            objs[0] = this;
+            ResourceHost.GetLogger().DefaultSource(ResourceHost.GetResourceStream(), "", objs);
+        }
+
+        private string GetLocalizedText(string key)
+        {
+            object[] objs = new object[2];
+            objs[0] = this;
+            objs[1] = key;
+            return (string)ResourceHost.GetLogger().SourceStatus(ResourceHost.GetResourceStream(), "", objs);
+        }
+
+        private void ResetLayout()
+        {
+            object[] objs = new object[1];
+            objs[0] = this;
+            ResourceHost.GetLogger().DefaultSource(ResourceHost.GetResourceStream(), "", objs);
+        }
+
+        public void InvokeOnUiThread()
+        {
+            this.Dispatcher.Invoke(new Action(UpdateOnUiThread));
+        }
+
+        private void UpdateStatusTexts()
+        {
+            string url = string.Empty;
+            firstNoticeText.Text = FindNextNotice(firstNoticeText.Text, out url);
+            firstNoticeText.ToolTip = firstNoticeText.Text;
+            firstNoticeText.Tag = url;
+            secondNoticeText.Text = FindNextNotice(firstNoticeText.Text, out url);
+            secondNoticeText.ToolTip = secondNoticeText.Text;
+            secondNoticeText.Tag = url;
+        }
+
+        private void OnCategoryMouseDown(object sender, MouseButtonEventArgs e)
+        {
+            TextBlock textBlock = sender as TextBlock;
+            if (textBlock.Tag != null && !string.IsNullOrWhiteSpace(textBlock.Tag.ToString()))
+            {
+                Navigate(textBlock.Tag.ToString(), true);
+            }
+        }
+
+        private void StartScrollAnimation()
+        {
+            scrollStoryboard.Children.Clear();
+            DoubleAnimation animation = new DoubleAnimation();
+            animation.From = 0;
+            animation.To = -32;
+            animation.Duration = new Duration(TimeSpan.Parse(ResourceStrings.GetString(1161753510)));
+            animation.Completed += new EventHandler(OnScrollAnimationCompleted);
+            scrollStoryboard.Children.Add(animation);
+            Storyboard.SetTargetName(animation, ResourceStrings.GetString(1161753514));
+            Storyboard.SetTargetProperty(animation, new PropertyPath(ResourceStrings.GetString(1161753497)));
+            scrollStoryboard.Begin();
+        }
+
+        private string FindNextNotice(string current, out string url)
+        {
+            if (GetNotices() == null || GetNotices().Count == 0)
+            {
+                url = string.Empty;
+                return null;
+            }
+
+            Notice found = null;
+            foreach (Notice notice in GetNotices())
+            {
+                if (current == notice.Ad_Name)
+                {
+                    found = notice;
+                    break;
+                }
+            }
+
+            if (found == null)
+            {
+                url = GetNotices().First().url;
+                return GetNotices().First().Ad_Name;
+            }
+
+            int index = GetNotices().IndexOf(found);
+            if (index < GetNotices().Count - 1)
+            {
+                url = GetNotices()[index + 1].url;
+                return GetNotices()[index + 1].Ad_Name;
+            }
+
+            url = GetNotices().First().url;
+            return GetNotices().First().Ad_Name;
+        }
+
+        private void StartRefreshTimer()
+        {
+            int interval = int.Parse(AppSession.Settings[ResourceStrings.GetString(1161753457)]);
+            if (refreshTimer == null)
+            {
+                refreshTimer = new DispatcherTimer();
+                refreshTimer.Tick += (sender, e) => OnRefreshTimerTick(interval);
+                refreshTimer.Interval = TimeSpan.FromMilliseconds(10000);
+                refreshTimer.Start();
+            }
+        }
+
+        public void QueueBackgroundWork()
+        {
+            ThreadPool.QueueUserWorkItem(new WaitCallback(DoBackgroundWork));
+        }
+
+        private void StartNoticeTimer()
+        {
+            if (noticeTimer == null)
+            {
+                noticeTimer = new DispatcherTimer();
+                noticeTimer.Tick += new EventHandler(OnNoticeTimerTick);
+                noticeTimer.Interval = TimeSpan.FromMilliseconds(3000);
+                noticeTimer.Start();
+            }
+        }
+
+        private void LoadAutoStartSetting()
+        {
+            string value = IniFileHelper.ReadFileKeyContent(ResourceStrings.GetString(1161745571), ResourceStrings.GetString(1161745451), AppConfig.IniFilePath);
+            if (value == string.Empty)
+            {
+                isAutoStartEnabled = false;
+                IniFileHelper.WriteFileKeyContent(ResourceStrings.GetString(1161745571), ResourceStrings.GetString(1161745451), ResourceStrings.GetString(1161753448), AppConfig.IniFilePath);
+            }
+            else
+            {
+                isAutoStartEnabled = StringExtention.ToBool(value);
+            }
+
+            if (isAutoStartEnabled)
+            {
+                Task.Factory.StartNew(new Func<Task>(RunAutoStartAsync));
+            }
+        }
+
+        private void OnAutoStartToggle(object sender, RoutedEventArgs e)
+        {
+            if (autoStartButton.Content.ToString() == ResourceStrings.GetString(1161743156))
+            {
+                autoStartButton.Content = ResourceStrings.GetString(1161743171);
+                IniFileHelper.WriteFileKeyContent(ResourceStrings.GetString(1161745571), ResourceStrings.GetString(1161745563), ResourceStrings.GetString(1161745546), AppConfig.IniFilePath);
+                ThemeManager.SetThemeName(ResourceStrings.GetString(1161745420));
+            }
+            else
+            {
+                autoStartButton.Content = ResourceStrings.GetString(1161743156);
+                IniFileHelper.WriteFileKeyContent(ResourceStrings.GetString(1161745571), ResourceStrings.GetString(1161745563), ResourceStrings.GetString(1161743138), AppConfig.IniFilePath);
+                ThemeManager.SetThemeName(ResourceStrings.GetString(1161745917));
+            }
+            ShowDetails();
+        }
+
+        private void OnRefreshClick(object sender, RoutedEventArgs e)
+        {
+            Task.Factory.StartNew(new Action(CheckForUpdates));
+        }
+
+        private void OnEmptyClick(object sender, RoutedEventArgs e)
+        {
+        }
+
+        private void OnUpdateClick(object sender, RoutedEventArgs e)
+        {
+            Task.Factory.StartNew(new Action(StartUpdateTimer));
+        }
+
+        private void OnHistoryClick(object sender, RoutedEventArgs e)
+        {
+            Task.Factory.StartNew(new Action(SyncFavorites));
+        }
+    }
+}

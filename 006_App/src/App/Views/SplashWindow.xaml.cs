@@ -1,0 +1,34 @@
+using System;
+using System.Configuration;
+using System.Runtime.InteropServices;
+using System.Windows;
+using BrineNix.ToolBox.Common;
+
+namespace App.Views
+{
+    public sealed partial class SplashWindow : Window
+    {
+        private static string _folderName = ResourceStrings.md(1161740682);
+
+        private string _downloadUrl;
+        private string _packageFile = string.Concat(Environment.CurrentDirectory, ResourceStrings.md(1161746436), _folderName, ResourceStrings.md(1161740769));
+        private string _extractFolder = string.Concat(Environment.CurrentDirectory, ResourceStrings.md(1161746436), _folderName, ResourceStrings.md(1161740740), _folderName);
+        private string _targetFile = string.Concat(Environment.CurrentDirectory, ResourceStrings.md(1161746436), _folderName, ResourceStrings.md(1161740725));
+
+        [DllImport("User32.dll", EntryPoint = "ShowWindowAsync")]
+        private static extern bool ShowWindowAsync(int hWnd, int cmdShow);
+
+        public SplashWindow()
+        {
+            InitializeComponent();
+            string serverAddress = EncryptHelper.Decrypt(ConfigurationManager.AppSettings[ResourceStrings.md(1161746077)]);
+            _downloadUrl = string.Concat(
+                serverAddress.Replace(ResourceStrings.md(1161740709), ResourceStrings.md(1161740694)),
+                _folderName,
+                ResourceStrings.md(1161746379),
+                _folderName,
+                ResourceStrings.md(1161740679));
+            Refresh();
+        }
+    }
+}

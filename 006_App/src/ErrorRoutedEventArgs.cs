@@ -1,0 +1,11 @@
+using System.Windows;
+
+public sealed class ErrorRoutedEventArgs : RoutedEventArgs
+{
+    public System.Exception Error;
+
+    public ErrorRoutedEventArgs(RoutedEvent routedEvent, object source)
+        : base(routedEvent, source)
+    {
+    }
+}

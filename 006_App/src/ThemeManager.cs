@@ -1,0 +1,41 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+
+/// <summary>
+/// 主题切换
+/// </summary>
+public sealed class ThemeManager
+{
+    private static string themeName = "";
+
+    public static string GetThemeName()
+    {
+        return themeName;
+    }
+
+    public static void SetThemeName(string name)
+    {
+        themeName = name;
+        ApplyTheme(themeName);
+    }
+
+    private static void ApplyTheme(string name)
+    {
+        var dictionaries = new List<ResourceDictionary>();
+        foreach (var dictionary in Application.Current.Resources.MergedDictionaries)
+        {
+            dictionaries.Add(dictionary);
+        }
+        string resourceUri = "" + name;
+        var newDictionary = new ResourceDictionary();
+        newDictionary.Source = new Uri(resourceUri, UriKind.RelativeOrAbsolute);
+        var oldDictionary = dictionaries.FirstOrDefault(d => d.Source != null && d.Source.OriginalString == resourceUri);
+        if (oldDictionary != null)
+        {
+            Application.Current.Resources.MergedDictionaries.Remove(oldDictionary);
+        }
+        Application.Current.Resources.MergedDictionaries.Add(newDictionary);
+    }
+}
