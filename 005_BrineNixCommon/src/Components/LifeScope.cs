@@ -1,0 +1,9 @@
+namespace BrineNix.Common.Components
+{
+    public enum LifeScope
+    {
+        Transient,
+        Singeleton,
+        Instance
+    }
+}
