@@ -186,7 +186,7 @@ namespace BrineNix.ToolBox.Model.Repository
                         string html = sr.ReadToEnd();
 
                         result = json.Deserialize<TasksResult>(html);
-                        result.data.OrderBy(i => !i.isread);
+                        result.Data = result.Data.OrderBy(i => !i.isread).ToList();
                     }
 
                 }
@@ -302,7 +302,7 @@ namespace BrineNix.ToolBox.Model.Repository
             return await Task.Run(() =>
             {
                 var al = new List<Tool>();
-                string path = Environment.CurrentDirectory + @"\AppData\local\history.data";
+                string path = Path.Combine(Environment.CurrentDirectory, "AppData", "local", "history.data");
                 FileInfo fi = new FileInfo(path);
                 if (fi.Exists)
                 {
@@ -323,7 +323,7 @@ namespace BrineNix.ToolBox.Model.Repository
         }
         public static void SaveHistory(List<Tool> tools)
         {
-            string path = Environment.CurrentDirectory + @"\AppData\local\";
+            string path = Path.Combine(Environment.CurrentDirectory, "AppData", "local");
             if (!Directory.Exists(path))
             {
                 Directory.CreateDirectory(path);
@@ -332,7 +332,7 @@ namespace BrineNix.ToolBox.Model.Repository
             string ency = EncryptHelper.Encrypt(json_string);
             try
             {
-                using (StreamWriter wr = new StreamWriter(path + @"\history.data", false, Encoding.GetEncoding("UTF-8")))
+                using (StreamWriter wr = new StreamWriter(Path.Combine(path, "history.data"), false, Encoding.GetEncoding("UTF-8")))
                 {
                     wr.Write(ency);
                 }
