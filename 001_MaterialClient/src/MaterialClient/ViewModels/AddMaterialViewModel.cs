@@ -883,7 +883,7 @@ namespace MaterialClient.ViewModels
 		private static void ShowSaveMessage()
 		{
 			// A fixed success prompt with OK only; it returns nothing to check.
-			PromptBox.Show("记录保存成功", string.Empty, PromptBoxButton.OkOnly);
+			PromptBox.Show("记录保存成功", string.Empty, PromptBoxButton.OK);
 		}
 
 		public void DeleteCover_Click(object sender, RoutedEventArgs e)
@@ -976,7 +976,7 @@ namespace MaterialClient.ViewModels
 				if (PromptBox.Show(
 					"是否需要继续操作？",
 					"文件未上传提示",
-					PromptBoxButton.OkCancel) == MessageBoxResult.Cancel)
+					PromptBoxButton.OKCancel) == MessageBoxResult.Cancel)
 				{
 					DeleteCache();
 				}
@@ -1004,19 +1004,19 @@ namespace MaterialClient.ViewModels
 			// A category that is selected but no longer checked counts as no selection.
 			if (SelectedCategory == null || SelectedCategory.IsChecked == false)
 			{
-				PromptBox.Show("请选择素材三级分类", "提示", PromptBoxButton.OkOnly);
+				PromptBox.Show("请选择素材三级分类", "提示", PromptBoxButton.OK);
 				return false;
 			}
 
 			if (MaterialFileList == null || MaterialFileList.Count == 0)
 			{
-				PromptBox.Show("请选择素材文件", "提示", PromptBoxButton.OkOnly);
+				PromptBox.Show("请选择素材文件", "提示", PromptBoxButton.OK);
 				return false;
 			}
 
 			if (CoverFileList == null || CoverFileList.Count == 0)
 			{
-				PromptBox.Show("请选择封面文件", "提示", PromptBoxButton.OkOnly);
+				PromptBox.Show("请选择封面文件", "提示", PromptBoxButton.OK);
 				return false;
 			}
 
@@ -1024,7 +1024,7 @@ namespace MaterialClient.ViewModels
 			// so it has to be set elsewhere before this check can pass.
 			if (MaterialFileList.All(f => f.FileType != MaterialFileType.Main))
 			{
-				PromptBox.Show("请添加主文件", "提示", PromptBoxButton.OkOnly);
+				PromptBox.Show("请添加主文件", "提示", PromptBoxButton.OK);
 				return false;
 			}
 
@@ -1035,32 +1035,32 @@ namespace MaterialClient.ViewModels
 		{
 			if (string.IsNullOrEmpty(Style))
 			{
-				PromptBox.Show("请选择素材风格", "素材风格为空提示", PromptBoxButton.OkOnly);
+				PromptBox.Show("请选择素材风格", "素材风格为空提示", PromptBoxButton.OK);
 				return false;
 			}
 
 			// Only -1 counts as "no price"; 0 is accepted, which is the free option.
 			if (Price == -1)
 			{
-				PromptBox.Show("素材交易价格请不要留空（您可以选择免费）", "提示", PromptBoxButton.OkOnly);
+				PromptBox.Show("素材交易价格请不要留空（您可以选择免费）", "提示", PromptBoxButton.OK);
 				return false;
 			}
 
 			if (!Period.HasValue)
 			{
-				PromptBox.Show("素材授权使用期限请务必设置", "提示", PromptBoxButton.OkOnly);
+				PromptBox.Show("素材授权使用期限请务必设置", "提示", PromptBoxButton.OK);
 				return false;
 			}
 
 			if (!CopyrightType.HasValue)
 			{
-				PromptBox.Show("素材授权类型请务必设置", "提示", PromptBoxButton.OkOnly);
+				PromptBox.Show("素材授权类型请务必设置", "提示", PromptBoxButton.OK);
 				return false;
 			}
 
 			if (string.IsNullOrEmpty(Authorship))
 			{
-				PromptBox.Show("素材授权版权请出入您的个性代码", "提示", PromptBoxButton.OkOnly);
+				PromptBox.Show("素材授权版权请出入您的个性代码", "提示", PromptBoxButton.OK);
 				return false;
 			}
 			return true;
