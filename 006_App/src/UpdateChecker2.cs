@@ -127,4 +127,13 @@ public sealed class UpdateChecker2
         }
         return result;
     }
+
+    /// <summary>
+    /// 启动升级程序，退出本程序让它替换文件
+    /// </summary>
+    public static void RequestUpdate()
+    {
+        Process.Start(System.Environment.CurrentDirectory + @"\UpdateVersion.exe");
+        Process.GetCurrentProcess().Kill();
+    }
 }

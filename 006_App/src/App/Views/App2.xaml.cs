@@ -10,7 +10,7 @@ namespace App.Views
     public sealed partial class App2 : Application
     {
         private string _pendingMessage;
-        private MainWindow2 _mainWindow = null;
+        private MainWindow _mainWindow = null;
 
         public App2()
         {
@@ -95,7 +95,7 @@ namespace App.Views
                     return;
                 }
 
-                _mainWindow = new MainWindow2();
+                _mainWindow = new MainWindow();
                 _mainWindow.Show();
 
                 if (await UpdateChecker2.CheckForUpdateAsync(string.Empty))
@@ -125,19 +125,22 @@ namespace App.Views
 
         private void ContinueStartup()
         {
-            StringExtention.ToBool(IniFileHelper.ReadFileKeyContent(ResourceStrings.md(1161745571), ResourceStrings.md(1161745534), AppConfig.asl));
+            if (!StringExtention.ToBool(IniFileHelper.ReadFileKeyContent(ResourceStrings.md(1161745571), ResourceStrings.md(1161745534), AppConfig.asl)))
+            {
+                new AgreementWindow().ShowDialog();
+            }
             ShowMainWindow();
         }
 
         private void ShowMainWindow()
         {
-            _mainWindow.crk();
+            _mainWindow.QueueBackgroundWork();
             _mainWindow.Topmost = true;
             _mainWindow.ShowActivated = true;
             _mainWindow.Show();
             _mainWindow.Activate();
             _mainWindow.Focus();
-            _mainWindow.cqz();
+            _mainWindow.NotifyLoaded();
         }
 
         public string GetPendingMessage()

@@ -166,7 +166,7 @@ namespace App.Views
 				}
 				else
 				{
-					layoutHelper.Collapse();
+					layoutHelper.RequestHide();
 				}
 			}
 		}

@@ -15,6 +15,7 @@ using Hardcodet.Wpf.TaskbarNotification;
 using BrineNix.ToolBox.Common;
 using BrineNix.ToolBox.Model.Data;
 using BrineNix.ToolBox.Model.Entity;
+using BrineNix.ToolBox.Model.Repository;
 
 namespace App.Views
 {
@@ -28,75 +29,7 @@ namespace App.Views
 
         #region 界面元素
 
-        internal MainWindow mainWindowBorder;
-        internal Border headerBorder;
-        internal Grid headerGrid;
-        internal Canvas mainCanvas;
-        internal SidebarPanel toolListPanelHelper;
-        internal ContentPanel noticeHelper;
-        internal Button minimizeButton;
-        internal Button closeButton;
-        internal Button autoStartButton;
-        internal Button refreshButton;
-        internal Button settingsButton;
-        internal Image logoImage;
-        internal Grid noticeGrid;
-        internal Border noticeBorder;
-        internal TextBlock noticeTitleText;
-        internal TextBlock noticeIconText;
-        internal Grid noticeScrollGrid;
-        internal Storyboard scrollStoryboard;
-        internal StackPanel noticeStackPanel;
-        internal TextBlock firstNoticeText;
-        internal TextBlock secondNoticeText;
-        internal FilterPanel toolsBinder;
-        internal ResultsPanel toolTagBlock;
-        internal RadioButton developersTabButton;
-        internal RadioButton recommendsTabButton;
-        internal RadioButton allToolsTabButton;
-        internal RadioButton favoritesTabButton;
-        internal RadioButton historyTabButton;
-        internal TextBlock categoryTitleText;
-        internal Grid toolListGrid;
-        internal ListBox developersListBox;
-        internal ListBox recommendsListBox;
-        internal ListBox allToolsListBox;
-        internal ListBox favoritesListBox;
-        internal Grid searchResultsGrid;
-        internal ScrollViewer toolsScrollViewer;
-        internal ListBox searchResultsListBox;
-        internal ListBox historyListBox;
-        internal Grid commonSearchWindow;
-        internal TextBlock searchHintText;
-        internal Rectangle separatorLineTop;
-        internal Rectangle separatorLineBottom;
-        internal ListBox updatesListBox;
-        internal TextBlock updatesTitleText;
-        internal RadioButton updatesTabButton;
-        internal Button shortcutButton1;
-        internal Button shortcutButton2;
-        internal Button shortcutButton3;
-        internal Button shortcutButton4;
-        internal Button shortcutButton5;
-        internal Button shortcutButton6;
-        internal Button shortcutButton7;
-        internal Button shortcutButton8;
-        internal Button shortcutButton9;
-        internal Button shortcutButton10;
-        internal Button shortcutButton11;
-        internal Button shortcutButton12;
-        internal Grid footerGrid;
-        internal Grid statusGrid;
-        internal TextBlock statusTitleText;
-        internal TextBlock statusDetailText;
-        internal Button statusCloseButton;
-        internal Grid progressGrid;
-        internal Rectangle progressBar;
-        internal SettingsControl updateHelper;
-        internal TaskbarIcon trayIcon;
-        internal Grid contentGrid;
-        internal Grid sidePanel;
-        internal StatusPanel sidePanelController;
+        // The named elements of MainWindow.xaml: their fields are generated from it.
 
         #endregion
 
@@ -225,8 +158,8 @@ namespace App.Views
                     appInitializer.Stop();
 
                     appInitializer = new TcpMessenger();
-                    appInitializer.AddMessageHandler(new TcpMessenger.MessageReceivedHandler(LoadTools));
-                    appInitializer.AddDisconnectHandler(new TcpMessenger.DisconnectedHandler(RestartAppInitializer));
+                    appInitializer.MessageReceived += new TcpMessenger.MessageReceivedHandler(LoadTools);
+                    appInitializer.Disconnected += new TcpMessenger.DisconnectedHandler(RestartAppInitializer);
                     appInitializer.StartServer();
                 }
 
@@ -310,8 +243,8 @@ namespace App.Views
                 appInitializer.Stop();
 
                 appInitializer = new TcpMessenger();
-                appInitializer.AddMessageHandler(new TcpMessenger.MessageReceivedHandler(LoadTools));
-                appInitializer.AddDisconnectHandler(new TcpMessenger.DisconnectedHandler(RestartAppInitializer));
+                appInitializer.MessageReceived += new TcpMessenger.MessageReceivedHandler(LoadTools);
+                appInitializer.Disconnected += new TcpMessenger.DisconnectedHandler(RestartAppInitializer);
                 appInitializer.StartServer();
             }
         }
@@ -442,7 +375,7 @@ namespace App.Views
             {
                 NotifyEvent("ShowKeyword");
 
-                sidePanelController.UpdateFileViewData();
+                sidePanelController.LoadTasks();
                 if (this.Width != 1000)
                 {
                     this.Width = 1000;
@@ -462,11 +395,11 @@ namespace App.Views
 
         private void OnShowSettingsClick(object sender, RoutedEventArgs e)
         {
-            HelpMovingWindow window;
+            EmptyWindow window;
             try
             {
                 //显示新窗口
-                window = new HelpMovingWindow();
+                window = new EmptyWindow();
                 window.Owner = this;
                 window.ShowActivated = true;
                 window.Show();
@@ -621,7 +554,7 @@ namespace App.Views
 
         public void InvokeOnUiThread()
         {
-            this.Dispatcher.Invoke(new Action(UpdateOnUiThread));
+            this.Dispatcher.Invoke(new Action(UpdateView));
         }
 
         private void UpdateStatusTexts()
@@ -774,6 +707,98 @@ namespace App.Views
         private void OnHistoryClick(object sender, RoutedEventArgs e)
         {
             Task.Factory.StartNew(new Action(SyncFavorites));
+        }
+
+        /// <summary>
+        /// TCP 收到的消息交给 App2 保存，再在界面线程重新加载工具
+        /// </summary>
+        public void LoadTools(string message)
+        {
+            ((App2)Application.Current).SetPendingMessage(message);
+            Dispatcher.Invoke(new Action(LoadTools));
+        }
+
+        /// <summary>
+        /// 显示或隐藏设置面板及其遮罩
+        /// </summary>
+        public void ShowSettingsPanel(bool isShow)
+        {
+            updateHelper.Visibility = isShow ? Visibility.Visible : Visibility.Collapsed;
+            progressBar.Visibility = updateHelper.Visibility;
+        }
+
+        /// <summary>
+        /// 记下登录状态，并把本地的工具列表存入历史文件
+        /// </summary>
+        private void SyncLocalWorksListState(bool isLoggedIn)
+        {
+            this.isLoggedIn = isLoggedIn;
+            ToolRepository.SaveHistory(GetToolList());
+        }
+
+        /// <summary>
+        /// 连接服务器取名人作品（一次取全部，界面每次显示 20 个）
+        /// </summary>
+        private async void CheckConnection()
+        {
+            worksViewResult = await ToolRepository.GetWorksView("100", AppSession.aso["UserId"].ToString(), AppSession.Settings["RequestToolsUrl"]);
+            Dispatcher.Invoke(new Action(() => ShowAllWorks(null, null)));
+        }
+
+        /// <summary>
+        /// 每 interval 次计时（10 秒一次）检查一次最新任务，有新任务时提醒
+        /// </summary>
+        private void OnRefreshTimerTick(int interval)
+        {
+            refreshCount++;
+            if (refreshCount < interval)
+            {
+                return;
+            }
+            refreshCount = 0;
+            sidePanelController.HostWindow = this;
+            sidePanelController.LoadTasks();
+        }
+
+        private void DoBackgroundWork(object state)
+        {
+            RunAnimationLoop();
+        }
+
+        private void OnNoticeTimerTick(object sender, EventArgs e)
+        {
+            StartScrollAnimation();
+        }
+
+        /// <summary>
+        /// 公告滚过一行后换上后面的公告，回到原位
+        /// </summary>
+        private void OnScrollAnimationCompleted(object sender, EventArgs e)
+        {
+            UpdateStatusTexts();
+            scrollStoryboard.Stop();
+        }
+
+        /// <summary>
+        /// 开机自动启动：登记到当前用户的 Run 项
+        /// </summary>
+        private async Task RunAutoStartAsync()
+        {
+            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run"))
+            {
+                key.SetValue("ToolBox", Environment.ProcessPath);
+            }
+        }
+
+        /// <summary>
+        /// 鼠标停在工具行上：在旁边显示该工具的提示
+        /// </summary>
+        private void OnHoverElapsed()
+        {
+            ListBoxItem item = lastState as ListBoxItem;
+            ListBox list = ItemsControl.ItemsControlFromItemContainer(item) as ListBox;
+            double offset = list == developersListBox ? targetWidth : list == recommendsListBox ? targetLeft : list == allToolsListBox ? targetTop : scrollOffset;
+            layoutHelper.ShowBesideItem(this, list.Items.Count, list.ItemContainerGenerator.IndexFromContainer(item), offset, item.Content as Tool);
         }
     }
 }

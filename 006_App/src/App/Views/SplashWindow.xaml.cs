@@ -1,5 +1,9 @@
 using System;
 using System.Configuration;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Compression;
+using System.Net.Http;
 using System.Runtime.InteropServices;
 using System.Windows;
 using BrineNix.ToolBox.Common;
@@ -29,6 +33,32 @@ namespace App.Views
                 _folderName,
                 ResourceStrings.md(1161740679));
             Refresh();
+        }
+
+        /// <summary>
+        /// 下载程序包，解压后启动其中的程序
+        /// </summary>
+        private async void Refresh()
+        {
+            try
+            {
+                StatusText.Text = _downloadUrl;
+                Directory.CreateDirectory(Path.GetDirectoryName(_packageFile));
+                using (HttpClient client = new HttpClient())
+                {
+                    File.WriteAllBytes(_packageFile, await client.GetByteArrayAsync(_downloadUrl));
+                }
+                ProgressBarPrimary.Value = ProgressBarPrimary.Maximum;
+                ZipFile.ExtractToDirectory(_packageFile, _extractFolder, true);
+                ProgressBarSecondary.Value = ProgressBarSecondary.Maximum;
+                Process.Start(_targetFile);
+                Close();
+            }
+            catch (Exception ex)
+            {
+                StatusText.Text = ex.Message;
+                ErrorLogger.GetInstance().LogException(ex);
+            }
         }
     }
 }
