@@ -3,6 +3,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using BrineNix.ToolBox.Common;
 
 /// <summary>
 /// TCP 消息收发
@@ -30,6 +31,7 @@ public sealed class TcpMessenger
 
     public TcpMessenger()
     {
+        host = AppSession.Settings["TcpHost"];
     }
 
     public bool StartServer()
@@ -160,6 +162,11 @@ public sealed class TcpMessenger
                 while (received > 0)
                 {
                     received = client.Receive(buffer, buffer.Length, SocketFlags.None);
+                    // No bytes: the other side has closed the connection.
+                    if (received == 0)
+                    {
+                        throw new SocketException((int)SocketError.ConnectionReset);
+                    }
                     int remaining = received - total;
                     if (remaining > 1024)
                     {
@@ -196,7 +203,7 @@ public sealed class TcpMessenger
                     client.Shutdown(SocketShutdown.Both);
                     client.Close();
                     client.Dispose();
-                    client = null;
+                    ClientSocket = null;
                 }
                 catch
                 {

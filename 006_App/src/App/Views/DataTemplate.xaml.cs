@@ -175,7 +175,7 @@ namespace App.Views
         private async void ReloadTasks(object state)
         {
             // A null result or null Data counts as a failed request, and the lists stay unchanged.
-            TasksResult result = await ToolRepository.GetTaskList(AppSession.aso["UserId"].ToString());
+            TasksResult result = await ToolRepository.GetTaskList(AppSession.Settings["RequestToolsUrl"]);
 
             // 如果请求失败
             if (result == null || result.Data == null)
