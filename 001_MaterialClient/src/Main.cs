@@ -447,3 +447,54 @@ public sealed class MaterialDetail
         }
     }
 }
+
+/// <summary>
+/// One file of an upload (MaterialDetail.Files), as MaterialFileUploadRequestViewModel.ToModel
+/// fills it.
+/// </summary>
+public class MaterialFileModel
+{
+    public Guid MaterialFileId { get; set; }
+    public string FileName { get; set; }
+    public string FileExt { get; set; }
+    public long FileSize { get; set; }
+    public int FileWidth { get; set; }
+    public int FileHeight { get; set; }
+    public MaterialClient.Models.MaterialFileType FileType { get; set; }
+    public string HashKey { get; set; }
+    public bool IsDefaultCover { get; set; }
+    public string ServerFilePath { get; set; }
+    public string ServerFileName { get; set; }
+    public int SortNo { get; set; }
+}
+
+/// <summary>
+/// The edited name and price of a material, sent by MaterialIO.UpdateMaterialInfo.
+/// </summary>
+public sealed class InfoUpdateRequest
+{
+    public string MaterialName { get; set; }
+    public decimal Price { get; set; }
+    public MaterialClient.Models.PriceCycleType PriceType { get; set; }
+}
+
+/// <summary>
+/// A material's new cover, sent by MaterialIO.UpdateMaterialCover.
+/// </summary>
+public sealed class CoverFile
+{
+}
+
+/// <summary>
+/// Usage report of the client, sent by LogError.UploadUsed.
+/// </summary>
+public sealed class UsedUploadRequest
+{
+}
+
+/// <summary>
+/// The sign-in request of the session (AppSession.GetCurrentSession).
+/// </summary>
+public sealed class LoginRequest
+{
+}

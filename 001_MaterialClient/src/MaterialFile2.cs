@@ -1,6 +1,6 @@
 using System;
 
-public sealed class MaterialFile2 : c {
+public sealed class MaterialFile2 : MaterialFileModel {
     string path { get; set; }
 
     public MaterialFile2() {

@@ -1,4 +1,3 @@
-using MaterialClient.Common;
 using MaterialClient.Models;
 using MaterialClient.Net;
 using SQLite;
@@ -10,6 +9,8 @@ using System.Linq;
 
 namespace MaterialClient.DB
 {
+    using MaterialClient.Common;
+
     /// <summary>
     /// Sqlite数据库
     /// </summary>
@@ -90,7 +91,7 @@ namespace MaterialClient.DB
                         CreateTime = DateTime.Now,
                         IsCustom = false,
                         ModifyTime = DateTime.Now,
-                        Name = "默认分类"
+                        CategoryCnName = "默认分类"
 
                     };
                     categoryList.Add(defaultCategory);
@@ -134,6 +135,8 @@ namespace MaterialClient.DB
                 //组映射表
                 if (!DbExtensions.IsTableExistSqlite(db, "MaterialGroupMapping"))
                     db.CreateTable<MaterialGroupMapping>();
+                if (!DbExtensions.IsTableExistSqlite(db, "ItemInfo"))
+                    db.CreateTable<ItemInfo>();
                 return true;
             }
             catch (Exception ex)
@@ -455,9 +458,9 @@ namespace MaterialClient.DB
             using (var db = getSQLiteConnection())
             {
                 var sql = "select * from Material where MaterialId IN"
-                    + " (select distinct MaterialId from MaterialFavoriteHit where HitsType = 1 and UserId=@1)";
+                    + " (select distinct MaterialId from MaterialFavoriteHit where HitsType = 0 and UserId=@1)";
                 // @1 is bound to Guid.Empty, so only favourites stored under the empty user id are
-                // read. HitsType 1 is selected here, while SaveMaterialRecentlyUsed writes 0.
+                // read. Favourites are HitsType 0; recently used entries are HitsType 2.
                 var args = new List<object> { Guid.Empty };
                 if (Guid.Empty != mainCategoryId)
                 {
@@ -525,10 +528,10 @@ namespace MaterialClient.DB
                 // distinct is needed because the TagMaterial join gives one row per tag of a
                 // material.
                 var sql = @" select distinct m.* from Material as m 
-left join MemberMaterial as mm on mm.MaterialId = m.MaterialId and mm.From = @1
+left join MemberMaterial as mm on mm.MaterialId = m.MaterialId and mm.[From] = @1
 left join MaterialCategory as mc on mc.CategoryId = m.CategoryId
 left join TagMaterial as tm on tm.MaterialId=m.MaterialId
-where mm.From = @2 and mm.IsAttention = 0";
+where mm.[From] = @2 and mm.IsAttention = 0";
                 var args = new List<object> { 2, from };
                 if (Guid.Empty != mainCategoryId)
                 {
@@ -616,8 +619,8 @@ where mm.From = @2 and mm.IsAttention = 0";
         {
             using (var db = getSQLiteConnection())
             {
-                // The favourite is matched by the material's own UserId, not by the current user.
-                var result = db.Execute("DELETE from MaterialFavoriteHit where UserId = @1 and HitsType=@2 and MaterialId = @3", material.UserId,hitsType, material.MaterialId);
+                // Favourites are kept under the empty user id, as MaterialIO saves and LoadFavoriteHit reads them.
+                var result = db.Execute("DELETE from MaterialFavoriteHit where UserId = @1 and HitsType=@2 and MaterialId = @3", Guid.Empty,hitsType, material.MaterialId);
                 return result > 0;
             }
         }
@@ -739,14 +742,14 @@ where mm.From = @2 and mm.IsAttention = 0";
         /// <returns></returns>
         public static bool SaveMaterialRecentlyUsed(Guid materialId, bool isCustom)
         {
-            // Recently used entries are stored as HitsType 0 under the empty user id, next to
+            // Recently used entries are stored as HitsType 2 under the empty user id, next to
             // favourites in the same table.
             MaterialFavoriteHit model = new MaterialFavoriteHit
             {
                 CreateTime = DateTime.Now,
                 UserId = Guid.Empty,
-                Id = Guid.NewGuid(),
-                HitsType = 0,
+                FavoriteId = Guid.NewGuid(),
+                HitsType = 2,
                 MaterialId = materialId
             };
 
@@ -758,7 +761,7 @@ where mm.From = @2 and mm.IsAttention = 0";
 
             List<MaterialFavoriteHit> list;
             ClientOptions result = RecentlyUsed.LoadRecentlyUsed(Guid.Empty, out list, true);
-            if (!result.IsSuccess)
+            if (!result.GetEnabled())
             {
                 return false;
             }
@@ -827,7 +830,7 @@ where mm.From = @2 and mm.IsAttention = 0";
                     // Material and MaterialFile rows.
                     var category = db.Query<MaterialCategory>(sql,material.CategoryId);
                     if (category.Count > 0)
-                        if (!Config.GetShowFreeHomeCategory.Contains(category[0].Name))
+                        if (!Config.GetShowFreeHomeCategory.Contains(category[0].CategoryCnName))
                         {
                             var sql_update = "update ItemInfo set Tag='-1' where ItemID=@1";
                             db.Execute(sql_update, material.ItemId);

@@ -623,7 +623,7 @@ namespace MaterialClient.IO
             ClientOptions result = new ClientOptions(false);
             if (IP_HAVE_NET)
             {
-                result = MaterialService.LoadCategories(ref TagInfos);
+                result = MaterialService.LoadTags(ref TagInfos);
             }
             return result;
         }
@@ -918,7 +918,7 @@ namespace MaterialClient.IO
             // for a later retry.
             if (IP_HAVE_NET)
             {
-                result = MaterialService.ReportViolation(materialId, materialName, remark, violationType, email);
+                result = MaterialService.ReportViolation(materialId, materialName, email, violationType, remark);
             }
             return result;
         }

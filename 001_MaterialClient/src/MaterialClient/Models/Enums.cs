@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using MaterialClient.Common.UserControls;
 using BrineNix.Material.Tools;
 
 namespace MaterialClient.Models

@@ -298,14 +298,72 @@ namespace MaterialClient.Models {
 		/// <summary>
 		/// 下载后重新分类重构时用到：是否已下载
 		/// </summary>
+		[Ignore]
 		[JsonIgnore]
 		public bool DownloadFinish { get; set; }
 
 		/// <summary>
 		/// 下载后重新分类重构时用到：保存素材文件的路径
 		/// </summary>
+		[Ignore]
 		[JsonIgnore]
 		public string SavePath { get; set; }
+
+		/// <summary>
+		/// DownloadFinish as the Material table's column.
+		/// </summary>
+		[JsonIgnore]
+		[SqlIgnore]
+		public bool IsDownloadFinish { get { return DownloadFinish; } set { DownloadFinish = value; } }
+
+		/// <summary>
+		/// SavePath as the Material table's column.
+		/// </summary>
+		[JsonIgnore]
+		[SqlIgnore]
+		public string LastSavePath { get { return SavePath; } set { SavePath = value; } }
+
+		/// <summary>
+		/// 下载完成时清空的下载进度
+		/// </summary>
+		public string LoadFinishJsonObj { get; set; }
+
+		/// <summary>
+		/// 本地排序时间
+		/// </summary>
+		public string IconTime { get; set; }
+
+		/// <summary>
+		/// 创建时间
+		/// </summary>
+		public DateTime CreateTime { get; set; }
+
+		/// <summary>
+		/// 标签名称，以 Config.SplitTagSign 连接
+		/// </summary>
+		public string Tag { get; set; }
+
+		/// <summary>
+		/// 标签Id列表（同步时转换为 Tag）
+		/// </summary>
+		[Ignore]
+		[SqlIgnore]
+		public List<Guid> TagList { get; set; }
+
+		/// <summary>
+		/// 所属用户
+		/// </summary>
+		public Guid UserId { get; set; }
+
+		/// <summary>
+		/// 会员素材排序
+		/// </summary>
+		public int MemberSort { get; set; }
+
+		/// <summary>
+		/// 首页项Id（ItemInfo 表）
+		/// </summary>
+		public Guid ItemId { get; set; }
 
 		/// <summary>
 		///  构造函数

@@ -26,7 +26,14 @@ namespace MaterialClient.Models {
 		/// <summary>
 		/// 父级ID
 		/// </summary>
+		[Ignore]
 		public Guid ParentId { get; set; }
+
+		/// <summary>
+		/// ParentId as the MaterialCategory table's column.
+		/// </summary>
+		[SqlIgnore]
+		public Guid ParentCategory { get { return ParentId; } set { ParentId = value; } }
 
 		/// <summary>
 		/// 中文名称
@@ -57,5 +64,15 @@ namespace MaterialClient.Models {
 		/// 是否前台展示
 		/// </summary>
 		public bool IsDisplay { get; set; }
+
+		/// <summary>
+		/// 创建时间
+		/// </summary>
+		public DateTime CreateTime { get; set; }
+
+		/// <summary>
+		/// 修改时间
+		/// </summary>
+		public DateTime ModifyTime { get; set; }
 	}
 }

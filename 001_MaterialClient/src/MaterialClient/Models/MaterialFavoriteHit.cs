@@ -48,6 +48,11 @@ namespace MaterialClient.Models {
 		public Guid CreateBy { get; set; }
 
 		/// <summary>
+		/// 本地用户（本地库用 Guid.Empty）
+		/// </summary>
+		public Guid UserId { get; set; }
+
+		/// <summary>
 		/// 用户姓名
 		/// </summary>
 		public string CreateByName { get; set; }

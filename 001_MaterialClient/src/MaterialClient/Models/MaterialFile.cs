@@ -79,6 +79,15 @@ namespace MaterialClient.Models {
 		public int SortNo { get; set; }
 
 		/// <summary>
+		/// 本地文件路径：下载文件、大图、动图、原始路径、PPT
+		/// </summary>
+		public string LoadFileName { get; set; }
+		public string BigFileName { get; set; }
+		public string GifFileName { get; set; }
+		public string OriginalPath { get; set; }
+		public string PPTPath { get; set; }
+
+		/// <summary>
 		/// 客户端扩展属性
 		/// 表示客户端更新本文件时，是否需要重新下载
 		/// 为ture重新下载，false不重新下载

@@ -17,7 +17,25 @@ namespace MaterialClient.Models {
 		/// 素材分组序列号
 		/// </summary>
 		[BrineNix.Material.Tools.PrimaryKey]
+		[Ignore]
 		public Guid GroupId { get; set; }
+
+		/// <summary>
+		/// GroupId as the MaterialGroupInfo table's key column.
+		/// </summary>
+		[SQLite.PrimaryKey]
+		[SqlIgnore]
+		public Guid GroupInfoId { get { return GroupId; } set { GroupId = value; } }
+
+		/// <summary>
+		/// 所属会员
+		/// </summary>
+		public Guid MemberId { get; set; }
+
+		/// <summary>
+		/// 所属用户
+		/// </summary>
+		public Guid UserId { get; set; }
 
 		/// <summary>
 		/// 父级分组

@@ -20,6 +20,7 @@ namespace MaterialClient.Models {
 		/// 映射序列号
 		/// </summary>
 		[BrineNix.Material.Tools.PrimaryKey]
+		[SQLite.PrimaryKey]
 		public Guid MappingId { get; set; }
 
 		/// <summary>
@@ -30,7 +31,14 @@ namespace MaterialClient.Models {
 		/// <summary>
 		/// 分组序列号
 		/// </summary>
+		[Ignore]
 		public Guid GroupId { get; set; }
+
+		/// <summary>
+		/// GroupId as the MaterialGroupMapping table's column.
+		/// </summary>
+		[SqlIgnore]
+		public Guid GroupInfoId { get { return GroupId; } set { GroupId = value; } }
 
 		/// <summary>
 		/// 创建人

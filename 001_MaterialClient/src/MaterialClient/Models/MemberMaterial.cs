@@ -70,9 +70,26 @@ namespace MaterialClient.Models
             set { this._UpdateTime = value; }
         }
 
+		[SQLite.Ignore]
 		public MemberMaterialFrom MemberMaterialFrom {
 			get { return _MemberMaterialFrom; }
 			set { _MemberMaterialFrom = value; }
 		}
+
+        /// <summary>
+        /// MemberMaterialFrom as the MemberMaterial table's column.
+        /// </summary>
+        [SqlIgnore]
+        public MemberMaterialFrom From
+        {
+            get { return _MemberMaterialFrom; }
+            set { _MemberMaterialFrom = value; }
+        }
+
+        public bool IsAttention { get; set; }
+
+        public Guid UserId { get; set; }
+
+        public bool IsJoined { get; set; }
 	}
 }

@@ -25,5 +25,7 @@ namespace MaterialClient.Models
         public string CategoryName { get; set; }
 
         public string SavePath { get; set; }
+
+        public System.Guid MaterialId { get; set; }
     }
 }

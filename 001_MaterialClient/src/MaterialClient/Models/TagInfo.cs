@@ -10,6 +10,7 @@ namespace MaterialClient.Models
     /// comparer.
     /// </summary>
     [Table("TagInfo")]
+    [SQLite.Table("Tag")]
     public class TagInfo:IEqualityComparer<TagInfo>
     {
         public TagInfo()
@@ -24,6 +25,17 @@ namespace MaterialClient.Models
         {
             get { return this._TagID; }
             set { this._TagID = value; }
+        }
+
+        /// <summary>
+        /// TagID as text, as the store's SQL reads and writes it.
+        /// </summary>
+        [SQLite.Ignore]
+        [SqlIgnore]
+        public String TagId
+        {
+            get { return this._TagID.ToString(); }
+            set { Guid.TryParse(value, out this._TagID); }
         }
 
         private String _TagName;

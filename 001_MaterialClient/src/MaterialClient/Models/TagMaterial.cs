@@ -26,10 +26,21 @@ namespace MaterialClient.Models
         }
 
         private Guid _TagId;
+        [SQLite.Ignore]
         public Guid TagId
         {
             get { return this._TagId; }
             set { this._TagId = value; }
+        }
+
+        /// <summary>
+        /// TagId as text: the TagMaterial table's column that the store's SQL joins on.
+        /// </summary>
+        [SqlIgnore]
+        public String TagContent
+        {
+            get { return this._TagId.ToString(); }
+            set { Guid.TryParse(value, out this._TagId); }
         }
 
         private Guid _MaterialId;

@@ -1,0 +1,11 @@
+namespace MaterialClient.DB
+{
+    /// <summary>
+    /// The store MaterialIO dispatches to.
+    /// </summary>
+    public enum DataSourceKind
+    {
+        MySql,
+        Sqlite
+    }
+}
