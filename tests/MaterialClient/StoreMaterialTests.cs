@@ -99,10 +99,7 @@ namespace Tests.MaterialStore
         public void SaveMaterialTagThenLoadTheTags()
         {
             Assert.True(CheckSql());
-            var members = new List<MemberMaterial>();
-            var files = new List<MaterialFile>();
-            var material = NewMaterial(Guid.NewGuid(), 1, members, files);
-            Save(new List<Material> { material }, members, files);
+            var material = SavedMaterial();
             TagInfo tag = null;
 
             Assert.True(MaterialIO.SaveMaterialTag(material, "Red,,Green", ref tag));
@@ -123,10 +120,7 @@ namespace Tests.MaterialStore
         public void DownloadFinishedAndSavePathFlags()
         {
             Assert.True(CheckSql());
-            var members = new List<MemberMaterial>();
-            var files = new List<MaterialFile>();
-            var material = NewMaterial(Guid.NewGuid(), 1, members, files);
-            Save(new List<Material> { material }, members, files);
+            var material = SavedMaterial();
             var failed = new List<Material>();
 
             MaterialIO.LoadDownloadFailMaterial(ref failed);
@@ -148,10 +142,7 @@ namespace Tests.MaterialStore
         public void LoadMemberMaterial()
         {
             Assert.True(CheckSql());
-            var members = new List<MemberMaterial>();
-            var files = new List<MaterialFile>();
-            var material = NewMaterial(Guid.NewGuid(), 1, members, files);
-            Save(new List<Material> { material }, members, files);
+            var material = SavedMaterial();
             MemberMaterial member = null;
 
             Assert.True(MaterialIO.LoadMemberMaterial(material.MaterialId, ref member).GetEnabled());

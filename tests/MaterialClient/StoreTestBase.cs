@@ -34,7 +34,7 @@ namespace Tests.MaterialStore
         }
 
         /// <summary>
-        /// A purchased material with one file in its download folder, as LoadAllData_New hands
+        /// A purchased material with one file row, as LoadAllData_New hands
         /// them to SaveData_New.
         /// </summary>
         protected static Material NewMaterial(Guid categoryId, int memberSort, List<MemberMaterial> members, List<MaterialFile> files)
@@ -51,6 +51,16 @@ namespace Tests.MaterialStore
             totalCount = 0;
             Assert.True(MaterialIO.LoadMaterial(MemberMaterialFrom.Purchased, mainCategoryId, Guid.Empty, tag, startIndex, num, ref totalCount, ref list).GetEnabled());
             return list;
+        }
+
+        /// <summary>A material synced alone, with its member and file rows.</summary>
+        protected static Material SavedMaterial()
+        {
+            var members = new List<MemberMaterial>();
+            var files = new List<MaterialFile>();
+            var material = NewMaterial(Guid.NewGuid(), 1, members, files);
+            Save(new List<Material> { material }, members, files);
+            return material;
         }
 
         /// <summary>Saves the materials with their member and file rows as one sync batch.</summary>

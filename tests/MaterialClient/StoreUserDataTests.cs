@@ -14,15 +14,6 @@ namespace Tests.MaterialStore
     [Collection("Store")]
     public class StoreUserDataTests : StoreTestBase
     {
-        private Material SavedMaterial()
-        {
-            var members = new List<MemberMaterial>();
-            var files = new List<MaterialFile>();
-            var material = NewMaterial(Guid.NewGuid(), 1, members, files);
-            Save(new List<Material> { material }, members, files);
-            return material;
-        }
-
         /// <summary>
         /// Custom and fixed categories load apart; with IsFixedCategory a sync keeps only the
         /// fixed ones.

@@ -17,35 +17,23 @@ namespace MaterialClient.Common
     /// Local tables that MaterialSqliteDB.CheckSql creates and nothing here reads yet: each holds
     /// its key, and SaveSetting the column CheckSql adds to older stores.
     /// </summary>
-    public class ReplaceRule
+    public abstract class LocalTable
     {
         [PrimaryKey]
         public Guid Id { get; set; }
     }
 
-    public class SearchRecord
-    {
-        [PrimaryKey]
-        public Guid Id { get; set; }
-    }
+    public class ReplaceRule : LocalTable { }
 
-    public class SaveSetting
+    public class SearchRecord : LocalTable { }
+
+    public class DefaultIconInfo : LocalTable { }
+
+    public class DefaultFrameInfo : LocalTable { }
+
+    public class SaveSetting : LocalTable
     {
-        [PrimaryKey]
-        public Guid Id { get; set; }
         public bool CheckClearCacheOnRun { get; set; }
-    }
-
-    public class DefaultIconInfo
-    {
-        [PrimaryKey]
-        public Guid Id { get; set; }
-    }
-
-    public class DefaultFrameInfo
-    {
-        [PrimaryKey]
-        public Guid Id { get; set; }
     }
 
     /// <summary>

@@ -133,12 +133,31 @@ namespace MaterialClient.DB
             Execute(string.Format("replace into `{0}` ({1}) values ({2})", map.TableName, names, values), args.ToArray());
         }
 
-        private static void ReplaceAll<T>(IList<T> items)
+        private static void ReplaceAll(System.Collections.IEnumerable items)
         {
             if (items == null)
                 return;
             foreach (var item in items)
                 Replace(item);
+        }
+
+        /// <summary>
+        /// Writes the lists one after another. If one throws, the lists written stay, the error is
+        /// logged under logName and false is returned.
+        /// </summary>
+        private static bool ReplaceAll(string logName, params System.Collections.IEnumerable[] lists)
+        {
+            try
+            {
+                foreach (var list in lists)
+                    ReplaceAll(list);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Log.Instance(logName).WriteError(ex);
+                return false;
+            }
         }
 
         private static HashSet<string> ColumnNames(string table)
@@ -511,20 +530,7 @@ namespace MaterialClient.DB
                 return true;
             foreach (var item in materialList.Where(m => m.TagList != null))
                 item.Tag = TagText(item.TagList, (i, name) => Config.SplitTagSign + name);
-            try
-            {
-                ReplaceAll(materialList);
-                ReplaceAll(memberMaterialList);
-                ReplaceAll(fileList);
-                ReplaceAll(tagList);
-                ReplaceAll(TagInfos);
-            }
-            catch (Exception ex)
-            {
-                Log.Instance("SaveData_All").WriteError(ex);
-                return false;
-            }
-            return true;
+            return ReplaceAll("SaveData_All", materialList, memberMaterialList, fileList, tagList, TagInfos);
         }
 
         /// <summary>
@@ -536,19 +542,7 @@ namespace MaterialClient.DB
                 return false;
             foreach (var item in materialList.Where(m => m.TagList != null))
                 item.Tag = TagText(item.TagList, (i, name) => string.Format(i == 0 ? "\"{0}\"" : ",\"{0}\"", name));
-            try
-            {
-                ReplaceAll(memberMaterialList);
-                ReplaceAll(materialList);
-                ReplaceAll(fileList);
-                ReplaceAll(tagList);
-            }
-            catch (Exception ex)
-            {
-                Log.Instance("P-SaveData").WriteError(ex);
-                return false;
-            }
-            return true;
+            return ReplaceAll("P-SaveData", memberMaterialList, materialList, fileList, tagList);
         }
         #endregion
 

@@ -619,7 +619,8 @@ where mm.[From] = @2 and mm.IsAttention = 0";
         {
             using (var db = getSQLiteConnection())
             {
-                // Favourites are kept under the empty user id, as MaterialIO saves and LoadFavoriteHit reads them.
+                // Favourites are kept under the empty user id, as MaterialIO saves them and
+                // LoadFavoriteHit reads them.
                 var result = db.Execute("DELETE from MaterialFavoriteHit where UserId = @1 and HitsType=@2 and MaterialId = @3", Guid.Empty,hitsType, material.MaterialId);
                 return result > 0;
             }
