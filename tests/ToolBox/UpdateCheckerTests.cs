@@ -38,7 +38,7 @@ namespace Tests.ToolBox
                     context.Response.Close();
                 }
             });
-            AppSession.Public_UpdateCodeDic["PublicAddr1"] = Address(port);
+            BrineNix.ToolBox.Common.AppSession.Public_UpdateCodeDic["PublicAddr1"] = Address(port);
             string updater = Environment.CurrentDirectory + @"\UpdateVersion.exe";
             try
             {
@@ -66,7 +66,7 @@ namespace Tests.ToolBox
         [Fact]
         public async Task AnUnreachableServerFailsTheCheck()
         {
-            AppSession.Public_UpdateCodeDic["PublicAddr1"] = Address(ToolServerFixture.FreePort());
+            BrineNix.ToolBox.Common.AppSession.Public_UpdateCodeDic["PublicAddr1"] = Address(ToolServerFixture.FreePort());
             await Assert.ThrowsAsync<HttpRequestException>(() => UpdateChecker2.CheckForUpdateAsync(string.Empty));
         }
     }
