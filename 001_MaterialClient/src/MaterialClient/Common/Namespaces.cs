@@ -6,7 +6,6 @@ namespace MaterialClient.Common.Api.Models { }
 namespace MaterialClient.Common.Configuration { }
 namespace MaterialClient.Common.Extention { }
 namespace MaterialClient.Common.Providers { }
-namespace MaterialClient.Common.Providers.Service { }
 namespace MaterialClient.Common.TableSync { }
 namespace MaterialClient.Common.UserControls { }
 namespace MaterialClient.Common.Utility { }

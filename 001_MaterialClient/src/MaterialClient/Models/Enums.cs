@@ -47,7 +47,12 @@ namespace MaterialClient.Models
         /// <summary>
         /// A new kind needs the next unused power of two (64) so its bit overlaps no other kind.
         /// </summary>
-        BIP=32
+        BIP=32,
+
+        /// <summary>
+        /// A category node that holds material categories of its own.
+        /// </summary>
+        MaterialCategory = 64
     }
 
     /// <summary>

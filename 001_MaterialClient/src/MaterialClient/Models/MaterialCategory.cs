@@ -41,6 +41,13 @@ namespace MaterialClient.Models {
 		public string CategoryCnName { get; set; }
 
 		/// <summary>
+		/// 名称（CategoryCnName，由视图模型写入）
+		/// </summary>
+		[Ignore]
+		[SqlIgnore]
+		public string CategoryName { get; set; }
+
+		/// <summary>
 		/// 英文名称
 		/// </summary>
 		public string CategoryEnName { get; set; }
@@ -74,5 +81,12 @@ namespace MaterialClient.Models {
 		/// 修改时间
 		/// </summary>
 		public DateTime ModifyTime { get; set; }
+
+		/// <summary>
+		/// A copy of every field of category.
+		/// </summary>
+		public static MaterialCategory Copy(MaterialCategory category) {
+			return (MaterialCategory)category.MemberwiseClone();
+		}
 	}
 }

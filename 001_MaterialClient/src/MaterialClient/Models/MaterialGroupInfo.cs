@@ -1,6 +1,7 @@
 using SQLite;
 using BrineNix.Material.Tools;
 using System;
+using System.Collections.Generic;
 
 namespace MaterialClient.Models {
 	/// <summary>
@@ -41,6 +42,20 @@ namespace MaterialClient.Models {
 		/// 父级分组
 		/// </summary>
 		public Guid ParentId { get; set; }
+
+		/// <summary>
+		/// 子分组
+		/// </summary>
+		[Ignore]
+		[SqlIgnore]
+		public List<MaterialGroupInfo> Childrens { get; set; }
+
+		/// <summary>
+		/// 是否展开
+		/// </summary>
+		[Ignore]
+		[SqlIgnore]
+		public bool IsExpanded { get; set; }
 
 		/// <summary>
 		///	分组名称

@@ -201,7 +201,7 @@ namespace MaterialClient.ViewModels
             }
             catch (Exception ex)
             {
-                ILog log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
+                log4net.ILog log = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
                 log.Error("加载分类数据失败", ex);
                 // Invoke is used rather than BeginInvoke, so the calling worker thread waits until
                 // the message box call returns.

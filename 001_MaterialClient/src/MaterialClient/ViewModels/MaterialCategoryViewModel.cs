@@ -183,7 +183,12 @@ namespace MaterialClient.ViewModels
         /// <param name="e"></param>
         public void MainCategory_Click(object sender, RoutedEventArgs e)
         {
-
+            foreach (MaterialCategoryViewModel category in manager.MaterialCategorys)
+            {
+                category.IsButtonSelected = category == this;
+            }
+            manager.SmallMaterialCategorys = Children;
+            manager.HomeVM.MaterialSelectorVM.ChangeCategory(CategoryId, Guid.Empty);
         }
         /// <summary>
         /// 二级分类点击事件
@@ -192,6 +197,11 @@ namespace MaterialClient.ViewModels
         /// <param name="e"></param>
         public void SmallCategory_Click(object sender, RoutedEventArgs e)
         {
+            foreach (MaterialCategoryViewModel category in manager.SmallMaterialCategorys)
+            {
+                category.IsButtonSelected = category == this;
+            }
+            manager.HomeVM.MaterialSelectorVM.ChangeCategory(ParentId, CategoryId);
         }
         /// <summary>
         /// 编辑分类点击事件
@@ -200,6 +210,14 @@ namespace MaterialClient.ViewModels
         /// <param name="e"></param>
         public void CategoryMore_Click(object sender, RoutedEventArgs e)
         {
+            // Opens this category's secondary bar, in the selected colours; a second click closes it.
+            bool open = !IsMoreSelected;
+            foreach (MaterialCategoryViewModel category in manager.MaterialCategorys)
+            {
+                category.IsMoreSelected = open && category == this;
+            }
+            manager.SmallMaterialCategorys = open ? Children : manager.RootMaterialCategorys;
+            manager.SmallCategoryViewBackground = open ? backgroundColor : null;
         }
 
         public static MaterialCategoryViewModel FromModel(MaterialCategory category, MaterialCategoryManagerViewModel mcmvm)

@@ -1,3 +1,4 @@
+using MaterialClient.IO;
 using MaterialClient.Models;
 using MaterialClient.ModelsPM.Clinet;
 using MaterialClient.Net;
@@ -8,6 +9,7 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Windows;
 using Caliburn.Micro;
+using MaterialClient.Views;
 
 namespace MaterialClient.ViewModels
 {
@@ -99,6 +101,74 @@ namespace MaterialClient.ViewModels
         /// </summary>
         public void Init()
         {
+            // The default group (GroupId Guid.Empty) holds the stored groups and stays open.
+            MaterialGroupViewModel root = new MaterialGroupViewModel(this) { GroupName = "默认分组", IsExpanded = true };
+            InitGroupsByLocation(root, LoadGroups());
+            MaterialGroupVMs = new System.Collections.ObjectModel.ObservableCollection<MaterialGroupViewModel> { root };
+        }
+
+        /// <summary>
+        /// The stored groups, each with its child groups in Childrens.
+        /// </summary>
+        private static List<MaterialGroupInfo> LoadGroups()
+        {
+            List<MaterialGroupInfo> groups = new List<MaterialGroupInfo>();
+            MaterialIO.LoadGroup(ref groups);
+            foreach (var group in groups)
+            {
+                group.Childrens = groups.FindAll(g => g.ParentId == group.GroupId);
+            }
+            return groups;
+        }
+
+        /// <summary>
+        /// Rebuilds the groups under the default group from the store.
+        /// </summary>
+        private void RefreshGroups()
+        {
+            SelectedGroup = null;
+            MaterialGroupVMs[0].Children.Clear();
+            RefreshGroupsByLocation(LoadGroups(), MaterialGroupVMs[0].Children, Guid.Empty);
+        }
+
+        /// <summary>
+        /// 新建分组：在 parent 下新建一个属于当前用户的分组
+        /// </summary>
+        public void AddGroup(MaterialGroupViewModel parent)
+        {
+            UserInfo user = AppSession.GetCurrentUser();
+            MaterialGroupInfo group = new MaterialGroupInfo
+            {
+                ParentId = parent.GroupId,
+                GroupName = "新建分组",
+                MemberId = user.Id,
+                UserId = user.Id,
+                CreateBy = user.Id,
+                CreateByName = user.Name,
+                CreateTime = DateTime.Now
+            };
+            if (MaterialIO.SaveGroup(group))
+            {
+                RefreshGroups();
+            }
+        }
+
+        /// <summary>
+        /// 保存分组的修改（名称）
+        /// </summary>
+        public void UpdateGroup(MaterialGroupViewModel group)
+        {
+            UserInfo user = AppSession.GetCurrentUser();
+            group.UpdateBy = user.Id;
+            group.UpdateByName = user.Name;
+            group.UpdateTime = DateTime.Now;
+            MaterialGroupInfo model = group.ToModel();
+            model.MemberId = user.Id;
+            model.UserId = user.Id;
+            if (MaterialIO.SaveGroup(model))
+            {
+                RefreshGroups();
+            }
         }
 
         /// <summary>
@@ -107,6 +177,10 @@ namespace MaterialClient.ViewModels
         /// <param name="group"></param>
         public void DeleteGroup(MaterialGroupViewModel group)
         {
+            if (MaterialIO.DeleteGroup(group.ToModel()))
+            {
+                RefreshGroups();
+            }
         }
         /// <summary>
         /// 刷新素材分组集合
@@ -114,7 +188,7 @@ namespace MaterialClient.ViewModels
         /// <param name="groups"></param>
         /// <param name="vms"></param>
         /// <param name="parenrId"></param>
-        private void RefreshGroupsByLocation(List<MaterialGroupInfo> groups, System.Collections.ObjectModel.ObservableCollection<MaterialGroupViewModel> vms, Guid parenrId)
+        private void RefreshGroupsByLocation(List<MaterialGroupInfo> groups, System.Collections.IList vms, Guid parenrId)
         {
             // A null or empty list ends the recursion at leaf groups.
             if (groups == null || groups.Count == 0)
@@ -123,11 +197,11 @@ namespace MaterialClient.ViewModels
             }
             foreach (var group in groups)
             {
-                // Only groups whose ParenrId matches the requested parent are placed at this
+                // Only groups whose ParentId matches the requested parent are placed at this
                 // level. Each match then recurses into its own Childrens, using its GroupId as the
-                // new parent. Example: for parent A, a group B with ParenrId A is added, then
+                // new parent. Example: for parent A, a group B with ParentId A is added, then
                 // B.Childrens is scanned for parent B.
-                if (group.ParenrId == parenrId)
+                if (group.ParentId == parenrId)
                 {
                     MaterialGroupViewModel temp = MaterialGroupViewModel.FromModel(group, this);
                     vms.Add(temp);
@@ -152,7 +226,7 @@ namespace MaterialClient.ViewModels
             }
             foreach (MaterialGroupInfo info in p)
             {
-                if (info.ParenrId == g.GroupId)
+                if (info.ParentId == g.GroupId)
                 {
                     MaterialGroupViewModel temp = MaterialGroupViewModel.FromModel(info, this);
                     // This also marks the source MaterialGroupInfo as expanded, so the passed list
@@ -340,7 +414,12 @@ namespace MaterialClient.ViewModels
 
         public void OnGroupMouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-
+            materialGroupMVM.SelectedGroup = this;
+            // A double click puts the manager's material into this group.
+            if (e.ClickCount == 2)
+            {
+                ViewModelBinder.MouseDoubleClickChangeMaterialGroup(materialGroupMVM.materialVm, materialGroupMVM);
+            }
         }
         /// <summary>
         /// 素材分组文件夹元素鼠标移动事件，实现拖动修改文件夹属性
@@ -357,6 +436,13 @@ namespace MaterialClient.ViewModels
         /// <param name="e"></param>
         public void OnGroupDrop(object sender, System.Windows.DragEventArgs e)
         {
+            // The material view model is what a material's main file drags (MaterialMainFileViewModel).
+            MaterialViewModel material = e.Data.GetData(typeof(MaterialViewModel)) as MaterialViewModel;
+            if (material != null)
+            {
+                materialGroupMVM.SelectedGroup = this;
+                ViewModelBinder.MouseDoubleClickChangeMaterialGroup(material, materialGroupMVM);
+            }
         }
 
         /// <summary>
@@ -366,6 +452,7 @@ namespace MaterialClient.ViewModels
         /// <param name="e"></param>
         public void AddGroup_Click(object sender, RoutedEventArgs e)
         {
+            this.materialGroupMVM.AddGroup(this);
         }
 
         /// <summary>
@@ -375,6 +462,7 @@ namespace MaterialClient.ViewModels
         /// <param name="e"></param>
         public void UpdateGroup_Click(object sender, RoutedEventArgs e)
         {
+            this.materialGroupMVM.UpdateGroup(this);
         }
 
         /// <summary>
@@ -401,8 +489,7 @@ namespace MaterialClient.ViewModels
             // callers fill children recursively.
             MaterialGroupViewModel result = new MaterialGroupViewModel(mcmvm);
             result.GroupId = group.GroupId;
-            // The server model's ParenrId maps to ParentId here, and back again in ToModel.
-            result.ParentId = group.ParenrId;
+                        result.ParentId = group.ParentId;
             result.GroupName = group.GroupName;
             result.SortNo = group.SortNo;
             result.CreateBy = group.CreateBy;
@@ -423,7 +510,7 @@ namespace MaterialClient.ViewModels
             // group only.
             MaterialGroupInfo result = new MaterialGroupInfo();
             result.GroupId = this.GroupId;
-            result.ParenrId = this.ParentId;
+            result.ParentId = this.ParentId;
             result.GroupName = this.GroupName;
             result.SortNo = this.SortNo;
             result.CreateBy = this.CreateBy;

@@ -62,6 +62,11 @@ namespace MaterialClient.ViewModels
         /// <param name="e"></param>
         public void OnMaterialMailFileMouseMove(object sender, MouseEventArgs e)
         {
+            // Drags the material, which a group of the group tree takes in (MaterialGroupViewModel.OnGroupDrop).
+            if (e.LeftButton == MouseButtonState.Pressed)
+            {
+                DragDrop.DoDragDrop((System.Windows.DependencyObject)sender, vm, DragDropEffects.Move);
+            }
         }
         void Source_GiveFeedback(object sender, System.Windows.GiveFeedbackEventArgs e)
         {

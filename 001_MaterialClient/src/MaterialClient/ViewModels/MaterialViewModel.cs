@@ -592,7 +592,7 @@ namespace MaterialClient.ViewModels
         {
             materialSelectorViewModel.homeVM.StatusBarVM.DeleteDownload(MaterialId);
             bool deleteLocal = false;
-            if (MaterialIO.DeleteMaterial(materialModel.MaterialId, out deleteLocal))
+            if (MaterialIO.DeleteMaterial(materialModel.MaterialId, ref deleteLocal))
             {
                 // The refresh is queued on the UI dispatcher and not awaited, so the local file
                 // deletion below runs before or alongside it.
@@ -790,11 +790,11 @@ namespace MaterialClient.ViewModels
         {
             var context = new TagLoadContext();
             context.Owner = this;
-            context.Tags = null;
+            context.Tags = new List<TagInfo>();
 
-            // Tags are filled through the out field. On failure nothing is queued and the current
+            // Tags are filled through the ref field. On failure nothing is queued and the current
             // tags stay as they are.
-            if (!MaterialIO.LoadMaterialTag(MaterialId, out context.Tags))
+            if (!MaterialIO.LoadMaterialTag(MaterialId, ref context.Tags))
             {
                 return;
             }
