@@ -2,6 +2,7 @@
 // its pixels on as a System.Drawing bitmap (Image), which stays valid until Dispose. Only the
 // members the client calls.
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
@@ -10,6 +11,16 @@ namespace Paloma
 {
     public class TargaImage : IDisposable
     {
+        /// <summary>The bitmap formats that lay out Pfim's pixel formats the same way.</summary>
+        static readonly Dictionary<Pfim.ImageFormat, PixelFormat> Formats = new Dictionary<Pfim.ImageFormat, PixelFormat>
+        {
+            { Pfim.ImageFormat.Rgba32, PixelFormat.Format32bppArgb },
+            { Pfim.ImageFormat.Rgb24, PixelFormat.Format24bppRgb },
+            { Pfim.ImageFormat.R5g5b5, PixelFormat.Format16bppRgb555 },
+            { Pfim.ImageFormat.R5g6b5, PixelFormat.Format16bppRgb565 },
+            { Pfim.ImageFormat.R5g5b5a1, PixelFormat.Format16bppArgb1555 }
+        };
+
         readonly Pfim.IImage targa;
         GCHandle pixels;
 
@@ -17,26 +28,10 @@ namespace Paloma
         {
             targa = Pfim.Pfim.FromFile(fileName);
             PixelFormat format;
-            switch (targa.Format)
+            if (!Formats.TryGetValue(targa.Format, out format))
             {
-                case Pfim.ImageFormat.Rgba32:
-                    format = PixelFormat.Format32bppArgb;
-                    break;
-                case Pfim.ImageFormat.Rgb24:
-                    format = PixelFormat.Format24bppRgb;
-                    break;
-                case Pfim.ImageFormat.R5g5b5:
-                    format = PixelFormat.Format16bppRgb555;
-                    break;
-                case Pfim.ImageFormat.R5g6b5:
-                    format = PixelFormat.Format16bppRgb565;
-                    break;
-                case Pfim.ImageFormat.R5g5b5a1:
-                    format = PixelFormat.Format16bppArgb1555;
-                    break;
-                default:
-                    targa.Dispose();
-                    throw new NotSupportedException(fileName + ": " + targa.Format);
+                targa.Dispose();
+                throw new NotSupportedException(fileName + ": " + targa.Format);
             }
             pixels = GCHandle.Alloc(targa.Data, GCHandleType.Pinned);
             Image = new Bitmap(targa.Width, targa.Height, targa.Stride, format, pixels.AddrOfPinnedObject());

@@ -489,7 +489,7 @@ namespace MaterialClient.ViewModels
             // callers fill children recursively.
             MaterialGroupViewModel result = new MaterialGroupViewModel(mcmvm);
             result.GroupId = group.GroupId;
-                        result.ParentId = group.ParentId;
+            result.ParentId = group.ParentId;
             result.GroupName = group.GroupName;
             result.SortNo = group.SortNo;
             result.CreateBy = group.CreateBy;
