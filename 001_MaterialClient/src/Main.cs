@@ -493,8 +493,24 @@ public sealed class UsedUploadRequest
 }
 
 /// <summary>
-/// The sign-in request of the session (AppSession.GetCurrentSession).
+/// The sign-in request of the session (AppSession.GetCurrentSession): empty at start, or the JSON
+/// that the login program hands over as the start argument.
 /// </summary>
 public sealed class LoginRequest
 {
+    public LoginRequest()
+    {
+    }
+
+    public string UserName { get; set; }
+
+    public string Password { get; set; }
+
+    /// <summary>True once the sign-in has come from the login program (AppLauncher).</summary>
+    public bool AutoLoginByExternal { get; private set; }
+
+    public void SetAutoLoginByExternal(bool value)
+    {
+        AutoLoginByExternal = value;
+    }
 }

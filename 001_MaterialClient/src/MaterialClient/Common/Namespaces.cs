@@ -3,7 +3,6 @@ namespace BrineNix.Common.WpfConverter { }
 namespace BrineNix.Material.Common.Help { }
 namespace MaterialClient.Common.Api { }
 namespace MaterialClient.Common.Api.Models { }
-namespace MaterialClient.Common.Configuration { }
 namespace MaterialClient.Common.Extention { }
 namespace MaterialClient.Common.Providers { }
 namespace MaterialClient.Common.Providers.Service { }

@@ -3,6 +3,9 @@ using MaterialClient.Models;
 using System;
 using System.Net.NetworkInformation;
 
+// The client's loggers write as log4net.config beside the program says.
+[assembly: log4net.Config.XmlConfigurator(ConfigFile = "log4net.config")]
+
 namespace MaterialClient.Log
 {
     /// <summary>

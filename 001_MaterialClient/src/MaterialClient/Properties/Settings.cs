@@ -3,8 +3,8 @@ using System.Configuration;
 namespace MaterialClient.Properties
 {
     /// <summary>
-    /// The client's user settings that AppSession reads and writes. Addresses default to this
-    /// machine.
+    /// The client's user settings that AppSession and the sign-in read and write. Addresses default
+    /// to this machine.
     /// </summary>
     internal sealed partial class Settings : ApplicationSettingsBase
     {
@@ -93,6 +93,63 @@ namespace MaterialClient.Properties
         {
             get { return (int)this["ProxyServerPort"]; }
             set { this["ProxyServerPort"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("False")]
+        public bool IsOffLine
+        {
+            get { return (bool)this["IsOffLine"]; }
+            set { this["IsOffLine"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("False")]
+        public bool IsAutoLogin
+        {
+            get { return (bool)this["IsAutoLogin"]; }
+            set { this["IsAutoLogin"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("False")]
+        public bool NextAutoLogin
+        {
+            get { return (bool)this["NextAutoLogin"]; }
+            set { this["NextAutoLogin"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("00000000-0000-0000-0000-000000000000")]
+        public System.Guid UserId
+        {
+            get { return (System.Guid)this["UserId"]; }
+            set { this["UserId"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("")]
+        public string UserName
+        {
+            get { return (string)this["UserName"]; }
+            set { this["UserName"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("False")]
+        public bool RememberPW
+        {
+            get { return (bool)this["RememberPW"]; }
+            set { this["RememberPW"] = value; }
+        }
+
+        /// <summary>The remembered password, encrypted with EncryptionUtils under the user name.</summary>
+        [UserScopedSetting]
+        [DefaultSettingValue("")]
+        public string EncryptPW
+        {
+            get { return (string)this["EncryptPW"]; }
+            set { this["EncryptPW"] = value; }
         }
     }
 }

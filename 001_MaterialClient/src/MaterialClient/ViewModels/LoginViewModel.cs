@@ -262,7 +262,49 @@ namespace MaterialClient.ViewModels {
         /// </summary>
         public void Login_Click()
         {
-          
+            if (string.IsNullOrEmpty(UserName) || string.IsNullOrEmpty(UserPW))
+            {
+                ErrorText = string.IsNullOrEmpty(UserName) ? "请输入用户名" : "请输入密码";
+                ErrorShow = true;
+                IsEnabled = true;
+                return;
+            }
+            // The form stays disabled while the server answers; Canle_Click meanwhile drops the
+            // answer.
+            IsEnabled = false;
+            isCanle = false;
+            string name = UserName;
+            string password = UserPW;
+            Task.Factory.StartNew(() =>
+            {
+                UserInfo user = null;
+                ClientOptions result = IO.MaterialIO.Login(name, password, ref user);
+                App.Current.Dispatcher.Invoke(new Action(() =>
+                {
+                    IsEnabled = true;
+                    if (isCanle)
+                    {
+                        return;
+                    }
+                    if (!result.GetEnabled())
+                    {
+                        ErrorText = result.GetEndpoint();
+                        ErrorShow = true;
+                        return;
+                    }
+                    User = user;
+                    AppSession.SetCurrentUser(user);
+                    // The remembered password is kept encrypted under the user name, as InitialLogin
+                    // reads it back.
+                    Properties.Settings.Default.UserId = user.Id;
+                    Properties.Settings.Default.UserName = name;
+                    Properties.Settings.Default.RememberPW = RememberPW;
+                    Properties.Settings.Default.IsAutoLogin = AutoLogin;
+                    Properties.Settings.Default.EncryptPW = RememberPW ? new EncryptionUtils().EncryptString(password, name) : string.Empty;
+                    Properties.Settings.Default.Save();
+                    IsClose = true;
+                }));
+            });
         }
 
         /// <summary>

@@ -32,7 +32,7 @@ namespace MaterialClient.ViewModels
 
         public MaterialClient.Models.UserInfo User;
 
-        public CloseStatus CloseStatus;
+        public SettingCloseStatus CloseStatus;
 
         /// <summary>
         /// Acts as the stop flag for background work: the save and test routines continue only
@@ -277,21 +277,22 @@ namespace MaterialClient.ViewModels
             // Pwd is not checked, so an empty password is passed through to the test.
             if (string.IsNullOrWhiteSpace(Server))
             {
-                new UserMessageBox().Show("未设置数据库服务器!", ButtonLayout.Tip, "");
+                UserMessageBox.Show("未设置数据库服务器!", ButtonLayout.Tip, "");
                 return;
             }
             if (string.IsNullOrWhiteSpace(UserId))
             {
-                new UserMessageBox().Show("未设置数据库用户名!", ButtonLayout.Tip, "");
+                UserMessageBox.Show("未设置数据库用户名!", ButtonLayout.Tip, "");
                 return;
             }
             if (string.IsNullOrWhiteSpace(Database))
             {
-                new UserMessageBox().Show("未设置数据库!", ButtonLayout.Tip, "");
+                UserMessageBox.Show("未设置数据库!", ButtonLayout.Tip, "");
                 return;
             }
             // The database round trip runs on a pool thread, and TestSql posts its result back
             // through the dispatcher.
+            IsEnabled = false;
             new Task(TestSql).Start();
         }
 
@@ -335,22 +336,35 @@ namespace MaterialClient.ViewModels
                 }
             }
         }
+
+        /// <summary>
+        /// The last folder of a save path with its separator, kept under a newly picked folder:
+        /// "E:\Share\客户端文件\" gives "\客户端文件"; a path not set gives "".
+        /// </summary>
+        private static string IsSetAllName(string path)
+        {
+            if (string.IsNullOrWhiteSpace(path))
+            {
+                return string.Empty;
+            }
+            return Path.DirectorySeparatorChar + Path.GetFileName(path.TrimEnd(Path.DirectorySeparatorChar));
+        }
+
         public void Close_Click()
         {
-            // SelectedTab.LocalPath starts as an empty string in ShareSettingViewModel, so it must
-            // be assigned before this point.
-            DirectoryInfo fdir = new DirectoryInfo(SelectedTab.LocalPath);
+            // The general save path, which a picked folder may have given a subfolder not made yet.
+            DirectoryInfo fdir = new DirectoryInfo(GeneralShareVm.SavePath);
             if (!fdir.Exists)
             {
-                Directory.CreateDirectory(SelectedTab.LocalPath);
+                Directory.CreateDirectory(GeneralShareVm.SavePath);
             }
             // Setting_Closing persists settings only when this is sure.
-            CloseStatus = CloseStatus.sure;
+            CloseStatus = SettingCloseStatus.sure;
         }
 
         public void Cancle_Click()
         {
-            CloseStatus = CloseStatus.cancel;
+            CloseStatus = SettingCloseStatus.cancel;
         }
 
         public void General_Click()
@@ -378,7 +392,7 @@ namespace MaterialClient.ViewModels
         /// </summary>
         public void Setting_Closing()
         {
-            if (CloseStatus == CloseStatus.sure)
+            if (CloseStatus == SettingCloseStatus.sure)
             {
                 // Each entry is "path|categoryId", general entry first. Example:
                 // "D:\Share|00000000-0000-0000-0000-000000000000".
@@ -404,14 +418,14 @@ namespace MaterialClient.ViewModels
                 Settings.Default.Reload();
                 // The saved paths are reloaded from the database only when CreateTable reports
                 // success.
-                if (MaterialIO.CreateTable(Server, Database, UserId, Pwd))
+                if (MaterialIO.CreateTable(Server, Database, UserId, Pwd).GetEnabled())
                 {
                     MaterialIO.UpdateTable(Server, Database, UserId, Pwd);
                     LoadAuthority();
                 }
                 System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                 {
-                    new UserMessageBox().Show("设置已保存!", ButtonLayout.Tip, "");
+                    UserMessageBox.Show("设置已保存!", ButtonLayout.Tip, "");
                 }));
             }
         }
@@ -520,7 +534,7 @@ namespace MaterialClient.ViewModels
         private void TestSql()
         {
             // CreateTable's result is used as the connection-test outcome.
-            var valid = MaterialIO.CreateTable(Server, Database, UserId, Pwd);
+            var valid = MaterialIO.CreateTable(Server, Database, UserId, Pwd).GetEnabled();
             // Past this point the test only proceeds while IsEnabled is false; otherwise it
             // returns after CreateTable without showing any message.
             if (IsEnabled)
@@ -534,13 +548,14 @@ namespace MaterialClient.ViewModels
             }
             System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
+                IsEnabled = true;
                 if (valid)
                 {
-                    new UserMessageBox().Show("连接成功!", ButtonLayout.Tip, "");
+                    UserMessageBox.Show("连接成功!", ButtonLayout.Tip, "");
                 }
                 else
                 {
-                    new UserMessageBox().Show("连接失败!", ButtonLayout.Tip, "");
+                    UserMessageBox.Show("连接失败!", ButtonLayout.Tip, "");
                 }
             }));
         }
@@ -611,8 +626,7 @@ namespace MaterialClient.ViewModels
                             System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
                                 IsEnabled = true;
-                                UserMessageBox msgVm = new UserMessageBox();
-                                msgVm.Show("文件路径设置成功!", ButtonLayout.Tip, "");
+                                UserMessageBox.Show("文件路径设置成功!", ButtonLayout.Tip, "");
                                 // IsClose is set only after a successful save, once the message
                                 // box has been shown.
                                 IsClose = true;
@@ -624,8 +638,7 @@ namespace MaterialClient.ViewModels
                 System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                 {
                     IsEnabled = true;
-                    UserMessageBox msgVm = new UserMessageBox();
-                    msgVm.Show("文件路径(" + errorCause + ")设置失败!", ButtonLayout.Tip, "");
+                    UserMessageBox.Show("文件路径(" + errorCause + ")设置失败!", ButtonLayout.Tip, "");
                 }));
 
 
@@ -692,8 +705,7 @@ namespace MaterialClient.ViewModels
                 System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                 {
                     IsEnabled = true;
-                    UserMessageBox msgVm = new UserMessageBox();
-                    msgVm.Show("文件路径(" + errorCause + ")设置失败!", ButtonLayout.Tip, "");
+                    UserMessageBox.Show("文件路径(" + errorCause + ")设置失败!", ButtonLayout.Tip, "");
                 }));
 
                 return;
@@ -703,8 +715,7 @@ namespace MaterialClient.ViewModels
             System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
                 IsEnabled = true;
-                UserMessageBox msgVm = new UserMessageBox();
-                msgVm.Show("文件路径设置成功!", ButtonLayout.Tip, "");
+                UserMessageBox.Show("文件路径设置成功!", ButtonLayout.Tip, "");
             }));
 
         }
@@ -761,8 +772,7 @@ namespace MaterialClient.ViewModels
                         System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                         {
                             IsEnabled = true;
-                            UserMessageBox msgVm = new UserMessageBox();
-                            msgVm.Show(SelectedTab.CategoryId + "文件路径设置成功!", ButtonLayout.Tip, "");
+                            UserMessageBox.Show(SelectedTab.CategoryId + "文件路径设置成功!", ButtonLayout.Tip, "");
                         }));
                     
                         return;
@@ -773,8 +783,7 @@ namespace MaterialClient.ViewModels
             System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
                 IsEnabled = true;
-                UserMessageBox msgVm = new UserMessageBox();
-                msgVm.Show("文件路径(" + errorCause + ")设置失败!", ButtonLayout.Tip, "");
+                UserMessageBox.Show("文件路径(" + errorCause + ")设置失败!", ButtonLayout.Tip, "");
             }));
         }
 
@@ -805,9 +814,10 @@ namespace MaterialClient.ViewModels
 
     /// <summary>
     /// sure is the first member and therefore the default value. An unset CloseStatus field lets
-    /// Setting_Closing save, so reordering the members changes that behaviour.
+    /// Setting_Closing save, so reordering the members changes that behaviour. (CloseStatus is the
+    /// main window's close or exit.)
     /// </summary>
-    public enum CloseStatus
+    public enum SettingCloseStatus
     {
         sure,
         cancel

@@ -36,6 +36,9 @@ namespace MaterialClient.Views
             // subscription.
             var model = DataContext as LoginViewModel;
             if (model != null) model.PropertyChanged += Model_PropertyChanged;
+            // PasswordBox.Password cannot be bound: a password the view model already holds (a
+            // remembered one) is put into the box here and on each change of UserPW.
+            if (model != null) passwodBox.Password = model.UserPW;
         }
 
         /// <summary>
@@ -52,6 +55,19 @@ namespace MaterialClient.Views
             {
                 Close();
             }
+            else if (e.PropertyName == @"UserPW" && passwodBox.Password != model.UserPW)
+            {
+                passwodBox.Password = model.UserPW;
+            }
+        }
+
+        /// <summary>
+        /// Hands the typed password to the view model.
+        /// </summary>
+        private void passwodBox_PasswordChanged(object sender, RoutedEventArgs e)
+        {
+            var model = DataContext as LoginViewModel;
+            if (model != null) model.UserPW = passwodBox.Password;
         }
 
         #region Window event

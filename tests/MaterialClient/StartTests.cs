@@ -1,0 +1,92 @@
+using System;
+using System.Security.Cryptography;
+using System.Text;
+using BrineNix.Material.Tools;
+using BrineNixVVVV.Utility.Security;
+using log4net;
+using log4net.Appender;
+using log4net.Config;
+using log4net.Core;
+using log4net.Repository.Hierarchy;
+using MaterialClient.Log;
+using MaterialClient.Properties;
+using MaterialClient.ViewModels;
+using Newtonsoft.Json;
+using Xunit;
+
+namespace Tests.MaterialStart
+{
+    public class StartTests
+    {
+        /// <summary>The start argument as the login program makes it.</summary>
+        private static string FromLoginProgram(string json)
+        {
+            using (var des = System.Security.Cryptography.DES.Create())
+            {
+                byte[] key = Encoding.ASCII.GetBytes("BrineNix");
+                des.Key = key;
+                return Convert.ToBase64String(des.EncryptCbc(Encoding.UTF8.GetBytes(json), key));
+            }
+        }
+
+        /// <summary>As AppLauncher.Main takes args[0].</summary>
+        private static LoginRequest Start(string argument)
+        {
+            AppSession.SetCurrentSession(JsonConvert.DeserializeObject<LoginRequest>(BrineNix.Material.Tools.DES.TKDecryptStr(argument)));
+            return AppSession.GetCurrentSession();
+        }
+
+        [Fact]
+        public void StartArgumentBecomesTheSession()
+        {
+            LoginRequest session = Start(FromLoginProgram("{\"UserName\":\"素材\",\"Password\":\"900150983CD24FB0\"}"));
+            Assert.Equal("素材", session.UserName);
+            Assert.Equal("900150983CD24FB0", session.Password);
+        }
+
+        [Fact]
+        public void ArgumentThatIsNoSignInThrows()
+        {
+            Assert.ThrowsAny<JsonException>(() => Start(FromLoginProgram("素材客户端")));
+        }
+
+        [Fact]
+        public void RememberedPasswordIsReadBackUnderTheUserName()
+        {
+            // As Login_Click stores it.
+            Settings.Default.UserName = "素材";
+            Settings.Default.RememberPW = true;
+            Settings.Default.IsAutoLogin = false;
+            Settings.Default.EncryptPW = new EncryptionUtils().EncryptString("abc123", "素材");
+            Assert.DoesNotContain("abc123", Settings.Default.EncryptPW);
+
+            var login = new LoginViewModel(false);
+            Assert.Equal("abc123", login.UserPW);
+            Assert.True(login.RememberPW);
+        }
+
+        [Fact]
+        public void LogErrorWritesTheExceptionThroughLog4net()
+        {
+            // On Windows log4net.config configures the client's loggers; here the test does.
+            var appender = new MemoryAppender();
+            var repository = LogManager.GetRepository(typeof(LogError).Assembly);
+            BasicConfigurator.Configure(repository, appender);
+            var root = ((Hierarchy)repository).Root;
+            try
+            {
+                var error = new InvalidOperationException("连接失败");
+                LogError.LogErrorSendWeb(typeof(StartTests), "2", "ignored", error, true);
+
+                LoggingEvent logged = Assert.Single(appender.GetEvents(), e => e.ExceptionObject == error);
+                Assert.Equal(Level.Error, logged.Level);
+                Assert.Equal("连接失败", logged.RenderedMessage);
+                Assert.Equal(typeof(StartTests).FullName, logged.LoggerName);
+            }
+            finally
+            {
+                root.RemoveAppender(appender);
+            }
+        }
+    }
+}
