@@ -33,4 +33,14 @@ public sealed class ClientOptions {
     public void SetEndpoint(string value) {
         this.endpoint = value;
     }
+
+    /// <summary>The result's success, as its callers read it: GetEnabled.</summary>
+    public bool IsSuccess {
+        get { return GetEnabled(); }
+    }
+
+    /// <summary>The server's error code and message of a failed call.</summary>
+    public int Code { get; set; }
+
+    public string ErrorMessage { get; set; }
 }

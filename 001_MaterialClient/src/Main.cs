@@ -446,6 +446,32 @@ public sealed class MaterialDetail
             _isPersonalClient = value;
         }
     }
+
+    // The upload wizard's package (AddMaterialViewModel.NewUploadPackage): the files, the cover
+    // images (the first is the main one) and the model's render settings.
+    public List<string> FileList { get; set; }
+    public List<string> CoverImageList { get; set; }
+    public int MainImageIndex { get; set; }
+    public string Authorization { get; set; }
+    public Guid AutherUserId { get; set; }
+    public string Envir { get; set; }
+    public int Faces { get; set; }
+    public string Format { get; set; }
+    public int GIMMode { get; set; }
+    public int Lights { get; set; }
+    public int Maps { get; set; }
+    public int WithBoneAnimation { get; set; }
+    public int WithCamera { get; set; }
+    public int Support { get; set; }
+    public int WithWaterMark { get; set; }
+    public string Keywords { get; set; }
+    public string MaterialMainColor { get; set; }
+    public int Period { get; set; }
+    public int RenderDistribution { get; set; }
+    public int SourceFileType { get; set; }
+    public int SourceMaterialSource { get; set; }
+    public int Status { get; set; }
+    public string Unit { get; set; }
 }
 
 /// <summary>
@@ -483,6 +509,10 @@ public sealed class InfoUpdateRequest
 /// </summary>
 public sealed class CoverFile
 {
+    public Guid MaterialId { get; set; }
+
+    /// <summary>The covers in their new order; the ones left out are dropped.</summary>
+    public IList<MaterialFileModel> Files { get; set; }
 }
 
 /// <summary>

@@ -1,9 +1,7 @@
 // Namespaces that the client's files import and that hold no type of their own yet.
 namespace BrineNix.Common.WpfConverter { }
 namespace BrineNix.Material.Common.Help { }
-namespace MaterialClient.Common.Api { }
 namespace MaterialClient.Common.Api.Models { }
-namespace MaterialClient.Common.Extention { }
 namespace MaterialClient.Common.Providers { }
 namespace MaterialClient.Common.TableSync { }
 namespace MaterialClient.Common.UserControls { }

@@ -85,6 +85,11 @@ namespace MaterialClient.Models
     public enum MaterialFileType
     {
         /// <summary>
+        /// 主文件（上传向导中拖入的素材文件）：0
+        /// </summary>
+        Main = 0,
+
+        /// <summary>
         /// 3Dmax模型：1
         /// </summary>
         Model = 1,

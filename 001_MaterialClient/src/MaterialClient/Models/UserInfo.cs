@@ -112,6 +112,13 @@ namespace MaterialClient.Models
         /// LoginTime is a string, so the 1900 floor does not apply to it.
         /// </summary>
         public string LoginTime { get; set; }
+
+        /// <summary>
+        /// The member's author id and code: the uploads' author and the upload cache folder's name.
+        /// </summary>
+        public Guid AutherUserId { get; set; }
+
+        public string UserCode { get; set; }
         #region customize field
         /// <summary>
         /// Backing field for RegisterTime. It holds whatever was set, including dates before 1900.

@@ -8,6 +8,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Caliburn.Micro;
+using MaterialClient.Common.Providers.Service;
+using MaterialClient.IO;
 using MaterialClient.Models;
 using MaterialClient.Views;
 using Microsoft.Win32;
@@ -74,6 +76,12 @@ namespace MaterialClient.ViewModels
 			StyleList.Add(new SelectClassViewModel { Name = "古风风格", IsSelected = false, Tag = string.Empty, IsEdit = false });
 			StyleList.Add(new SelectClassViewModel { Name = "欧式风格", IsSelected = false, Tag = string.Empty, IsEdit = false });
 			StyleList.Add(DefinedStyle);
+
+			// The stored categories: the roots are the main ones, the others their small ones.
+			foreach (MaterialCategory category in SychronizationData.Search_Service_Category())
+			{
+				(category.ParentId == Guid.Empty ? MaterialCategorys : MaterialSmallCategorys).Add(MaterialCategoryViewModel.FromModel(category, null));
+			}
 		} 
 
 		#region Property
@@ -856,7 +864,7 @@ namespace MaterialClient.ViewModels
 					if (viewContext != null)
 					{
 						_dragFileName = _dragRequest.ShowFilePath;
-						var dragData = new DataObject(_dragFileName);
+						var dragData = new DataObject(_dragRequest);
 
 						viewContext.GiveFeedback += viewContext_GiveFeedback;
 
@@ -953,14 +961,14 @@ namespace MaterialClient.ViewModels
 											 where materialCategory.CategoryId != this.SelectedSmallCategory?.ParentId
 											 select materialCategory)
 			{
-				materialCategory.IsChecked = false;
+				materialCategory.IsButtonSelected = false;
 			}
 
 			foreach (var materialCategory in from materialCategory in MaterialSmallCategorys
 											 where materialCategory.ParentId != this.SelectedSmallCategory?.ParentId
 											 select materialCategory)
 			{
-				materialCategory.IsChecked = false;
+				materialCategory.IsButtonSelected = false;
 			}
 		}
 
@@ -976,7 +984,7 @@ namespace MaterialClient.ViewModels
 				if (PromptBox.Show(
 					"是否需要继续操作？",
 					"文件未上传提示",
-					PromptBoxButton.OKCancel) == MessageBoxResult.Cancel)
+					PromptBoxButton.OKCancel) == PromptBoxResult.Cancel)
 				{
 					DeleteCache();
 				}
@@ -999,10 +1007,36 @@ namespace MaterialClient.ViewModels
 			IsStep3Active = false;
 		}
 
+		public void Step1Next()
+		{
+			IsStep2Active = Check1Step();
+		}
+
+		public void Step2Next()
+		{
+			IsStep3Active = Check2Step();
+		}
+
+		/// <summary>
+		/// 上传：素材包交给服务端，成功后报告其文件上传完成
+		/// </summary>
+		public void Step3Next()
+		{
+			if (Check3Step())
+			{
+				MaterialDetail pack = NewUploadPackage();
+				if (MaterialIO.UploadMaterial(pack).GetEnabled()
+					&& MaterialIO.UploadMaterialSuccess(pack.MaterialId, pack.Files.Select(file => file.MaterialFileId).ToList()).GetEnabled())
+				{
+					ShowSaveMessage();
+				}
+			}
+		}
+
 		public bool Check1Step()
 		{
 			// A category that is selected but no longer checked counts as no selection.
-			if (SelectedCategory == null || SelectedCategory.IsChecked == false)
+			if (SelectedCategory == null || SelectedCategory.IsButtonSelected == false)
 			{
 				PromptBox.Show("请选择素材三级分类", "提示", PromptBoxButton.OK);
 				return false;
@@ -1020,8 +1054,8 @@ namespace MaterialClient.ViewModels
 				return false;
 			}
 
-			// At least one material file must be typed Main. Dropped files get no FileType here,
-			// so it has to be set elsewhere before this check can pass.
+			// At least one material file must be typed Main, as dropped files are (the default
+			// FileType).
 			if (MaterialFileList.All(f => f.FileType != MaterialFileType.Main))
 			{
 				PromptBox.Show("请添加主文件", "提示", PromptBoxButton.OK);
@@ -1111,11 +1145,13 @@ namespace MaterialClient.ViewModels
 		/// Expects Check1Step and Check2Step to have passed. SelectedCategory must be non-null and
 		/// Period must have a value, or the lines below throw.
 		/// </summary>
-		public MaterialSelection NewUploadPackage()
+		public MaterialDetail NewUploadPackage()
 		{
-			var pack = new MaterialSelection();
-			pack.FileList = new List<string>();
-			pack.CoverImageList = new List<string>();
+			var pack = new MaterialDetail();
+			pack.FileList = MaterialFileList.Select(file => file.FileFullName).ToList();
+			pack.CoverImageList = CoverFileList.Select(file => file.FileFullName).ToList();
+			pack.Files = MaterialFileList.Concat(CoverFileList).Select(file => file.ToModel()).ToList();
+			pack.MaterialId = Guid.NewGuid();
 
 			if (_authorship != AppSession.GetCurrentUser().Name)
 			{
@@ -1131,7 +1167,7 @@ namespace MaterialClient.ViewModels
 			pack.Envir = SelectedEnv != null ? SelectedEnv.Name : string.Empty;
 			pack.Faces = Faces;
 			pack.Format = Format;
-			pack.Gamma = Gamma;
+			pack.Gamma = Gamma.ToString();
 			// RenderType 0 maps to 2, and any other value, including null, maps to 3.
 			pack.GIMMode = RenderType == 0 ? 2 : 3;
 			pack.Height = Height;
@@ -1141,18 +1177,18 @@ namespace MaterialClient.ViewModels
 			pack.MainImageIndex = 0;
 			pack.WithBoneAnimation = Bone ? 1 : 0;
 			pack.WithCamera = Cameras ? 1 : 0;
-			pack.Keywords = string.Join(",", DefinedTag.Tag);
-			pack.MaterialStyle = DefinedStyle.Tag;
-			pack.MaterialMainColor = string.Join(",", MainColorList.Where(color => color.IsSelected).Select(color => color.Tag));
-			pack.Name = Name;
+			pack.Keywords = string.Join(",", TagList.Where(tag => tag.IsSelected).Select(tag => tag.Name));
+			pack.Style = Style;
+			pack.MaterialMainColor = string.Join(",", MainColorList.Where(color => color.IsSelected).Select(color => color.Name));
+			pack.MaterialName = Name;
 			pack.Period = Period.Value;
 			pack.Price = Price;
 			pack.Remark = Remark;
 			pack.Render = Render;
 			// With no render count selected this sends 0.
-			pack.RenderDistribution = RenderNum != null ? RenderNum.Type : 0;
+			pack.RenderDistribution = RenderNum != null ? RenderNum.Num : 0;
 			pack.RenderVersion = RenderVersion;
-			pack.SoftVersion = SoftwareVersion;
+			pack.SoftwareVersion = SoftwareVersion;
 			pack.SourceFileType = 1;
 			pack.SourceMaterialSource = 1;
 			pack.Status = 1;
@@ -1167,16 +1203,15 @@ namespace MaterialClient.ViewModels
 
 		#endregion
 		/// <summary>
-		/// Moves the cover at index so it lands just before request. The removal happens first, so
-		/// the index of request is looked up afterwards. With [A,B,C,D], index 0 and request C,
-		/// this gives [B,A,C,D]. If request is the moved item itself or is not in the list, IndexOf
-		/// returns -1 and Insert throws.
+		/// Moves the dragged cover (request) to the slot it was dropped on: with [A,B,C,D], index 2
+		/// and request A, this gives [B,C,A,D]. A slot past the end means the last one; a drop of
+		/// anything but a cover moves nothing.
 		/// </summary>
 		public void MoveCover(int index, MaterialFileUploadRequestViewModel request)
 		{
-			var cover = CoverFileList[index];
-			CoverFileList.RemoveAt(index);
-			CoverFileList.Insert(CoverFileList.IndexOf(request), cover);
+			var from = CoverFileList.IndexOf(request);
+			if (from >= 0)
+				CoverFileList.Move(from, Math.Min(index, CoverFileList.Count - 1));
 		}
 
 		#region ToolsMethod

@@ -4,6 +4,10 @@ using log4net;
 using MaterialClient.Models;
 using System;
 using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using BrineNix.Material.Control;
+using Microsoft.Win32;
 using System.Windows;
 using System.Windows.Input;
 using System.Threading;
@@ -114,13 +118,30 @@ namespace MaterialClient.ViewModels
         private Guid dragDropGuid = Guid.NewGuid();
         public void Cover_MouseLeftButtonDown(object sender)
         {
+            dragCover = ((FrameworkElement)sender).DataContext as MaterialCoverViewMolde;
         }
+        /// <summary>
+        /// A click without a drag makes the cover the default one.
+        /// </summary>
         public void Cover_MouseLeftButtonUp(object sender)
         {
+            foreach (MaterialCoverViewMolde cover in CoverVMs)
+            {
+                cover.DefaultCover = cover == dragCover;
+            }
+            dragCover = null;
         }
 
+        /// <summary>
+        /// Drags the pressed cover; the view's drop hands it to MoveCover.
+        /// </summary>
         public void Cover_MouseMove(object sender, object view, MouseEventArgs e)
         {
+            if (dragCover != null && e.LeftButton == MouseButtonState.Pressed)
+            {
+                DragDrop.DoDragDrop((DependencyObject)sender, new DataObject(dragCover), DragDropEffects.Move);
+                dragCover = null;
+            }
         }
         /// <summary>
         /// 删除文件
@@ -129,6 +150,7 @@ namespace MaterialClient.ViewModels
         /// <param name="e"></param>
         public void DeleteCover_Click(object sender, RoutedEventArgs e)
         {
+            CoverVMs.Remove(((FrameworkElement)sender).DataContext as MaterialCoverViewMolde);
         }
 
         public void MaterialChangeCover_Closing(object sender, CancelEventArgs e)
@@ -139,6 +161,14 @@ namespace MaterialClient.ViewModels
         /// </summary>
         public void CoverButton_Click()
         {
+            OpenFileDialog dlg = new OpenFileDialog { Filter = "封面文件(*.jpg,*.gif,*.png,*.bmp)|*.jpg;*.gif;*.png;*.bmp", Multiselect = true };
+            if (dlg.ShowDialog() == true)
+            {
+                foreach (string fileName in dlg.FileNames)
+                {
+                    CoverVMs.Add(new MaterialCoverViewMolde { SrcFileName = fileName });
+                }
+            }
         }
         /// <summary>
         /// 确认添加
@@ -146,6 +176,11 @@ namespace MaterialClient.ViewModels
         /// <param name="sender"></param>
         public void OK_Click(object sender)
         {
+            coverFile = new CoverFile();
+            coverFile.MaterialId = materialvm.MaterialId;
+            coverFile.Files = CoverVMs.Select((cover, index) => new MaterialFileModel { MaterialFileId = cover.FileId, FileName = Path.GetFileName(cover.SrcFileName), FileExt = Path.GetExtension(cover.SrcFileName), FileType = MaterialFileType.Cover, IsDefaultCover = cover.DefaultCover, ServerFilePath = cover.SrcFileName, ServerFileName = cover.Md5FileName, SortNo = index }).ToList();
+            ClientOptions rs = IO.MaterialIO.UpdateMaterialCover(coverFile);
+            BrineNixMessageBox.Show(rs.GetEnabled() ? "修改成功" : "修改失败，请联系服务器管理员(错误：" + rs.ErrorMessage + ")", "", PromptBoxButton.OK);
         }
         /// <summary>
         /// 取消更改
@@ -158,12 +193,15 @@ namespace MaterialClient.ViewModels
         }
 
         /// <summary>
-        /// 移动展示图片
+        /// 移动展示图片：拖动的封面（request）移到放下处（index，超出末尾即最后）
         /// </summary>
         /// <param name="index"></param>
         /// <param name="request"></param>
         public void MoveCover(int index, MaterialCoverViewMolde request)
         {
+            int from = CoverVMs.IndexOf(request);
+            if (from >= 0)
+                CoverVMs.Move(from, Math.Min(index, CoverVMs.Count - 1));
         }
     }
 }

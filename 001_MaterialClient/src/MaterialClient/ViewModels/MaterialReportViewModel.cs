@@ -93,8 +93,7 @@ namespace MaterialClient.ViewModels
                 IsEnabled = false;
                         var thread = new Thread(() =>
                         {
-                    var rs = new NetResult();
-                    rs.IsSuccess = true;
+                    var rs = IO.MaterialIO.SendViolationMaterial(materialVm.MaterialId, materialVm.MaterialName, Remark, (ViolationType)ViolationType.EnumValue, Email);
                     if (rs.IsSuccess)
                     {
                         BrineNixMessageBox.Show("举报信息提交成功，工作人员将在7个工作日内回复.谢谢合作", "", PromptBoxButton.OK);
@@ -127,12 +126,14 @@ namespace MaterialClient.ViewModels
                         }
                     }
                     IsEnabled = true;
-                    System.Windows.Application.Current.Close();
+                    System.Windows.Application.Current.Dispatcher.Invoke(() => System.Windows.Application.Current.Windows.OfType<Views.MaterialReportView>().First().Close());
 
                 });
                 // Background thread, so a pending submission does not keep the process alive on
                 // exit.
                 thread.IsBackground = true;
+                // The message boxes are windows of this thread.
+                thread.SetApartmentState(ApartmentState.STA);
                 thread.Start();
 
             }
