@@ -125,6 +125,31 @@ namespace MaterialClient.ViewModels
             new MaterialGroupManagerView { DataContext = groupManager, mvm = this }.ShowDialog();
         }
 
+        /// <summary>
+        /// 修改信息：名称与价格
+        /// </summary>
+        public void ChangeInfo_Click()
+        {
+            InfoUpdateRequest request = new InfoUpdateRequest { MaterialName = materialModel.MaterialName, Price = materialModel.Price, PriceType = materialModel.PriceType };
+            new MaterialChangeInfoView { DataContext = new MaterialInfoViewModel(this, request) }.ShowDialog();
+        }
+
+        /// <summary>
+        /// 更换封面
+        /// </summary>
+        public void ChangeCover_Click()
+        {
+            new MaterialChangeCoverView { DataContext = new MaterialChangeCoverViewModel(this) }.ShowDialog();
+        }
+
+        /// <summary>
+        /// 举报
+        /// </summary>
+        public void Report_Click()
+        {
+            new MaterialReportView { DataContext = new MaterialReportViewModel(this) }.ShowDialog();
+        }
+
         private sealed partial class TagLoadContext
         {
             public void ApplyTags()
