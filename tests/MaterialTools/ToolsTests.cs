@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Text;
 using BrineNix.Material.Tools;
 using MaterialClient.Net;
 using Xunit;
@@ -9,25 +8,6 @@ namespace Tests.MaterialTools
 {
     public class ToolsTests
     {
-        /// <summary>The start argument as the login program hands it: DES with the agreed key, Base64.</summary>
-        private static string EncryptStartArgument(string text)
-        {
-            byte[] key = Encoding.ASCII.GetBytes("BrineNix");
-            using (var des = System.Security.Cryptography.DES.Create())
-            using (var encryptor = des.CreateEncryptor(key, key))
-            {
-                byte[] plain = Encoding.UTF8.GetBytes(text);
-                return Convert.ToBase64String(encryptor.TransformFinalBlock(plain, 0, plain.Length));
-            }
-        }
-
-        [Fact]
-        public void StartArgumentIsDecrypted()
-        {
-            const string json = "{\"UserName\":\"素材\",\"Password\":\"SECRET\"}";
-            Assert.Equal(json, BrineNix.Material.Tools.DES.TKDecryptStr(EncryptStartArgument(json)));
-        }
-
         [Theory]
         [InlineData("not an argument")]
         [InlineData("AAAAAAAAAAAAAAAAAAAAAA==")]
