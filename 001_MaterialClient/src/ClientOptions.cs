@@ -34,13 +34,6 @@ public sealed class ClientOptions {
         this.endpoint = value;
     }
 
-    /// <summary>The result's success, as its callers read it: GetEnabled.</summary>
-    public bool IsSuccess {
-        get { return GetEnabled(); }
-    }
-
-    /// <summary>The server's error code and message of a failed call.</summary>
+    /// <summary>The server's error code of a failed report; no readable call sets it.</summary>
     public int Code { get; set; }
-
-    public string ErrorMessage { get; set; }
 }

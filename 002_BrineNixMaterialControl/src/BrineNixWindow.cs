@@ -1,11 +1,10 @@
 using System.Windows;
-using System.Windows.Input;
 
 namespace BrineNix.Material.Control
 {
     /// <summary>
     /// The library's window: its own frame from Themes/Generic.xaml, whose title bar ShowTitle
-    /// hides; having no system caption, it is moved by dragging any free part of it.
+    /// hides.
     /// </summary>
     public class BrineNixWindow : Window
     {
@@ -20,12 +19,6 @@ namespace BrineNix.Material.Control
         {
             get { return (bool)GetValue(ShowTitleProperty); }
             set { SetValue(ShowTitleProperty, value); }
-        }
-
-        protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
-        {
-            base.OnMouseLeftButtonDown(e);
-            DragMove();
         }
     }
 }

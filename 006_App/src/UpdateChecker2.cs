@@ -129,11 +129,10 @@ public sealed class UpdateChecker2
     }
 
     /// <summary>
-    /// 启动升级程序，退出本程序让它替换文件
+    /// 显示升级窗口：它下载升级包，解压后启动其中的程序
     /// </summary>
     public static void RequestUpdate()
     {
-        Process.Start(System.Environment.CurrentDirectory + @"\UpdateVersion.exe");
-        Process.GetCurrentProcess().Kill();
+        new App.Views.SplashWindow().Show();
     }
 }

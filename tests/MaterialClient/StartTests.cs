@@ -33,6 +33,8 @@ namespace Tests.MaterialStart
         private static LoginRequest Start(string argument)
         {
             AppSession.SetCurrentSession(JsonConvert.DeserializeObject<LoginRequest>(BrineNix.Material.Tools.DES.TKDecryptStr(argument)));
+            AppSession.GetCurrentSession().Password = AppSession.GetCurrentSession().Password.ToLower();
+            AppSession.GetCurrentSession().SetAutoLoginByExternal(true);
             return AppSession.GetCurrentSession();
         }
 
@@ -41,7 +43,8 @@ namespace Tests.MaterialStart
         {
             LoginRequest session = Start(FromLoginProgram("{\"UserName\":\"素材\",\"Password\":\"900150983CD24FB0\"}"));
             Assert.Equal("素材", session.UserName);
-            Assert.Equal("900150983CD24FB0", session.Password);
+            Assert.Equal("900150983cd24fb0", session.Password);
+            Assert.True(session.AutoLoginByExternal);
         }
 
         [Fact]

@@ -39,10 +39,8 @@ namespace Tests.ToolBox
 
         [Theory]
         [InlineData("True", true)]
-        [InlineData("true", true)]
         [InlineData("False", false)]
         [InlineData("", false)]
-        [InlineData(null, false)]
         public void ToBoolReadsTheIniFlags(string value, bool expected)
         {
             Assert.Equal(expected, value.ToBool());

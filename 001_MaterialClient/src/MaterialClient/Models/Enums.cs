@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using MaterialClient.Common.UserControls;
 using BrineNix.Material.Tools;
 
 namespace MaterialClient.Models

@@ -15,7 +15,7 @@ namespace MaterialClient.ViewModels
     {
         public HomeWindowViewModel()
         {
-            StatusBarVM = new StatusBarViewModel();
+            StatusBarVM = new StatusBarViewModel(this);
             MaterialSelectorVM = new MaterialSelectorViewModel(this);
             CategoryManagerVM = new MaterialCategoryManagerViewModel(this);
             CategoryManagerVM.Init();

@@ -111,7 +111,7 @@ namespace MaterialClient.ViewModels
                     Application.Current.Dispatcher.BeginInvoke(new System.Action(() =>
                     {
                         IsEnabled = true;
-                        BrineNixMessageBox.Show("修改失败，请联系服务器管理员(错误：" + rs.ErrorMessage + ")");
+                        BrineNixMessageBox.Show("修改失败，请联系服务器管理员(错误：" + rs.GetEndpoint() + ")");
                     }));
                     return;
                 }

@@ -94,7 +94,7 @@ namespace MaterialClient.ViewModels
                         var thread = new Thread(() =>
                         {
                     var rs = IO.MaterialIO.SendViolationMaterial(materialVm.MaterialId, materialVm.MaterialName, Remark, (ViolationType)ViolationType.EnumValue, Email);
-                    if (rs.IsSuccess)
+                    if (rs.GetEnabled())
                     {
                         BrineNixMessageBox.Show("举报信息提交成功，工作人员将在7个工作日内回复.谢谢合作", "", PromptBoxButton.OK);
                     }
@@ -121,7 +121,7 @@ namespace MaterialClient.ViewModels
                                 BrineNixMessageBox.Show("服务错误", "", PromptBoxButton.OK);
                                 break;
                             default:
-                                BrineNixMessageBox.Show("服务器出错:" + rs.ErrorMessage, "", PromptBoxButton.OK);
+                                BrineNixMessageBox.Show("服务器出错:" + rs.GetEndpoint(), "", PromptBoxButton.OK);
                                 break;
                         }
                     }

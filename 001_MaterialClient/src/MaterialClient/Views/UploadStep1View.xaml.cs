@@ -22,7 +22,7 @@ namespace MaterialClient.Views
         public UploadStep1View()
         {
             InitializeComponent();
-            // Subscribes whenever the new DataContext is an AddMaterialViewModel, so a Success
+            // Subscribes whenever the new DataContext is an AddMaterialViewModel, so a ResultText
             // change scrolls the result list to its end.
             this.DataContextChanged += (sender, args) =>
             {
@@ -33,7 +33,7 @@ namespace MaterialClient.Views
         }
         void SuccessPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == "Success")
+            if (e.PropertyName == "ResultText")
             {
                 ResultSC.ScrollToEnd();
             }
