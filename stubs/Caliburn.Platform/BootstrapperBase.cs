@@ -1,5 +1,6 @@
 // Plain stand-in for the bootstrapper of Caliburn.Micro's WPF platform package (not served; its
-// Core package is): the application's start and exit handed to OnStartup and OnExit.
+// Core package is): the application's start and exit handed to OnStartup and OnExit, and Caliburn's
+// UI work run on the application's dispatcher.
 using System;
 using System.Windows;
 
@@ -16,7 +17,8 @@ namespace Caliburn.Micro
             this.useApplication = useApplication;
         }
 
-        /// <summary>Runs once: hooks Application.Current's Startup and Exit to OnStartup and OnExit.</summary>
+        /// <summary>Runs once: hooks Application.Current's Startup and Exit to OnStartup and OnExit, and
+        /// hands Caliburn's UI work to its dispatcher.</summary>
         public void Initialize()
         {
             if (isInitialized)
@@ -26,6 +28,7 @@ namespace Caliburn.Micro
             isInitialized = true;
             if (useApplication)
             {
+                PlatformProvider.Current = new DispatcherPlatformProvider();
                 Application.Current.Startup += OnStartup;
                 Application.Current.Exit += OnExit;
             }
@@ -37,6 +40,15 @@ namespace Caliburn.Micro
 
         protected virtual void OnExit(object sender, EventArgs e)
         {
+        }
+
+        /// <summary>Raises bound collections' and properties' changes on the application's thread.</summary>
+        private sealed class DispatcherPlatformProvider : DefaultPlatformProvider
+        {
+            public override void OnUIThread(Action action)
+            {
+                Application.Current.Dispatcher.Invoke(action);
+            }
         }
     }
 }

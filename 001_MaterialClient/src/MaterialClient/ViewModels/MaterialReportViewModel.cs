@@ -24,6 +24,8 @@ namespace MaterialClient.ViewModels
             materialVm = material;
             // Built once from the ViolationType enum. The view binds to this fixed list.
             violationTypeList = EnumDescription.GetFieldTexts(typeof(ViolationType)).ToList();
+            // The view starts on the list's first entry, so a report always has a type.
+            violationType = violationTypeList[0];
         }
 
         public List<EnumDescription> ViolationTypeList

@@ -14,6 +14,9 @@ namespace MaterialClient.Views
         {
             InitializeComponent();
             DataContextChanged += new DependencyPropertyChangedEventHandler(OnDataContextChanged);
+            // Hooked after the XAML's actions, so each button's CloseStatus is set before Closing.
+            sureBtn.Click += Close_Setting_Window;
+            cancelBtn.Click += Close_Setting_Window;
         }
 
         /// <summary>
