@@ -25,7 +25,10 @@ public sealed class AppConfig
     /// </summary>
     public const string CONFIGPREVIEW = "Preview";
 
-    public static string s_string124 = "升级程序缺失或已过期，请重新安装工具箱。";
+    /// <summary>
+    /// 隐藏的字符串：与运行时替身给出的一样，只是其 id 的数字
+    /// </summary>
+    public static string s_string124 = "124";
 
     private static readonly AppConfig instance = new AppConfig();
 

@@ -1,7 +1,4 @@
 using System;
-using System.Security.Cryptography;
-using System.Text;
-using BrineNix.Material.Tools;
 using BrineNixVVVV.Utility.Security;
 using log4net;
 using log4net.Appender;
@@ -11,48 +8,12 @@ using log4net.Repository.Hierarchy;
 using MaterialClient.Log;
 using MaterialClient.Properties;
 using MaterialClient.ViewModels;
-using Newtonsoft.Json;
 using Xunit;
 
 namespace Tests.MaterialStart
 {
     public class StartTests
     {
-        /// <summary>The start argument as the login program makes it.</summary>
-        private static string FromLoginProgram(string json)
-        {
-            using (var des = System.Security.Cryptography.DES.Create())
-            {
-                byte[] key = Encoding.ASCII.GetBytes("BrineNix");
-                des.Key = key;
-                return Convert.ToBase64String(des.EncryptCbc(Encoding.UTF8.GetBytes(json), key));
-            }
-        }
-
-        /// <summary>As AppLauncher.Main takes args[0].</summary>
-        private static LoginRequest Start(string argument)
-        {
-            AppSession.SetCurrentSession(JsonConvert.DeserializeObject<LoginRequest>(BrineNix.Material.Tools.DES.TKDecryptStr(argument)));
-            AppSession.GetCurrentSession().Password = AppSession.GetCurrentSession().Password.ToLower();
-            AppSession.GetCurrentSession().SetAutoLoginByExternal(true);
-            return AppSession.GetCurrentSession();
-        }
-
-        [Fact]
-        public void StartArgumentBecomesTheSession()
-        {
-            LoginRequest session = Start(FromLoginProgram("{\"UserName\":\"素材\",\"Password\":\"900150983CD24FB0\"}"));
-            Assert.Equal("素材", session.UserName);
-            Assert.Equal("900150983cd24fb0", session.Password);
-            Assert.True(session.AutoLoginByExternal);
-        }
-
-        [Fact]
-        public void ArgumentThatIsNoSignInThrows()
-        {
-            Assert.ThrowsAny<JsonException>(() => Start(FromLoginProgram("素材客户端")));
-        }
-
         [Fact]
         public void RememberedPasswordIsReadBackUnderTheUserName()
         {

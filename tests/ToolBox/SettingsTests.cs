@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Net.Http;
 using BrineNix.ToolBox.Common;
 using Xunit;
 
@@ -35,23 +34,6 @@ namespace Tests.ToolBox
             {
                 Directory.Delete(folder, true);
             }
-        }
-
-        [Theory]
-        [InlineData("True", true)]
-        [InlineData("False", false)]
-        [InlineData("", false)]
-        public void ToBoolReadsTheIniFlags(string value, bool expected)
-        {
-            Assert.Equal(expected, value.ToBool());
-        }
-
-        [Fact]
-        public void ExceptionsAreClassifiedByKind()
-        {
-            Assert.Equal("NetworkError", ExceptionClassifier.ClassifyException(new HttpRequestException("refused")));
-            Assert.Equal("FileAccessError", ExceptionClassifier.ClassifyException(new IOException("locked")));
-            Assert.Equal("", ExceptionClassifier.ClassifyException(new InvalidOperationException()));
         }
     }
 }

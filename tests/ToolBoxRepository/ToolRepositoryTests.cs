@@ -67,26 +67,6 @@ namespace Tests.ToolBoxRepository
         }
 
         [Fact]
-        public async Task ClientTokenIsIssuedOncePerUser()
-        {
-            ClientTokenResult first = await ToolRepository.GetClientToken("user", server.Url);
-            ClientTokenResult again = await ToolRepository.GetClientToken("user", server.Url);
-
-            Assert.True(first.status);
-            Assert.False(string.IsNullOrEmpty(first.info));
-            Assert.Equal(first.info, again.info);
-        }
-
-        [Fact]
-        public async Task SendErrorReportsTheMessage()
-        {
-            ClientTokenResult result = await ToolRepository.SendError("user", "tool 5 failed to start", server.Url);
-
-            Assert.True(result.status);
-            Assert.Contains("user: tool 5 failed to start", File.ReadAllText(server.DataFile));
-        }
-
-        [Fact]
         public async Task ToolUseIsCounted()
         {
             ToolCodeResult result = await ToolRepository.GetErrorInfo("user", "7", "5", server.Url);

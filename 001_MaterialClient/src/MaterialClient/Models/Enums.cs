@@ -46,7 +46,7 @@ namespace MaterialClient.Models
         IES = 16,
 
         /// <summary>
-        /// A new kind needs the next unused power of two (64) so its bit overlaps no other kind.
+        /// A new kind needs the next unused power of two (128) so its bit overlaps no other kind.
         /// </summary>
         BIP=32,
 
