@@ -148,13 +148,15 @@ namespace BrineNix.Material.Control
                 {
                     // Fallback order under the pointer: SelectedOverImage, then SelectedImage,
                     // then OverImage, then NormalImage; blank or whitespace paths count as unset.
+                    // Deselected, a blank OverImage falls back to NormalImage, as in the mouse handler.
+                    string overImage = string.IsNullOrWhiteSpace(ctl.OverImage) ? ctl.NormalImage : ctl.OverImage;
                     if (!string.IsNullOrWhiteSpace(ctl.SelectedOverImage))
                     {
-                        ctl.ImageSource = ctl.IsSelected ? ctl.SelectedOverImage : ctl.OverImage;
+                        ctl.ImageSource = ctl.IsSelected ? ctl.SelectedOverImage : overImage;
                     }
                     else if (!string.IsNullOrWhiteSpace(ctl.SelectedImage))
                     {
-                        ctl.ImageSource = ctl.IsSelected ? ctl.SelectedImage : ctl.OverImage;
+                        ctl.ImageSource = ctl.IsSelected ? ctl.SelectedImage : overImage;
                     }
                     else if (!string.IsNullOrWhiteSpace(ctl.OverImage))
                     {
@@ -177,7 +179,8 @@ namespace BrineNix.Material.Control
                 // button keeps whatever foreground it already had.
                 if (ctl.SelectedForeground != null && ctl.NormalForeground != null)
                 {
-                    ctl.Foreground = ctl.IsSelected ? ctl.SelectedForeground : ctl.NormalForeground;
+                    ctl.Foreground = ctl.IsSelected ? ctl.SelectedForeground
+                        : ctl.IsMouseOver && ctl.MouseOverForeground != null ? ctl.MouseOverForeground : ctl.NormalForeground;
                 }
             }
 

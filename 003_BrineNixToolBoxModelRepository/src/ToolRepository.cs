@@ -212,6 +212,8 @@ namespace BrineNix.ToolBox.Model.Repository
                     string url = EncryptHelper.Decrypt(RequestToolsUrl) + "/api/task/comments";
 
                     Dictionary<string, string> param = new Dictionary<string, string>();
+                    param.Add("member_id", memberId.ToString());
+                    param.Add("date", date);
                     HttpWebResponse myResp = HttpHelper.PostHttpResponse(url, 20000, param);
                     using (StreamReader sr = new StreamReader(myResp.GetResponseStream(), Encoding.GetEncoding("UTF-8")))
                     {

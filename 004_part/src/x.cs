@@ -70,7 +70,7 @@ internal sealed class BufferedBlockCipher : BlockTransformBase
         {
             throw new System.ArgumentException(Messages.afc(363690559));
         }
-        int blockSize = ((TransformCore)this).__nc63b400dd72beb162143efa3();
+        int blockSize = qk.__nf5d5d7a3eb7bcbed5f473839();
         int outputLength = __n65523412bffe4a389c98f0a4(length);
         // The check is skipped when nothing will be written, so a short output array is accepted
         // for input that is only held.

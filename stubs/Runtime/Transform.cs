@@ -49,8 +49,13 @@ public abstract class TransformCore
 
     protected bool qj;
 
-    /// <summary>Returns the held block's size.</summary>
-    public virtual int __nc63b400dd72beb162143efa3() { return qh == null ? 0 : qh.Length; }
+    /// <summary>Resets: the held bytes are cleared and none count as held.</summary>
+    public virtual void __nc63b400dd72beb162143efa3()
+    {
+        if (qh != null)
+            Array.Clear(qh, 0, qh.Length);
+        qi = 0;
+    }
 }
 
 public abstract class BlockTransformBase : TransformCore

@@ -26,11 +26,20 @@ namespace ToolBoxServer
 
         public List<TaskDetails> tasks { get; set; }
 
-        public List<string> comments { get; set; }
+        public List<Comment> comments { get; set; }
 
         public Dictionary<string, string> clients { get; set; }
 
         public List<string> errors { get; set; }
+    }
+
+    public class Comment
+    {
+        public string member_id { get; set; }
+
+        public string date { get; set; }
+
+        public string text { get; set; }
     }
 
     public class Server
@@ -140,7 +149,7 @@ namespace ToolBoxServer
                 case "api/task/hint":
                     return new TasksResult { status = true, Data = data.tasks };
                 case "api/task/comments":
-                    return new CommentsResult { status = true, info = data.comments.Count.ToString() };
+                    return new CommentsResult { status = true, info = data.comments.Count(c => c.member_id == form["member_id"] && c.date == form["date"]).ToString() };
             }
             return null;
         }

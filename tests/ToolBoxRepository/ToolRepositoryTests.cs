@@ -94,12 +94,12 @@ namespace Tests.ToolBoxRepository
         }
 
         [Fact]
-        public async Task CommentListCountsTheComments()
+        public async Task CommentListCountsTheMembersCommentsOfTheDate()
         {
-            CommentsResult comments = await ToolRepository.GetCommentList(server.Url, Guid.NewGuid(), "2024-06-01");
+            CommentsResult comments = await ToolRepository.GetCommentList(server.Url, new Guid("3f2b8c1e-5d4a-4e6f-9a7b-1c2d3e4f5a6b"), "2024-06-01");
 
             Assert.True(comments.status);
-            Assert.Equal("2", comments.info);
+            Assert.Equal("1", comments.info);
         }
 
         [Fact]
