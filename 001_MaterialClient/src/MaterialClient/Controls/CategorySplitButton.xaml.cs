@@ -284,7 +284,7 @@ namespace MaterialClient.Controls
                 {
                     // Stopping the previous run clears its animated margin and opacity before a
                     // new run starts.
-                    marginStoryboard.Stop();
+                    marginStoryboard.Stop(this);
                 }
                 ThicknessAnimation marginAnimation = new ThicknessAnimation();
                 marginAnimation.Duration = new Duration(TimeSpan.FromSeconds(0.2));
@@ -306,7 +306,8 @@ namespace MaterialClient.Controls
                 marginStoryboard = new Storyboard();
                 marginStoryboard.Children.Add(marginAnimation);
                 marginStoryboard.Children.Add(opacityAnimation);
-                marginStoryboard.Begin(this);
+                // Begun controllable, so Stop(this) can end it.
+                marginStoryboard.Begin(this, true);
             }
         }
 
@@ -315,7 +316,7 @@ namespace MaterialClient.Controls
             // Stop clears the animated margin and opacity, so they return to their base values.
             if (marginStoryboard != null)
             {
-                marginStoryboard.Stop();
+                marginStoryboard.Stop(this);
             }
             // A selected more area keeps the hover look after the mouse leaves. The return also
             // skips resetting the icon below.

@@ -150,7 +150,7 @@ namespace MaterialClient.Controls
             }
             else if (this.clickType == ButtonLayout.YesNo || this.clickType == ButtonLayout.YesOnlyWithShortContent)
             {
-                this.userMessageState = UserChoice.No;
+                this.userMessageState = UserChoice.Yes;
                 if (YesHandle != null)
                 {
                     YesHandle(this.Payload);
@@ -158,7 +158,7 @@ namespace MaterialClient.Controls
             }
             else if (this.clickType == ButtonLayout.YesNoCancel)
             {
-                this.userMessageState = UserChoice.Cancel;
+                this.userMessageState = UserChoice.Yes;
                 if (YesHandle != null)
                 {
                     YesHandle(this.Payload);
@@ -170,7 +170,7 @@ namespace MaterialClient.Controls
         {
             if (this.clickType == ButtonLayout.YesNo)
             {
-                this.userMessageState = UserChoice.Yes;
+                this.userMessageState = UserChoice.No;
                 if (NoHandle != null)
                 {
                     NoHandle(this.Payload);
@@ -193,7 +193,7 @@ namespace MaterialClient.Controls
             // here.
             if (this.clickType == ButtonLayout.YesNoCancel)
             {
-                this.userMessageState = UserChoice.Yes;
+                this.userMessageState = UserChoice.Cancel;
                 if (CancelHandle != null)
                 {
                     CancelHandle(this.Payload);

@@ -159,15 +159,14 @@ namespace MaterialClient.ViewModels
                                 vm.Children.Add(defaultVM);
                             }
                         }
-                        // Each Children list is replaced with copies made after all links exist.
-                        // The copies carry no Parent, and a child edited through
-                        // AllMaterialCategorys is no longer the object held in its parent's
-                        // Children.
+                        // Each Children list is replaced with a new list made after all links
+                        // exist. It holds the linked children themselves, so each keeps its Parent
+                        // and stays the object listed in AllMaterialCategorys.
                         foreach (MaterialCategoryViewModel vm in AllMaterialCategorys)
                         {
                             if (vm.CategoryType == CategoryType.MaterialCategory)
                             {
-                                vm.Children = CopyCategoryList(vm.Children);
+                                vm.Children = new ObservableCollection<MaterialCategoryViewModel>(vm.Children);
                             }
                         }
                         // The secondary bar starts out listing the roots.
@@ -249,12 +248,12 @@ namespace MaterialClient.ViewModels
             do
             {
                 if (categoryPath.EndsWith(Path.DirectorySeparatorChar.ToString()))
-                    if (tempVM.ParentId != null)
+                    if (tempVM.ParentId != default(Guid))
                         pdCode = tempVM.CategoryId.ToString() + Path.DirectorySeparatorChar;
                     else
                         pdCode = tempVM.CategoryId.ToString();
                 else
-                    if (tempVM.ParentId != null)
+                    if (tempVM.ParentId != default(Guid))
                         pdCode = Path.DirectorySeparatorChar + tempVM.CategoryId.ToString() + Path.DirectorySeparatorChar;
                     else
                         pdCode = Path.DirectorySeparatorChar + tempVM.CategoryId.ToString();

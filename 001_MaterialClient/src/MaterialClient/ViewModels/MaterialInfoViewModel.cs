@@ -99,6 +99,8 @@ namespace MaterialClient.ViewModels
         /// </summary>
         public void OK_Click(object sender)
         {
+            // Disabled until the update call has answered, so it runs once per click.
+            IsEnabled = false;
             System.Threading.Thread thread;
             System.Threading.ThreadStart thrStart = delegate
             {

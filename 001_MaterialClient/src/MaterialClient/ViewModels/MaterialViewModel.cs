@@ -544,11 +544,17 @@ namespace MaterialClient.ViewModels
         /// </summary>
         public async static void DeleteMsFile(string msFile)
         {
-            // The method is async void, so callers cannot wait for the delete, and an exception
-            // from File.Delete surfaces on the captured synchronization context instead of
-            // reaching the caller.
+            // The method is async void, so callers cannot wait for the delete. A file that cannot
+            // be deleted, for example one still locked, is logged.
             await Task.Delay(500);
-            File.Delete(msFile);
+            try
+            {
+                File.Delete(msFile);
+            }
+            catch (Exception ex)
+            {
+                log4net.LogManager.GetLogger(typeof(MaterialViewModel)).Error("", ex);
+            }
         }
 
         ObservableCollection<MaterialMainFileViewModel> mainFileVMs = new ObservableCollection<MaterialMainFileViewModel>();
@@ -750,12 +756,13 @@ namespace MaterialClient.ViewModels
                                     {
                                         continue;
                                     }
-                                    // The Targa image is disposed once the cover is saved. If the
-                                    // save throws, the per-file catch logs it and the loop goes
-                                    // on.
-                                    var targaImage = new TargaImage(filePath);
-                                    targaImage.Image.Save(coverPath);
-                                    targaImage.Dispose();
+                                    // The Targa image is disposed whether or not the save
+                                    // succeeds. If the save throws, the per-file catch logs it and
+                                    // the loop goes on.
+                                    using (var targaImage = new TargaImage(filePath))
+                                    {
+                                        targaImage.Image.Save(coverPath);
+                                    }
                                 }
                                 context.MainFile.CoverPath = coverPath;
                             }

@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Threading;
 
@@ -20,6 +21,7 @@ namespace MaterialClient.ViewModels
     {
         private readonly HomeWindowViewModel _homeWindowVM;
         private System.Diagnostics.Process renderProcess;
+        private CancellationTokenSource renderCancel;
         #region props
 
         /// <summary>
@@ -90,6 +92,8 @@ namespace MaterialClient.ViewModels
             this.IsEnabled = true;
             // The process is killed only if one has been set.
             if (renderProcess != null) renderProcess.Kill();
+            // Ends the polling of the current run after its pass.
+            if (renderCancel != null) renderCancel.Cancel();
         }
 
         /// <summary>
@@ -101,7 +105,7 @@ namespace MaterialClient.ViewModels
             if (this.NeedUploadVMList.Count == 0) return;
 
             // The sender must be a Button. It stays disabled until the completion dispatch below
-            // re-enables it.
+            // re-enables it, or CancleRender does through the view's binding to IsEnabled.
             System.Windows.Controls.Button btn = (System.Windows.Controls.Button)sender;
             btn.IsEnabled = false;
 
@@ -110,6 +114,7 @@ namespace MaterialClient.ViewModels
 
             List<Guid> materialIdList = NeedUploadVMList.Select(t => t.MaterialId).ToList();
             List<Guid> affectMaterialIdList = new List<Guid>();
+            CancellationTokenSource cancel = renderCancel = new CancellationTokenSource();
             // The first continuation records the ids the server accepted, and the next one works
             // with that list. The last continuation passes the previous step's exception to
             // ProcessExceptionHelper.
@@ -123,6 +128,9 @@ namespace MaterialClient.ViewModels
                 })
                 .ContinueWith(o =>
                 {
+                    // A fault of the server call or of the step above ends the run here and
+                    // reaches the last continuation.
+                    o.Wait();
                     this._homeWindowVM.PromtInfo = "2D模型渲染中..." + "(共" + NeedUploadVMList.Count + "个模型，请耐心等待)";
 
                     //获取2d任务的CategoryId
@@ -162,10 +170,10 @@ namespace MaterialClient.ViewModels
 
 
                     // Polling runs on its own task and repeats until a full pass ends with flag
-                    // still 0.
+                    // still 0, or until the run is cancelled.
                     Task.Run(() =>
                     {
-                        while (true)
+                        while (!cancel.IsCancellationRequested)
                         {
                             int flag = 0;
                             //检查材质是否已经渲染完成

@@ -32,7 +32,10 @@ namespace MaterialClient.ViewModels
 
         public MaterialClient.Models.UserInfo User;
 
-        public SettingCloseStatus CloseStatus;
+        /// <summary>
+        /// Starts as cancel, so a window closed without the confirm button saves nothing.
+        /// </summary>
+        public SettingCloseStatus CloseStatus = SettingCloseStatus.cancel;
 
         /// <summary>
         /// Acts as the stop flag for background work: the save and test routines continue only
@@ -407,11 +410,14 @@ namespace MaterialClient.ViewModels
                 Settings.Default.UserId = UserId;
                 Settings.Default.Pwd = Pwd;
                 Settings.Default.SavePaths = savePaths;
-                // If IsSettingAllShow was false, these still hold their field defaults (true,
-                // false, true), and those values are what get written.
-                AppSession.IsMerge = IsMerge;
-                AppSession.IsProxy = IsProxy;
-                AppSession.IsShowDock = IsShowDock;
+                // Written only when the full settings were shown: otherwise these still hold
+                // their field defaults (true, false, true), not the stored values.
+                if (IsSettingAllShow)
+                {
+                    AppSession.IsMerge = IsMerge;
+                    AppSession.IsProxy = IsProxy;
+                    AppSession.IsShowDock = IsShowDock;
+                }
                 // Reload re-reads the saved values into Settings.Default before they are used for
                 // the table calls.
                 Settings.Default.Save();
@@ -813,9 +819,8 @@ namespace MaterialClient.ViewModels
     }
 
     /// <summary>
-    /// sure is the first member and therefore the default value. An unset CloseStatus field lets
-    /// Setting_Closing save, so reordering the members changes that behaviour. (CloseStatus is the
-    /// main window's close or exit.)
+    /// sure is the first member and therefore the default value, so SettingViewModel.CloseStatus
+    /// starts explicitly as cancel. (CloseStatus is the main window's close or exit.)
     /// </summary>
     public enum SettingCloseStatus
     {

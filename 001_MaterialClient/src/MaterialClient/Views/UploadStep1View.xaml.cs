@@ -23,9 +23,12 @@ namespace MaterialClient.Views
         {
             InitializeComponent();
             // Subscribes whenever the new DataContext is an AddMaterialViewModel, so a ResultText
-            // change scrolls the result list to its end.
+            // change scrolls the result list to its end; the old one is unsubscribed.
             this.DataContextChanged += (sender, args) =>
             {
+                var old = args.OldValue as AddMaterialViewModel;
+                if (null != old)
+                    old.PropertyChanged -= SuccessPropertyChanged;
                 var model = DataContext as AddMaterialViewModel;
                 if (null != model)
                     model.PropertyChanged += SuccessPropertyChanged;
