@@ -17,6 +17,7 @@ public static class AppSession
     private static UserInfo currentUser;
     private static Timer sessionTimer = null;
     private static DateTime loginTime;
+    private static readonly object loginTimeLock = new object();
     public static string DeviceId = StringTable.aor(-1786574278);
     private static FileServiceConfig currentState;
     private static LoginRequest currentSession;
@@ -41,12 +42,13 @@ public static class AppSession
 
     public static void SetCurrentUser(UserInfo e)
     {
-        // Assigning the same reference again leaves the clock running undisturbed; any other value
-        // resets it from that user's login time.
+        // Assigning the same reference again leaves the clock running undisturbed; any other user
+        // resets it from that user's login time, and null (sign-out) leaves it as it is.
         if (AppSession.currentUser != e)
         {
             AppSession.currentUser = e;
-            AppSession.StartSessionTimer();
+            if (e != null)
+                AppSession.StartSessionTimer();
         }
     }
 
@@ -57,7 +59,8 @@ public static class AppSession
 
     public static void SetLoginTime(DateTime e)
     {
-        AppSession.loginTime = e;
+        lock (AppSession.loginTimeLock)
+            AppSession.loginTime = e;
     }
 
     /// <summary>
@@ -86,7 +89,8 @@ public static class AppSession
     /// </summary>
     private static void OnSessionTimerElapsed(object sender, ElapsedEventArgs e)
     {
-        AppSession.SetLoginTime(AppSession.GetLoginTime().AddMinutes(1.0));
+        lock (AppSession.loginTimeLock)
+            AppSession.SetLoginTime(AppSession.GetLoginTime().AddMinutes(1.0));
     }
 
     /// <summary>

@@ -61,6 +61,9 @@ internal sealed class DoubleValue : ValueBase {
             case 8:
                 SetValue((double)((cw)source).aoe());
                 break;
+            case 2:
+                SetValue(System.Convert.ToDouble(((d)source).kn()));
+                break;
             case 13:
                 SetValue((double)((ObjectValue)source).GetValue());
                 break;

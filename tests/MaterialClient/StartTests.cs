@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using BrineNixVVVV.Utility.Security;
 using log4net;
 using log4net.Appender;
@@ -6,12 +7,14 @@ using log4net.Config;
 using log4net.Core;
 using log4net.Repository.Hierarchy;
 using MaterialClient.Log;
+using MaterialClient.Models;
 using MaterialClient.Properties;
 using MaterialClient.ViewModels;
 using Xunit;
 
 namespace Tests.MaterialStart
 {
+    [Collection("Store")]
     public class StartTests
     {
         [Fact]
@@ -27,6 +30,22 @@ namespace Tests.MaterialStart
             var login = new LoginViewModel(false);
             Assert.Equal("abc123", login.UserPW);
             Assert.True(login.RememberPW);
+        }
+
+        /// <summary>Signing out clears the session's user.</summary>
+        [Fact]
+        public void SigningOutClearsTheCurrentUser()
+        {
+            AppSession.SetCurrentUser(new UserInfo { Name = "user", LoginTime = DateTime.Now.ToString(StringTable.aor(-1786574295), CultureInfo.CurrentCulture) });
+            try
+            {
+                AppSession.SetCurrentUser(null);
+                Assert.Null(AppSession.GetCurrentUser());
+            }
+            finally
+            {
+                AppSession.StopSessionTimer();
+            }
         }
 
         [Fact]

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using MaterialClient.IO;
 using MaterialClient.Models;
+using MaterialClient.Net;
 using Xunit;
 
 namespace Tests.MaterialStore
@@ -71,6 +72,43 @@ namespace Tests.MaterialStore
             var categories = new List<MaterialCategory>();
             MaterialIO.LoadCategory(false, ref categories);
             Assert.Equal("kept", Assert.Single(categories).CategoryCnName);
+        }
+
+        /// <summary>
+        /// A sync that no longer sends a material removes it, also when it has no file rows and
+        /// was never downloaded.
+        /// </summary>
+        [Fact]
+        public void NextSyncRemovesMaterialsTheServerNoLongerSends()
+        {
+            Assert.True(CheckSql());
+            var members = new List<MemberMaterial>();
+            var files = new List<MaterialFile>();
+            var kept = NewMaterial(Guid.NewGuid(), 1, members, files);
+            var dropped = NewMaterial(Guid.NewGuid(), 2, members, new List<MaterialFile>());
+            Save(new List<Material> { kept, dropped }, members, files);
+
+            Save(new List<Material> { kept }, members.GetRange(0, 1), files);
+
+            Assert.Equal(kept.MaterialId, Assert.Single(Load(Guid.Empty, null, 0, 10, out _)).MaterialId);
+        }
+
+        /// <summary>Uploaded materials are listed by their own source.</summary>
+        [Fact]
+        public void LoadMaterialOfTheUploadSource()
+        {
+            Assert.True(CheckSql());
+            var members = new List<MemberMaterial>();
+            var files = new List<MaterialFile>();
+            var uploaded = NewMaterial(Guid.NewGuid(), 1, members, files);
+            members[0].MemberMaterialFrom = MemberMaterialFrom.Upload;
+            Save(new List<Material> { uploaded, NewMaterial(Guid.NewGuid(), 2, members, files) }, members, files);
+            var list = new List<Material>();
+            int total = 0;
+
+            Assert.True(MaterialIO.LoadMaterial(MemberMaterialFrom.Upload, Guid.Empty, Guid.Empty, null, 0, 10, ref total, ref list).GetEnabled());
+
+            Assert.Equal(uploaded.MaterialId, Assert.Single(list).MaterialId);
         }
 
         /// <summary>The older sync writes tag names quoted and needs members and materials.</summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using MaterialClient.DB;
 using MaterialClient.IO;
 using MaterialClient.Models;
@@ -56,11 +57,20 @@ namespace Tests.MaterialStore
         /// <summary>A material synced alone, with its member and file rows.</summary>
         protected static Material SavedMaterial()
         {
+            return SavedMaterials(1)[0];
+        }
+
+        /// <summary>
+        /// Materials synced in one batch, each with its member and file rows: a later batch
+        /// removes the materials it does not send.
+        /// </summary>
+        protected static List<Material> SavedMaterials(int count)
+        {
             var members = new List<MemberMaterial>();
             var files = new List<MaterialFile>();
-            var material = NewMaterial(Guid.NewGuid(), 1, members, files);
-            Save(new List<Material> { material }, members, files);
-            return material;
+            var materials = Enumerable.Range(1, count).Select(i => NewMaterial(Guid.NewGuid(), i, members, files)).ToList();
+            Save(materials, members, files);
+            return materials;
         }
 
         /// <summary>Saves the materials with their member and file rows as one sync batch.</summary>

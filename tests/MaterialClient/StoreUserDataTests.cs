@@ -55,8 +55,8 @@ namespace Tests.MaterialStore
         public void FavouritesAndRecentlyUsed()
         {
             Assert.True(CheckSql());
-            var favourite = SavedMaterial();
-            var used = SavedMaterial();
+            var saved = SavedMaterials(2);
+            Material favourite = saved[0], used = saved[1];
             AppSession.SetCurrentUser(new UserInfo { Name = "user", LoginTime = DateTime.Now.ToString(StringTable.aor(-1786574295), CultureInfo.CurrentCulture) });
             try
             {
@@ -169,15 +169,15 @@ namespace Tests.MaterialStore
 
         /// <summary>
         /// A material whose download folder holds its files is removed with its last saved file;
-        /// one whose folder holds none keeps the saved file; without a folder nothing is removed.
+        /// one whose folder holds none keeps the saved file; one without a folder or a save path
+        /// loses its rows only.
         /// </summary>
         [Fact]
         public void DeleteMaterialWithAndWithoutItsFiles()
         {
             Assert.True(CheckSql());
-            var withFiles = SavedMaterial();
-            var withoutFiles = SavedMaterial();
-            var noFolder = SavedMaterial();
+            var materials = SavedMaterials(3);
+            Material withFiles = materials[0], withoutFiles = materials[1], noFolder = materials[2];
             var folders = new[] { withFiles, withoutFiles }.Select(m => FileExtention.GetDownloadFilePath() + Guid.Empty + @"\" + m.UserId + @"\").ToList();
             folders.ForEach(f => Directory.CreateDirectory(f));
             try
@@ -196,10 +196,10 @@ namespace Tests.MaterialStore
                 Assert.True(MaterialIO.DeleteMaterial(withoutFiles.MaterialId, ref deleteFile));
                 Assert.False(deleteFile);
                 Assert.True(File.Exists(saved[1]));
-                Assert.False(MaterialIO.DeleteMaterial(noFolder.MaterialId, ref deleteFile));
+                Assert.True(MaterialIO.DeleteMaterial(noFolder.MaterialId, ref deleteFile));
                 Assert.False(MaterialIO.DeleteMaterial(Guid.NewGuid(), ref deleteFile));
 
-                Assert.Equal(noFolder.MaterialId, Assert.Single(Load(Guid.Empty, null, 0, 10, out _)).MaterialId);
+                Assert.Empty(Load(Guid.Empty, null, 0, 10, out _));
                 var files = new List<MaterialFile>();
                 MaterialIO.LoadMaterialFile(withFiles.MaterialId, ref files);
                 Assert.Empty(files);

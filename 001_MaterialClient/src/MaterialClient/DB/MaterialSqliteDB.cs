@@ -377,14 +377,12 @@ namespace MaterialClient.DB
                 }
 
                 // Files are looked for under the download root, then Guid.Empty, then the owner's
-                // UserId, as in root\{Guid.Empty}\{UserId}\. If that folder is missing, false is
-                // returned and neither rows nor files are removed.
+                // UserId, as in root\{Guid.Empty}\{UserId}\. A missing folder holds no files, and
+                // the rows are still removed below.
                 var filePath = FileExtention.GetDownloadFilePath()+ Guid.Empty + @"\" + query[0].UserId + @"\";
-                if (!Directory.Exists(filePath))
-                    return false;
 
                 List<string> delList = new List<string>();
-                var files = Directory.GetFiles(filePath);
+                var files = Directory.Exists(filePath) ? Directory.GetFiles(filePath) : new string[0];
                 foreach (var file in files)
                     if (file.Contains(materialId.ToString()))
                         delList.Add(file);
@@ -396,11 +394,11 @@ namespace MaterialClient.DB
                 else
                     isNeedDeleteFile = false;
 
-                if (!query[0].OriginalPath.Contains(query[0].UserId.ToString()))
+                if (!(query[0].OriginalPath ?? "").Contains(query[0].UserId.ToString()))
                     isNeedDeleteFile = false;
                 // This check runs last, so a LastSavePath containing the user id turns file
                 // deletion on even when the check above turned it off.
-                if (query[0].LastSavePath.Contains(query[0].UserId.ToString()))
+                if ((query[0].LastSavePath ?? "").Contains(query[0].UserId.ToString()))
                     isNeedDeleteFile = true;
                 //末次保存路径文件
                 if (isNeedDeleteFile)
@@ -532,7 +530,7 @@ left join MemberMaterial as mm on mm.MaterialId = m.MaterialId and mm.[From] = @
 left join MaterialCategory as mc on mc.CategoryId = m.CategoryId
 left join TagMaterial as tm on tm.MaterialId=m.MaterialId
 where mm.[From] = @2 and mm.IsAttention = 0";
-                var args = new List<object> { 2, from };
+                var args = new List<object> { from, from };
                 if (Guid.Empty != mainCategoryId)
                 {
                     var subQuery = db.Query<MaterialCategory>("select * from MaterialCategory where ParentCategory = @1", mainCategoryId);
@@ -793,7 +791,7 @@ where mm.[From] = @2 and mm.IsAttention = 0";
             }
             isMaterialUpdate = materialList.Count > 0 || memberMaterialList.Count > 0 || fileList.Count > 0 || tagList.Count > 0 || TagInfos.Count > 0 ? true : false;
             // Both flags come from the lists as received, before custom categories are filtered
-            // out below.
+            // out below; removing stale materials below also sets isMaterialUpdate.
             isCategoryUpdate = categoryList.Count > 0 ? true : false;
 
             if (Config.IsFixedCategory)
@@ -821,9 +819,11 @@ where mm.[From] = @2 and mm.IsAttention = 0";
                 var tempMList = db.Query<Material>(sql);
                 foreach (var material in tempMList)
                 {
-                    // isMaterialUpdate is passed by ref, so each removal overwrites the flag with
-                    // that call's file-deletion result rather than adding to it.
-                    DeleteMaterial(material.MaterialId, ref isMaterialUpdate);
+                    // The file-deletion result goes to its own flag; each removal counts as an
+                    // update.
+                    var isNeedDeleteFile = false;
+                    DeleteMaterial(material.MaterialId, ref isNeedDeleteFile);
+                    isMaterialUpdate = true;
                     
                     //判断是不是素材所在分类是不是自定义首页可显示的分类
                     sql = "select * from MaterialCategory where CategoryId=@1";
@@ -859,6 +859,7 @@ where mm.[From] = @2 and mm.IsAttention = 0";
                 using (var db = getSQLiteConnection())
                 {
                     string sql;
+                    db.InsertOrReplaceAll(TagInfos);
                     foreach (var item in materialList)
                     {
                         if (item.TagList == null)
@@ -872,9 +873,8 @@ where mm.[From] = @2 and mm.IsAttention = 0";
                             {
                                 // Each name is prefixed with Config.SplitTagSign, so ids that
                                 // resolve to Red and Blue give the sign, Red, the sign, Blue. Ids
-                                // with no Tag row are skipped. This text is built before TagInfos
-                                // is written below, so only tags already stored locally are
-                                // resolved.
+                                // with no Tag row are skipped. TagInfos is written first, so the
+                                // tags of this batch resolve too.
                                 tagStr += string.Format("{0}{1}", Config.SplitTagSign, tag[0].TagName);
                             }
                         }
@@ -893,7 +893,6 @@ where mm.[From] = @2 and mm.IsAttention = 0";
                         db.InsertOrReplaceAll(memberMaterialList);
                         db.InsertOrReplaceAll(fileList);
                         db.InsertOrReplaceAll(tagList);
-                        db.InsertOrReplaceAll(TagInfos);
                     }
                     catch (Exception ex)
                     {
