@@ -288,10 +288,8 @@ namespace MaterialClient.DB
             var row = query[0];
             var userId = row.UserId.ToString();
             var filePath = FileExtention.GetDownloadFilePath() + Guid.Empty + @"\" + userId + @"\";
-            if (!Directory.Exists(filePath))
-                return false;
-
-            isNeedDeleteFile = Directory.GetFiles(filePath).Any(f => f.Contains(materialId.ToString())) && row.OriginalPath.Contains(userId) || row.LastSavePath.Contains(userId);
+            var files = Directory.Exists(filePath) ? Directory.GetFiles(filePath) : new string[0];
+            isNeedDeleteFile = files.Any(f => f.Contains(materialId.ToString())) && (row.OriginalPath ?? "").Contains(userId) || (row.LastSavePath ?? "").Contains(userId);
             if (isNeedDeleteFile)
                 try { File.Delete(row.LastSavePath); } catch { }
             try { Directory.Delete(row.LastSavePath.Replace(string.Format("{0}{1}", Guid.Empty, row.OriginalPath), ""), true); } catch { }
@@ -346,7 +344,7 @@ namespace MaterialClient.DB
         {
             var args = new List<object>();
             var sql = "select distinct m.* from Material as m"
-                + " left join MemberMaterial as mm on mm.MaterialId = m.MaterialId and mm.`From` = " + Arg(args, 2)
+                + " left join MemberMaterial as mm on mm.MaterialId = m.MaterialId and mm.`From` = " + Arg(args, from)
                 + " left join MaterialCategory as mc on mc.CategoryId = m.CategoryId"
                 + " left join TagMaterial as tm on tm.MaterialId=m.MaterialId"
                 + " where mm.`From` = " + Arg(args, from) + " and mm.IsAttention = 0";
@@ -515,7 +513,9 @@ namespace MaterialClient.DB
             var keep = string.Join(",", new[] { Guid.Empty }.Concat(memberMaterialList.Select(m => m.MaterialId)).Select(id => Arg(args, id)));
             foreach (var material in Query<Material>("select * from Material where MaterialId not in (" + keep + ")", args.ToArray()))
             {
-                DeleteMaterial(material.MaterialId, ref isMaterialUpdate);
+                var isNeedDeleteFile = false;
+                DeleteMaterial(material.MaterialId, ref isNeedDeleteFile);
+                isMaterialUpdate = true;
                 var category = Query<MaterialCategory>("select * from MaterialCategory where CategoryId=@p0", material.CategoryId);
                 if (category.Count > 0 && !Config.GetShowFreeHomeCategory.Contains(category[0].CategoryCnName))
                     Execute("update ItemInfo set Tag='-1' where ItemID=@p0", material.ItemId);
@@ -528,9 +528,10 @@ namespace MaterialClient.DB
 
             if (memberMaterialList.Count == 0)
                 return true;
+            ReplaceAll(TagInfos);
             foreach (var item in materialList.Where(m => m.TagList != null))
                 item.Tag = TagText(item.TagList, (i, name) => Config.SplitTagSign + name);
-            return ReplaceAll("SaveData_All", materialList, memberMaterialList, fileList, tagList, TagInfos);
+            return ReplaceAll("SaveData_All", materialList, memberMaterialList, fileList, tagList);
         }
 
         /// <summary>
