@@ -12,6 +12,6 @@ public sealed class ExpanderStackPanel : StackPanel
     }
     protected override System.Windows.Size ArrangeOverride(System.Windows.Size finalSize)
     {
-        return finalSize;
+        return base.ArrangeOverride(finalSize);
     }
 }

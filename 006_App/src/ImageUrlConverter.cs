@@ -25,11 +25,13 @@ public sealed class ImageUrlConverter : System.Windows.Data.IMultiValueConverter
             path = value[1].ToString();
         }
         var the_webreq = (System.Net.HttpWebRequest)WebRequest.Create(path);
-        var the_webresponse = the_webreq.GetResponse();
-        System.Drawing.Image img = Image.FromStream(the_webresponse.GetResponseStream());
-        System.Drawing.Bitmap bmp = new Bitmap(img);
-        var source = ConvertToBitmapImage(bmp);
-        return source;
+        using (var the_webresponse = the_webreq.GetResponse())
+        using (System.Drawing.Image img = Image.FromStream(the_webresponse.GetResponseStream()))
+        using (System.Drawing.Bitmap bmp = new Bitmap(img))
+        {
+            var source = ConvertToBitmapImage(bmp);
+            return source;
+        }
     }
 
 
@@ -53,6 +55,7 @@ public sealed class ImageUrlConverter : System.Windows.Data.IMultiValueConverter
         }
         MemoryStream ms = new MemoryStream();
         bitmap2.Save(ms, ImageFormat.Bmp);
+        bitmap2.Dispose();
         BitmapImage bitmapImg = new BitmapImage();
         bitmapImg.BeginInit();
         bitmapImg.StreamSource = new MemoryStream(ms.ToArray());

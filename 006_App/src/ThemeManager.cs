@@ -17,8 +17,8 @@ public sealed class ThemeManager
 
     public static void SetThemeName(string name)
     {
+        ApplyTheme(name);
         themeName = name;
-        ApplyTheme(themeName);
     }
 
     private static void ApplyTheme(string name)
@@ -31,7 +31,8 @@ public sealed class ThemeManager
         string resourceUri = "" + name;
         var newDictionary = new ResourceDictionary();
         newDictionary.Source = new Uri(resourceUri, UriKind.RelativeOrAbsolute);
-        var oldDictionary = dictionaries.FirstOrDefault(d => d.Source != null && d.Source.OriginalString == resourceUri);
+        // The theme still applied (themeName is set after this) is the one removed.
+        var oldDictionary = dictionaries.FirstOrDefault(d => d.Source != null && d.Source.OriginalString == "" + themeName);
         if (oldDictionary != null)
         {
             Application.Current.Resources.MergedDictionaries.Remove(oldDictionary);

@@ -49,8 +49,8 @@ public sealed class UpdateChecker2
         }
 
         Version localVer = Assembly.GetExecutingAssembly().GetName().Version;
-        var client = new HttpClient();
-        var response1 = await client.GetAsync(UpdateAddr_Path);
+        using var client = new HttpClient();
+        using var response1 = await client.GetAsync(UpdateAddr_Path);
         if (response1.IsSuccessStatusCode)
         {
             Stream resStream = await response1.Content.ReadAsStreamAsync();

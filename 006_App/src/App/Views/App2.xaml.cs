@@ -78,12 +78,14 @@ namespace App.Views
                             MessageBox.Show(ResourceStrings.md(1161745866), ResourceStrings.md(1161745827));
                             global::ErrorLogger.GetInstance().LogException(ex);
                             Shutdown();
+                            return;
                         }
                     }
                 }
                 else
                 {
                     Shutdown();
+                    return;
                 }
             }
 

@@ -54,6 +54,8 @@ namespace App.Views
 					{
 						Owner = ownerWindow;
 						Show();
+						// Aligns now what the owner's layout before it was shown could not.
+						OnSizeChanged();
 					}
 				};
 			}
@@ -63,6 +65,9 @@ namespace App.Views
         /// </summary>
        void OnSizeChanged()
         {
+            // Until it has its owner this window is not shown and has no handle to move.
+            if (Owner == null)
+                return;
             // TranslatePoint and ActualWidth/Height are device-independent units, but MoveWindow
             // takes physical pixels, so both are scaled by TransformToDevice. Example at 150%:
             // offset (10,20) and size 200x100 become (15,30) and 300x150.

@@ -29,11 +29,12 @@ namespace App.Views
     {
       try
       {
-        // An empty box skips the clipboard write, but the success notice still shows.
+        // An empty box skips the clipboard write and the success notice.
         // SetDataObject can throw if another process holds the clipboard, which leads to the error
         // notice.
-        if (!string.IsNullOrEmpty(this.CopyTextBox.Text))
-          System.Windows.Clipboard.SetDataObject((object) this.CopyTextBox.Text);
+        if (string.IsNullOrEmpty(this.CopyTextBox.Text))
+          return;
+        System.Windows.Clipboard.SetDataObject((object) this.CopyTextBox.Text);
         Navigator.ShowNotification(NotificationKind.Success, this.FindResource((object) ResourceStrings.md(1161742830)).ToString(), (string) null);
       }
       catch (Exception ex)

@@ -346,7 +346,7 @@ namespace App.Views
         public void AnimateSidePanelTo(int index)
         {
             ThicknessAnimation animation = new ThicknessAnimation();
-            animation.To = new Thickness(this.sidePanel.Margin.Left + index * 605, this.sidePanel.Margin.Top, this.Margin.Right, this.Margin.Bottom);
+            animation.To = new Thickness(this.sidePanel.Margin.Left + index * 605, this.sidePanel.Margin.Top, this.sidePanel.Margin.Right, this.sidePanel.Margin.Bottom);
             animation.Duration = new Duration(TimeSpan.Parse("0:0:0.3"));
             this.sidePanel.BeginAnimation(Grid.MarginProperty, animation);
         }

@@ -148,9 +148,9 @@ namespace App.Views
 			UserRepository.UserSignOut(AppConfig.GetCurrentUser().UserName, AppSession.Items["token"]);
 
 			////程序重启
-			var path = Environment.CurrentDirectory + "\\BrineNixToolBox.Login.exe";
-			// The path resolves against the current working directory, not the executable's
-			// folder. The login program starts first, because Kill ends this process at once
+			var path = AppDomain.CurrentDomain.BaseDirectory + "BrineNixToolBox.Login.exe";
+			// The path resolves against the executable's folder, not the current working
+			// directory. The login program starts first, because Kill ends this process at once
 			// without WPF shutdown or Closing handlers.
 			Process.Start(path);
 			Process.GetCurrentProcess().Kill();
@@ -179,33 +179,36 @@ namespace App.Views
 			// XAML attaches this to the whole UserControl, so key presses anywhere on the panel
 			// land here. KeyTextBox is read-only and changes only through this handler.
 			StringBuilder s = new StringBuilder();
-			string key = e.Key.ToString();
-			if (key == "消除")
+			// While Alt is held, WPF reports Key as System and the pressed key in SystemKey.
+			string key = e.Key == Key.System ? e.SystemKey.ToString() : e.Key.ToString();
+			// Backspace, or a modifier pressed on its own, makes no hotkey: the box keeps its text.
+			if (key == "Back" || key == "LeftCtrl" || key == "RightCtrl" || key == "LeftAlt" || key == "RightAlt"
+				|| key == "LeftShift" || key == "RightShift" || key == "LWin" || key == "RWin")
 			{
 				return;
 			}
-			if ((e.KeyboardDevice.Modifiers & ModifierKeys.Control) == ModifierKeys.Control && key != "Control" && key != "系统")
+			// Each held modifier adds its name, and the key follows once, e.g. "Ctrl+Shift+Space".
+			if ((e.KeyboardDevice.Modifiers & ModifierKeys.Control) == ModifierKeys.Control)
 			{
-				s.Append("Ctrl+" + key);
+				s.Append("Ctrl+");
 			}
-			// While Alt is held, WPF reports Key as System and the pressed key in SystemKey, so
-			// this branch reads SystemKey.
-			if ((e.KeyboardDevice.Modifiers & ModifierKeys.Alt) == ModifierKeys.Alt && e.SystemKey.ToString() != "Control" && e.SystemKey.ToString() != "系统")
+			if ((e.KeyboardDevice.Modifiers & ModifierKeys.Alt) == ModifierKeys.Alt)
 			{
-				s.Append("Alt+" + e.SystemKey);
+				s.Append("Alt+");
 			}
-			if ((e.KeyboardDevice.Modifiers & ModifierKeys.Shift) == ModifierKeys.Shift && key != "Shift" && key != "系统")
+			if ((e.KeyboardDevice.Modifiers & ModifierKeys.Shift) == ModifierKeys.Shift)
 			{
-				s.Append("Shift+" + key);
+				s.Append("Shift+");
 			}
-			if ((e.KeyboardDevice.Modifiers & ModifierKeys.Windows) == ModifierKeys.Windows && key != "Windows" && key != "系统")
+			if ((e.KeyboardDevice.Modifiers & ModifierKeys.Windows) == ModifierKeys.Windows)
 			{
-				s.Append("Windows" + '+' + key);
+				s.Append("Windows" + '+');
 
 			}
 			// With no modifier held nothing is appended, and the box keeps its text.
 			if (s.ToString() != string.Empty)
 			{
+				s.Append(key);
 				KeyTextBox.Text = string.Empty;
 				KeyTextBox.Text = s.ToString().Replace("+", " + ");
 				Console.WriteLine(key);

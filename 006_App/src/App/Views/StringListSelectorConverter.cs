@@ -43,6 +43,7 @@ namespace App.Views
       }
       MemoryStream memoryStream = new MemoryStream();
       bitmap.Save((Stream) memoryStream, ImageFormat.Bmp);
+      bitmap.Dispose();
       BitmapImage bitmapImage = new BitmapImage();
       bitmapImage.BeginInit();
       // Decodes from a copy of the BMP bytes, not from the first stream.
