@@ -1,5 +1,6 @@
-// Plain stand-in for the obfuscator runtime's block transform types that 004_part/src/x.cs builds
-// on (see README.md, "stubs"): declarations with plain storage, no cipher.
+// Plain stand-in for the obfuscator runtime's block transform types that
+// 004_part/src/BufferedBlockCipher.cs builds on (see README.md, "stubs"): declarations with plain
+// storage, no cipher.
 using System;
 
 public class CipherParameters
@@ -13,48 +14,48 @@ public class DataLengthException : Exception
 
 public interface IStreamProcessor
 {
-    int __nf5d5d7a3eb7bcbed5f473839();
+    int GetBlockSize();
 
-    void __nf5d5d7a3eb7bcbed5f473839(bool forEncryption, CipherParameters parameters);
+    void Initialize(bool forEncryption, CipherParameters parameters);
 
-    int __nf5d5d7a3eb7bcbed5f473839(byte[] input, int inputOffset, byte[] output, int outputOffset);
+    int ProcessBlock(byte[] input, int inputOffset, byte[] output, int outputOffset);
 }
 
 public interface IChunkReader
 {
-    void __n14dba4db6782653f87934738();
+    void Initialize();
 
-    int ReadChunk(byte[] block, int offset);
+    int AddPadding(byte[] block, int offset);
 
-    int ReadAllChunks(byte[] block);
+    int PadCount(byte[] block);
 }
 
 /// <summary>Adds and finds no padding.</summary>
 public class DefaultPadding : IChunkReader
 {
-    public void __n14dba4db6782653f87934738() { }
+    public void Initialize() { }
 
-    public int ReadChunk(byte[] block, int offset) { return 0; }
+    public int AddPadding(byte[] block, int offset) { return 0; }
 
-    public int ReadAllChunks(byte[] block) { return 0; }
+    public int PadCount(byte[] block) { return 0; }
 }
 
 public abstract class TransformCore
 {
-    protected IStreamProcessor qk;
+    protected IStreamProcessor blockCipher;
 
-    protected byte[] qh;
+    protected byte[] heldBlock;
 
-    protected int qi;
+    protected int heldCount;
 
-    protected bool qj;
+    protected bool encrypting;
 
     /// <summary>Resets: the held bytes are cleared and none count as held.</summary>
-    public virtual void __nc63b400dd72beb162143efa3()
+    public virtual void Reset()
     {
-        if (qh != null)
-            Array.Clear(qh, 0, qh.Length);
-        qi = 0;
+        if (heldBlock != null)
+            Array.Clear(heldBlock, 0, heldBlock.Length);
+        heldCount = 0;
     }
 }
 
@@ -64,7 +65,7 @@ public abstract class BlockTransformBase : TransformCore
 
     public abstract int GetOutputSize(int length);
 
-    public abstract int __n65523412bffe4a389c98f0a4(int length);
+    public abstract int GetTransformBlockOutputSize(int length);
 
     public abstract int TransformBlock(byte[] input, int inputOffset, int length, byte[] output, int outputOffset);
 

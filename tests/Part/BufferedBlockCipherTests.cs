@@ -7,11 +7,11 @@ namespace Tests.Part
     /// <summary>A 4-byte block cipher that XORs each byte with 0x5A.</summary>
     public class XorBlockCipher : IStreamProcessor
     {
-        public int __nf5d5d7a3eb7bcbed5f473839() { return 4; }
+        public int GetBlockSize() { return 4; }
 
-        public void __nf5d5d7a3eb7bcbed5f473839(bool forEncryption, CipherParameters parameters) { }
+        public void Initialize(bool forEncryption, CipherParameters parameters) { }
 
-        public int __nf5d5d7a3eb7bcbed5f473839(byte[] input, int inputOffset, byte[] output, int outputOffset)
+        public int ProcessBlock(byte[] input, int inputOffset, byte[] output, int outputOffset)
         {
             for (int index = 0; index < 4; index++)
                 output[outputOffset + index] = (byte)(input[inputOffset + index] ^ 0x5A);

@@ -6,60 +6,60 @@ using System;
 /// </summary>
 internal sealed class BufferedBlockCipher : BlockTransformBase
 {
-    private readonly IChunkReader chunkReader;
+    private readonly IChunkReader padding;
 
-    public BufferedBlockCipher(IStreamProcessor cipher, IChunkReader reader)
+    public BufferedBlockCipher(IStreamProcessor cipher, IChunkReader padding)
     {
-        qk = cipher;
-        chunkReader = reader;
-        qh = new byte[cipher.__nf5d5d7a3eb7bcbed5f473839()];
-        qi = 0;
+        blockCipher = cipher;
+        this.padding = padding;
+        heldBlock = new byte[cipher.GetBlockSize()];
+        heldCount = 0;
     }
 
     public BufferedBlockCipher(IStreamProcessor cipher)
-        : this(cipher, (IChunkReader)new DefaultPadding())
+        : this(cipher, new DefaultPadding())
     {
 
     }
 
     public override void Initialize(bool forEncryption, CipherParameters parameters)
     {
-        qj = forEncryption;
-        ((TransformCore)this).__nc63b400dd72beb162143efa3();
-        chunkReader.__n14dba4db6782653f87934738();
-        qk.__nf5d5d7a3eb7bcbed5f473839(forEncryption, parameters);
+        encrypting = forEncryption;
+        Reset();
+        padding.Initialize();
+        blockCipher.Initialize(forEncryption, parameters);
     }
 
     public override int GetOutputSize(int length)
     {
-        int total = length + qi;
+        int total = length + heldCount;
         // Example with a 16-byte block: 20 new bytes and 4 held give total 24 and leftOver 8, so
         // the result is 32.
-        int leftOver = total % qh.Length;
+        int leftOver = total % heldBlock.Length;
         if (leftOver == 0)
         {
             // A block-aligned total still gets one extra block when encrypting, because padding is
             // always added. A total of 32 gives 48.
-            if (qj)
+            if (encrypting)
             {
-                return total + qh.Length;
+                return total + heldBlock.Length;
             }
             return total;
         }
-        return total - leftOver + qh.Length;
+        return total - leftOver + heldBlock.Length;
     }
 
     /// <summary>
     /// Rounds down to whole blocks but holds back the last full block. A total of 32 gives 16, and
     /// a total of 24 gives 16.
     /// </summary>
-    public override int __n65523412bffe4a389c98f0a4(int length)
+    public override int GetTransformBlockOutputSize(int length)
     {
-        int total = length + qi;
-        int leftOver = total % qh.Length;
+        int total = length + heldCount;
+        int leftOver = total % heldBlock.Length;
         if (leftOver == 0)
         {
-            return total - qh.Length;
+            return total - heldBlock.Length;
         }
         return total - leftOver;
     }
@@ -70,8 +70,8 @@ internal sealed class BufferedBlockCipher : BlockTransformBase
         {
             throw new System.ArgumentException(Messages.afc(363690559));
         }
-        int blockSize = qk.__nf5d5d7a3eb7bcbed5f473839();
-        int outputLength = __n65523412bffe4a389c98f0a4(length);
+        int blockSize = blockCipher.GetBlockSize();
+        int outputLength = GetTransformBlockOutputSize(length);
         // The check is skipped when nothing will be written, so a short output array is accepted
         // for input that is only held.
         if (outputLength > 0 && outputOffset + outputLength > output.Length)
@@ -79,76 +79,76 @@ internal sealed class BufferedBlockCipher : BlockTransformBase
             throw new DataLengthException(Messages.afc(363690962));
         }
         int written = 0;
-        int gap = this.qh.Length - qi;
+        int gap = this.heldBlock.Length - heldCount;
         // Strictly greater: input that exactly fills the held block stays held, so decryption can
         // still reach the padded block at the end.
         if (length > gap)
         {
-            Array.Copy(input, inputOffset, this.qh, qi, gap);
-            written += qk.__nf5d5d7a3eb7bcbed5f473839(this.qh, 0, output, outputOffset);
-            qi = 0;
+            Array.Copy(input, inputOffset, this.heldBlock, heldCount, gap);
+            written += blockCipher.ProcessBlock(this.heldBlock, 0, output, outputOffset);
+            heldCount = 0;
             length -= gap;
             inputOffset += gap;
             // Stops while more than one block remains, so at least one block always ends up held.
-            while (length > this.qh.Length)
+            while (length > this.heldBlock.Length)
             {
-                written += qk.__nf5d5d7a3eb7bcbed5f473839(input, inputOffset, output, outputOffset + written);
+                written += blockCipher.ProcessBlock(input, inputOffset, output, outputOffset + written);
                 length -= blockSize;
                 inputOffset += blockSize;
             }
         }
-        Array.Copy(input, inputOffset, this.qh, qi, length);
-        qi += length;
+        Array.Copy(input, inputOffset, this.heldBlock, heldCount, length);
+        heldCount += length;
         return written;
     }
 
     public override int TransformFinalBlock(byte[] output, int outputOffset)
     {
-        int blockSize = qk.__nf5d5d7a3eb7bcbed5f473839();
+        int blockSize = blockCipher.GetBlockSize();
         int resultLength = 0;
-        if (qj)
+        if (encrypting)
         {
             // If the held block is full, it is written first and padding goes into a fresh block.
             // That is why two blocks of room are checked.
-            if (qi == blockSize)
+            if (heldCount == blockSize)
             {
                 if (outputOffset + 2 * blockSize > output.Length)
                 {
-                    ((TransformCore)this).__nc63b400dd72beb162143efa3();
+                    Reset();
                     throw new DataLengthException(Messages.afc(363690962));
                 }
-                resultLength = qk.__nf5d5d7a3eb7bcbed5f473839(this.qh, 0, output, outputOffset);
-                qi = 0;
+                resultLength = blockCipher.ProcessBlock(this.heldBlock, 0, output, outputOffset);
+                heldCount = 0;
             }
-            chunkReader.ReadChunk(qh, qi);
-            resultLength += qk.__nf5d5d7a3eb7bcbed5f473839(this.qh, 0, output, outputOffset + resultLength);
-            ((TransformCore)this).__nc63b400dd72beb162143efa3();
+            padding.AddPadding(heldBlock, heldCount);
+            resultLength += blockCipher.ProcessBlock(this.heldBlock, 0, output, outputOffset + resultLength);
+            Reset();
         }
         else
         {
             // Decryption needs exactly one full held block at the end. Anything else throws.
-            if (qi == blockSize)
+            if (heldCount == blockSize)
             {
                 // Runs in place on the held bytes, so the padding can be read from them
                 // afterwards.
-                resultLength = qk.__nf5d5d7a3eb7bcbed5f473839(this.qh, 0, this.qh, 0);
-                qi = 0;
+                resultLength = blockCipher.ProcessBlock(this.heldBlock, 0, this.heldBlock, 0);
+                heldCount = 0;
             }
             else
             {
-                ((TransformCore)this).__nc63b400dd72beb162143efa3();
+                Reset();
                 throw new DataLengthException(Messages.afc(363690569));
             }
             try
             {
-                // Drops the count returned by ReadAllChunks before copying, so only the unpadded
+                // Drops the count returned by PadCount before copying, so only the unpadded
                 // bytes reach output.
-                resultLength -= chunkReader.ReadAllChunks(this.qh);
-                Array.Copy(this.qh, 0, output, outputOffset, resultLength);
+                resultLength -= padding.PadCount(this.heldBlock);
+                Array.Copy(this.heldBlock, 0, output, outputOffset, resultLength);
             }
             finally
             {
-                ((TransformCore)this).__nc63b400dd72beb162143efa3();
+                Reset();
             }
         }
         return resultLength;
@@ -233,7 +233,7 @@ internal static class TypeEquality
         {
             return true;
         }
-        if ((object)first == null || second == null)
+        if (first == null || second == null)
         {
             return false;
         }
