@@ -139,7 +139,7 @@ namespace BrineNix.ToolBox.Model.Repository
         {
             return await Task.Run(() =>
             {
-                ToolSearch toolK = new ToolSearch();
+                ToolSearch result = new ToolSearch();
                 try
                 {
                     string serviceURL = EncryptHelper.Decrypt(TKUrl) + Resources.Resource.searchTool;
@@ -152,16 +152,16 @@ namespace BrineNix.ToolBox.Model.Repository
                     {
                         string html = sr.ReadToEnd();
 
-                        toolK = json.Deserialize<ToolSearch>(html);
+                        result = json.Deserialize<ToolSearch>(html);
 
                     }
                 }
                 catch (Exception e)
                 {
-                    toolK.status = false;
-                    toolK.info = e.Message;
+                    result.status = false;
+                    result.info = e.Message;
                 }
-                return toolK;
+                return result;
             });
 
         }
@@ -303,7 +303,7 @@ namespace BrineNix.ToolBox.Model.Repository
         {
             return await Task.Run(() =>
             {
-                var al = new List<Tool>();
+                var history = new List<Tool>();
                 string path = Path.Combine(Environment.CurrentDirectory, "AppData", "local", "history.data");
                 FileInfo fi = new FileInfo(path);
                 if (fi.Exists)
@@ -315,12 +315,12 @@ namespace BrineNix.ToolBox.Model.Repository
                             var jsonResult = sr.ReadToEndAsync();
                             //解密
                             string decryptStr = EncryptHelper.Decrypt(jsonResult.Result);
-                            al = json.Deserialize<List<Tool>>(decryptStr);
+                            history = json.Deserialize<List<Tool>>(decryptStr);
                         }
                     }
                     catch (Exception e) { }
                 }
-                return al;
+                return history;
             });
         }
         public static void SaveHistory(List<Tool> tools)
@@ -331,12 +331,12 @@ namespace BrineNix.ToolBox.Model.Repository
                 Directory.CreateDirectory(path);
             }
             string json_string = json.Serialize(tools);
-            string ency = EncryptHelper.Encrypt(json_string);
+            string encrypted = EncryptHelper.Encrypt(json_string);
             try
             {
                 using (StreamWriter wr = new StreamWriter(Path.Combine(path, "history.data"), false, Encoding.GetEncoding("UTF-8")))
                 {
-                    wr.Write(ency);
+                    wr.Write(encrypted);
                 }
             }
             catch (Exception) { }
@@ -458,7 +458,7 @@ namespace BrineNix.ToolBox.Model.Repository
         /// <summary>
         /// 获取工具的id
         /// </summary>
-        public static async Task<ToolCodeResult> GetErrorInfo(string token, String usingId, String toolTID, string TKUrl)
+        public static async Task<ToolCodeResult> GetErrorInfo(string token, String usingId, String toolId, string TKUrl)
         {
             return await Task.Run(() =>
             {
@@ -468,7 +468,7 @@ namespace BrineNix.ToolBox.Model.Repository
 
                 param.Add(Resources.ResJson.Keys.token, token);
                 param.Add(Resources.ResJson.Keys.userNum, usingId);
-                param.Add(Resources.ResJson.Keys.id, toolTID);
+                param.Add(Resources.ResJson.Keys.id, toolId);
                 param.Add(Resources.ResJson.Keys.userType, (System.DateTime.Now.Day % 10).ToString());
 
                 HttpWebResponse myResp = HttpHelper.PostHttpResponse(url, null, param);
