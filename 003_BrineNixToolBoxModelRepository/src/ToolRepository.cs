@@ -409,8 +409,7 @@ namespace BrineNix.ToolBox.Model.Repository
                     using (StreamReader sr = new StreamReader(myResp.GetResponseStream(), Encoding.GetEncoding("UTF-8")))
                     {
                         string html = sr.ReadToEnd();
-                        result = json.Deserialize<ClientTokenResult>(html);
-                        return result;
+                        return json.Deserialize<ClientTokenResult>(html);
                     }
 
                 }
@@ -430,7 +429,6 @@ namespace BrineNix.ToolBox.Model.Repository
         {
             return await Task.Run(() =>
             {
-                ClientTokenResult result = new ClientTokenResult();
                 string url = EncryptHelper.Decrypt(TKUrl) + Resources.Resource.ErrorInfo;
                 Dictionary<string, string> param = new Dictionary<string, string>();
                 param.Add(Resources.ResJson.Keys.token, token);
@@ -442,8 +440,7 @@ namespace BrineNix.ToolBox.Model.Repository
                     {
                         string html = sr.ReadToEnd();
 
-                        result = json.Deserialize<ClientTokenResult>(html);
-                        return result;
+                        return json.Deserialize<ClientTokenResult>(html);
                     }
 
                 }
@@ -462,7 +459,6 @@ namespace BrineNix.ToolBox.Model.Repository
         {
             return await Task.Run(() =>
             {
-                ToolCodeResult result = new ToolCodeResult();
                 string url = EncryptHelper.Decrypt(TKUrl) + Resources.Resource.ToolCode;
                 Dictionary<string, string> param = new Dictionary<string, string>();
 
@@ -476,9 +472,7 @@ namespace BrineNix.ToolBox.Model.Repository
                 {
                     string html = sr.ReadToEnd();
 
-                    result = json.Deserialize<ToolCodeResult>(html);
-
-                    return result;
+                    return json.Deserialize<ToolCodeResult>(html);
                 }
             });
 
