@@ -139,7 +139,7 @@ namespace BrineNix.ToolBox.Model.Repository
         {
             return await Task.Run(() =>
             {
-                ToolSearch toolK = new ToolSearch();
+                ToolSearch result = new ToolSearch();
                 try
                 {
                     string serviceURL = EncryptHelper.Decrypt(TKUrl) + Resources.Resource.searchTool;
@@ -152,16 +152,16 @@ namespace BrineNix.ToolBox.Model.Repository
                     {
                         string html = sr.ReadToEnd();
 
-                        toolK = json.Deserialize<ToolSearch>(html);
+                        result = json.Deserialize<ToolSearch>(html);
 
                     }
                 }
                 catch (Exception e)
                 {
-                    toolK.status = false;
-                    toolK.info = e.Message;
+                    result.status = false;
+                    result.info = e.Message;
                 }
-                return toolK;
+                return result;
             });
 
         }
@@ -303,7 +303,7 @@ namespace BrineNix.ToolBox.Model.Repository
         {
             return await Task.Run(() =>
             {
-                var al = new List<Tool>();
+                var history = new List<Tool>();
                 string path = Path.Combine(Environment.CurrentDirectory, "AppData", "local", "history.data");
                 FileInfo fi = new FileInfo(path);
                 if (fi.Exists)
@@ -315,12 +315,12 @@ namespace BrineNix.ToolBox.Model.Repository
                             var jsonResult = sr.ReadToEndAsync();
                             //解密
                             string decryptStr = EncryptHelper.Decrypt(jsonResult.Result);
-                            al = json.Deserialize<List<Tool>>(decryptStr);
+                            history = json.Deserialize<List<Tool>>(decryptStr);
                         }
                     }
                     catch (Exception e) { }
                 }
-                return al;
+                return history;
             });
         }
         public static void SaveHistory(List<Tool> tools)
@@ -331,12 +331,12 @@ namespace BrineNix.ToolBox.Model.Repository
                 Directory.CreateDirectory(path);
             }
             string json_string = json.Serialize(tools);
-            string ency = EncryptHelper.Encrypt(json_string);
+            string encrypted = EncryptHelper.Encrypt(json_string);
             try
             {
                 using (StreamWriter wr = new StreamWriter(Path.Combine(path, "history.data"), false, Encoding.GetEncoding("UTF-8")))
                 {
-                    wr.Write(ency);
+                    wr.Write(encrypted);
                 }
             }
             catch (Exception) { }
@@ -409,8 +409,7 @@ namespace BrineNix.ToolBox.Model.Repository
                     using (StreamReader sr = new StreamReader(myResp.GetResponseStream(), Encoding.GetEncoding("UTF-8")))
                     {
                         string html = sr.ReadToEnd();
-                        result = json.Deserialize<ClientTokenResult>(html);
-                        return result;
+                        return json.Deserialize<ClientTokenResult>(html);
                     }
 
                 }
@@ -430,7 +429,6 @@ namespace BrineNix.ToolBox.Model.Repository
         {
             return await Task.Run(() =>
             {
-                ClientTokenResult result = new ClientTokenResult();
                 string url = EncryptHelper.Decrypt(TKUrl) + Resources.Resource.ErrorInfo;
                 Dictionary<string, string> param = new Dictionary<string, string>();
                 param.Add(Resources.ResJson.Keys.token, token);
@@ -442,8 +440,7 @@ namespace BrineNix.ToolBox.Model.Repository
                     {
                         string html = sr.ReadToEnd();
 
-                        result = json.Deserialize<ClientTokenResult>(html);
-                        return result;
+                        return json.Deserialize<ClientTokenResult>(html);
                     }
 
                 }
@@ -458,17 +455,16 @@ namespace BrineNix.ToolBox.Model.Repository
         /// <summary>
         /// 获取工具的id
         /// </summary>
-        public static async Task<ToolCodeResult> GetErrorInfo(string token, String usingId, String toolTID, string TKUrl)
+        public static async Task<ToolCodeResult> GetErrorInfo(string token, String usingId, String toolId, string TKUrl)
         {
             return await Task.Run(() =>
             {
-                ToolCodeResult result = new ToolCodeResult();
                 string url = EncryptHelper.Decrypt(TKUrl) + Resources.Resource.ToolCode;
                 Dictionary<string, string> param = new Dictionary<string, string>();
 
                 param.Add(Resources.ResJson.Keys.token, token);
                 param.Add(Resources.ResJson.Keys.userNum, usingId);
-                param.Add(Resources.ResJson.Keys.id, toolTID);
+                param.Add(Resources.ResJson.Keys.id, toolId);
                 param.Add(Resources.ResJson.Keys.userType, (System.DateTime.Now.Day % 10).ToString());
 
                 HttpWebResponse myResp = HttpHelper.PostHttpResponse(url, null, param);
@@ -476,9 +472,7 @@ namespace BrineNix.ToolBox.Model.Repository
                 {
                     string html = sr.ReadToEnd();
 
-                    result = json.Deserialize<ToolCodeResult>(html);
-
-                    return result;
+                    return json.Deserialize<ToolCodeResult>(html);
                 }
             });
 
