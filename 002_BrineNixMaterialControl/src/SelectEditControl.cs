@@ -182,16 +182,16 @@ namespace BrineNix.Material.Control
             Application.Current.Dispatcher.BeginInvoke((Action)this.sleepOnSelect);
         }
 
-        private void UserControl_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        private void noBlueBorder_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         { 
             tbName_MouseDown(sender, e);
         }
 
         /// <summary>
-        /// Wired to MouseLeftButtonUp in XAML despite its name; it only records that a click
+        /// Wired to MouseLeftButtonUp in XAML; it only records that a click
         /// happened.
         /// </summary>
-        private void noBlueBorder_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void noBlueBorder_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             isClick = true;
         }
@@ -202,7 +202,7 @@ namespace BrineNix.Material.Control
         /// Attached to the whole control, so focus leaving any child ends editing; when Enter
         /// already committed, this raise is skipped.
         /// </summary>
-        private void tbName_LostFocus(object sender, RoutedEventArgs e)
+        private void UserControl_LostFocus(object sender, RoutedEventArgs e)
         {
             if (!isTextChangedBeforeLostFocus)
             {
