@@ -13,7 +13,7 @@ namespace BrineNix.Material.Control.DownLoad.Views
    InitializeComponent();
   }
 
-  private void RadioButton_Checked_1(object sender, RoutedEventArgs e)
+  private void DownloadingButton_Checked(object sender, RoutedEventArgs e)
   {
    // The first button's IsChecked="True" raises Checked during InitializeComponent, before the
    // lists are built, so the fields can still be null here.
@@ -22,7 +22,7 @@ namespace BrineNix.Material.Control.DownLoad.Views
    List2.Visibility = Visibility.Collapsed;
   }
 
-  private void RadioButton_Checked_2(object sender, RoutedEventArgs e)
+  private void CompletedButton_Checked(object sender, RoutedEventArgs e)
   {
    if (null == List1 || null == List2 || null == clear) return;
    List1.Visibility = Visibility.Collapsed;
