@@ -191,7 +191,7 @@ namespace BrineNix.Material.Control
         /// button does not change colour under the pointer. If no brush is set, Foreground is set
         /// to a null NormalForeground.
         /// </summary>
-        private void Page_MouseEnter(object sender, MouseEventArgs e)
+        private void SelectedImageButton_MouseEnter(object sender, MouseEventArgs e)
         {
             if (IsSelected)
             {
@@ -252,7 +252,7 @@ namespace BrineNix.Material.Control
         /// Restores the resting look; an unselected button always returns to NormalForeground and
         /// NormalImage, even when these are unset.
         /// </summary>
-        private void Page_MouseLeave(object sender, MouseEventArgs e)
+        private void SelectedImageButton_MouseLeave(object sender, MouseEventArgs e)
         {
             if (IsSelected)
             {
