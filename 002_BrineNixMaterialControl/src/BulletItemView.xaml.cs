@@ -27,7 +27,7 @@ namespace BrineNix.Material.Control
                "TextStr",
                typeof(string),
                typeof(BulletItem),
-               new FrameworkPropertyMetadata(string.Empty, FrameworkPropertyMetadataOptions.AffectsRender, IsTextChangedHandler));
+               new FrameworkPropertyMetadata(string.Empty, FrameworkPropertyMetadataOptions.AffectsRender, TextStrChangedHandler));
         #endregion
 
 
@@ -62,7 +62,7 @@ namespace BrineNix.Material.Control
         /// Fires only when the value differs from the previous one, so setting the same text twice
         /// does not touch the label.
         /// </summary>
-        private static void IsTextChangedHandler(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        private static void TextStrChangedHandler(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             // A null text leaves the label showing the previous string rather than clearing it.
             if (e.NewValue == null)
