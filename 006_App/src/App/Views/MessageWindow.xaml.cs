@@ -11,7 +11,7 @@ using System.Windows.Threading;
 namespace App.Views
 {
     /// <summary>
-    /// Message.xaml 的交互逻辑
+    /// MessageWindow.xaml 的交互逻辑
     /// </summary>
     public sealed partial class MessageWindow : Window
     {

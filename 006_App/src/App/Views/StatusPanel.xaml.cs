@@ -16,7 +16,7 @@ using System.Windows.Input;
 namespace App.Views
 {
     /// <summary>
-    /// DataTemplate.xaml 的交互逻辑
+    /// StatusPanel.xaml 的交互逻辑
     /// </summary>
     public sealed partial class StatusPanel : UserControl
     {
