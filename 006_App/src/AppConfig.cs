@@ -9,9 +9,9 @@ public sealed class AppConfig
     /// <summary>
     /// 程序的 ini 文件（启动模式、自启动、阅读行、资讯提醒时间）
     /// </summary>
-    public static string asl = Environment.CurrentDirectory + @"\App.ini";
+    public static string AppIniFile = Environment.CurrentDirectory + @"\App.ini";
 
-    public static string IniFilePath = asl;
+    public static string IniFilePath = AppIniFile;
 
     /// <summary>
     /// 设置面板的 ini 文件（节 "基础设置"），也存放升级相关的键
@@ -33,7 +33,7 @@ public sealed class AppConfig
     private static readonly AppConfig instance = new AppConfig();
 
     /// <summary>
-    /// 当前用户，由 AppSession.asp 从登录程序的交接中填入
+    /// 当前用户，由 AppSession.LoadLogin 从登录程序的交接中填入
     /// </summary>
     public string ID;
     public string UserName;
@@ -52,7 +52,7 @@ public sealed class AppConfig
     /// <summary>
     /// 设置面板中的保存路径
     /// </summary>
-    public static string GetDeviceId()
+    public static string GetSavePath()
     {
         return IniFileHelper.ReadFileKeyContent("基础设置", "保存路径", ConfigFile);
     }

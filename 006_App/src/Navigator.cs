@@ -11,7 +11,7 @@ public static class Navigator
     /// <summary>
     /// 上一个对话框是否被确认
     /// </summary>
-    public static bool kp;
+    public static bool Confirmed;
 
     /// <summary>
     /// 网络是否可用
@@ -24,25 +24,25 @@ public static class Navigator
     /// <summary>
     /// 显示对话框，等待用户关闭
     /// </summary>
-    public static void kq(NotificationKind kind, string message, string caption)
+    public static void ShowDialog(NotificationKind kind, string message, string caption)
     {
-        kq(kind, message, null, null, caption);
+        ShowDialog(kind, message, null, null, caption);
     }
 
     /// <summary>
-    /// 显示带链接的对话框，等待用户关闭；kp 记下是否确认
+    /// 显示带链接的对话框，等待用户关闭；Confirmed 记下是否确认
     /// </summary>
-    public static void kq(NotificationKind kind, string message, string linkUrl, string linkText, string caption)
+    public static void ShowDialog(NotificationKind kind, string message, string linkUrl, string linkText, string caption)
     {
         MessageWindow window = Create(kind, message, linkUrl, linkText, caption);
-        kp = false;
-        window.CloseEvent += (sender, e) => kp = e.IsRetryable;
+        Confirmed = false;
+        window.CloseEvent += (sender, e) => Confirmed = e.IsRetryable;
         window.ShowDialog();
     }
 
     public static void ShowMessage(NotificationKind kind, string message, string caption)
     {
-        kq(kind, message, caption);
+        ShowDialog(kind, message, caption);
     }
 
     /// <summary>
@@ -55,7 +55,7 @@ public static class Navigator
 
     public static void Alert(string message)
     {
-        kq(NotificationKind.Warning, message, null);
+        ShowDialog(NotificationKind.Warning, message, null);
     }
 
     internal static MessageWindow Create(NotificationKind kind, string message, string linkUrl, string linkText, string caption)

@@ -12,10 +12,10 @@ namespace App.Views
 
         private void OnOkButtonClick(object sender, RoutedEventArgs e)
         {
-            Navigator.kq(NotificationKind.Confirm, FindResource(ResourceStrings.md(1161745771)).ToString(), null);
-            if (!Navigator.kp)
+            Navigator.ShowDialog(NotificationKind.Confirm, FindResource(ResourceStrings.md(1161745771)).ToString(), null);
+            if (!Navigator.Confirmed)
             {
-                IniFileHelper.WriteFileKeyContent(ResourceStrings.md(1161745571), ResourceStrings.md(1161745534), ResourceStrings.md(1161745735), AppConfig.asl);
+                IniFileHelper.WriteFileKeyContent(ResourceStrings.md(1161745571), ResourceStrings.md(1161745534), ResourceStrings.md(1161745735), AppConfig.AppIniFile);
             }
             Close();
         }

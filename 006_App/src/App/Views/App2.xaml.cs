@@ -33,20 +33,20 @@ namespace App.Views
         {
             base.OnStartup(e);
 
-            if (!File.Exists(AppConfig.asl))
+            if (!File.Exists(AppConfig.AppIniFile))
             {
-                IniFileHelper.WriteFileKeyContent(ResourceStrings.md(1161745571), ResourceStrings.md(1161745563), ResourceStrings.md(1161745546), AppConfig.asl);
-                IniFileHelper.WriteFileKeyContent(ResourceStrings.md(1161745571), ResourceStrings.md(1161745534), ResourceStrings.md(1161745515), AppConfig.asl);
-                IniFileHelper.WriteFileKeyContent(ResourceStrings.md(1161745571), ResourceStrings.md(1161745502), ResourceStrings.md(1161745485), AppConfig.asl);
-                IniFileHelper.WriteFileKeyContent(ResourceStrings.md(1161745571), ResourceStrings.md(1161745469), ResourceStrings.md(1161745515), AppConfig.asl);
-                IniFileHelper.WriteFileKeyContent(ResourceStrings.md(1161745571), ResourceStrings.md(1161745451), ResourceStrings.md(1161745515), AppConfig.asl);
+                IniFileHelper.WriteFileKeyContent(ResourceStrings.md(1161745571), ResourceStrings.md(1161745563), ResourceStrings.md(1161745546), AppConfig.AppIniFile);
+                IniFileHelper.WriteFileKeyContent(ResourceStrings.md(1161745571), ResourceStrings.md(1161745534), ResourceStrings.md(1161745515), AppConfig.AppIniFile);
+                IniFileHelper.WriteFileKeyContent(ResourceStrings.md(1161745571), ResourceStrings.md(1161745502), ResourceStrings.md(1161745485), AppConfig.AppIniFile);
+                IniFileHelper.WriteFileKeyContent(ResourceStrings.md(1161745571), ResourceStrings.md(1161745469), ResourceStrings.md(1161745515), AppConfig.AppIniFile);
+                IniFileHelper.WriteFileKeyContent(ResourceStrings.md(1161745571), ResourceStrings.md(1161745451), ResourceStrings.md(1161745515), AppConfig.AppIniFile);
             }
 
-            string startMode = IniFileHelper.ReadFileKeyContent(ResourceStrings.md(1161745571), ResourceStrings.md(1161745563), AppConfig.asl);
+            string startMode = IniFileHelper.ReadFileKeyContent(ResourceStrings.md(1161745571), ResourceStrings.md(1161745563), AppConfig.AppIniFile);
             if (startMode == string.Empty)
             {
                 startMode = ResourceStrings.md(1161745546);
-                IniFileHelper.WriteFileKeyContent(ResourceStrings.md(1161745571), ResourceStrings.md(1161745563), ResourceStrings.md(1161745546), AppConfig.asl);
+                IniFileHelper.WriteFileKeyContent(ResourceStrings.md(1161745571), ResourceStrings.md(1161745563), ResourceStrings.md(1161745546), AppConfig.AppIniFile);
             }
 
             if (startMode == ResourceStrings.md(1161745546))
@@ -91,9 +91,9 @@ namespace App.Views
 
             try
             {
-                if (!AppSession.asp())
+                if (!AppSession.LoadLogin())
                 {
-                    Navigator.kq(NotificationKind.Warning, FindResource(ResourceStrings.md(1161745815)).ToString(), ResourceStrings.md(1161745795), FindResource(ResourceStrings.md(1161745795)).ToString(), ResourceStrings.md(1161745783));
+                    Navigator.ShowDialog(NotificationKind.Warning, FindResource(ResourceStrings.md(1161745815)).ToString(), ResourceStrings.md(1161745795), FindResource(ResourceStrings.md(1161745795)).ToString(), ResourceStrings.md(1161745783));
                     return;
                 }
 
@@ -114,11 +114,11 @@ namespace App.Views
                 string errorKey = ExceptionClassifier.ClassifyException(ex);
                 if (!string.IsNullOrWhiteSpace(errorKey))
                 {
-                    Navigator.kq(NotificationKind.Error, FindResource(ResourceStrings.md(1161745791)).ToString(), errorKey, FindResource(errorKey).ToString(), ResourceStrings.md(1161745783));
+                    Navigator.ShowDialog(NotificationKind.Error, FindResource(ResourceStrings.md(1161745791)).ToString(), errorKey, FindResource(errorKey).ToString(), ResourceStrings.md(1161745783));
                 }
                 else
                 {
-                    Navigator.kq(NotificationKind.Error, FindResource(ResourceStrings.md(1161745791)).ToString(), ResourceStrings.md(1161745783));
+                    Navigator.ShowDialog(NotificationKind.Error, FindResource(ResourceStrings.md(1161745791)).ToString(), ResourceStrings.md(1161745783));
                 }
                 global::ErrorLogger.GetInstance().LogException(ex);
                 Shutdown();
@@ -127,7 +127,7 @@ namespace App.Views
 
         private void ContinueStartup()
         {
-            if (!StringExtention.ToBool(IniFileHelper.ReadFileKeyContent(ResourceStrings.md(1161745571), ResourceStrings.md(1161745534), AppConfig.asl)))
+            if (!StringExtention.ToBool(IniFileHelper.ReadFileKeyContent(ResourceStrings.md(1161745571), ResourceStrings.md(1161745534), AppConfig.AppIniFile)))
             {
                 new AgreementWindow().ShowDialog();
             }

@@ -741,7 +741,7 @@ namespace App.Views
         /// </summary>
         private async void CheckConnection()
         {
-            worksViewResult = await ToolRepository.GetWorksView("100", AppSession.aso["UserId"].ToString(), AppSession.Settings["RequestToolsUrl"]);
+            worksViewResult = await ToolRepository.GetWorksView("100", AppSession.Values["UserId"].ToString(), AppSession.Settings["RequestToolsUrl"]);
             Dispatcher.Invoke(new Action(() => ShowAllWorks(null, null)));
         }
 

@@ -118,7 +118,7 @@ namespace App.Views
 			////////////// 读取版本号/////////////
 			VersionText.Text =
 				"当前" + Assembly.GetExecutingAssembly().GetName().Version.ToString();
-			PathTextBox.Text = AppConfig.GetDeviceId();
+			PathTextBox.Text = AppConfig.GetSavePath();
 		}
 		/// <summary>
 		/// Handles the Click event of the VisitFeedBackWebsite control.
@@ -244,7 +244,7 @@ namespace App.Views
 				ErrorClick();
 				return;
 			}
-			AppConfig.GetDeviceId();
+			AppConfig.GetSavePath();
 			// IsChecked.Value throws for the null (indeterminate) state, so these checkboxes must
 			// stay two-state. bool.ToString writes "True" or "False".
 			var hide = OptionOneCheckBox.IsChecked.Value.ToString();

@@ -212,12 +212,12 @@ namespace App.Views
             {
                 // A new file is seeded with "0", which is read below as "never notified" and
                 // raises the notice.
-                if (File.Exists(AppConfig.asl) == false)
+                if (File.Exists(AppConfig.AppIniFile) == false)
                 {
-                    BrineNix.ToolBox.Common.IniFileHelper.WriteFileKeyContent("App", "NewsAlarmTime", "0", AppConfig.asl);
+                    BrineNix.ToolBox.Common.IniFileHelper.WriteFileKeyContent("App", "NewsAlarmTime", "0", AppConfig.AppIniFile);
                 }
 
-                string time = BrineNix.ToolBox.Common.IniFileHelper.ReadFileKeyContent("App", "NewsAlarmTime", AppConfig.asl);
+                string time = BrineNix.ToolBox.Common.IniFileHelper.ReadFileKeyContent("App", "NewsAlarmTime", AppConfig.AppIniFile);
                 // "0" or an empty value notifies unconditionally.
                 if (time == "0" || time == string.Empty)
                 {
@@ -255,7 +255,7 @@ namespace App.Views
                 // Any failure, such as a stored time DateTime.Parse cannot read, resets the key to
                 // "0" and notifies. Later checks then notify too, until the key holds a parseable
                 // time.
-                BrineNix.ToolBox.Common.IniFileHelper.WriteFileKeyContent("App", "NewsAlarmTime", "0", AppConfig.asl);
+                BrineNix.ToolBox.Common.IniFileHelper.WriteFileKeyContent("App", "NewsAlarmTime", "0", AppConfig.AppIniFile);
                 HostWindow.NotifyEvent("on");
             }
         }
@@ -269,17 +269,17 @@ namespace App.Views
             {
                 // Same pattern as NewsAlarmTime: a new file gets "0" so the parse below has a
                 // value.
-                if (File.Exists(AppConfig.asl) == false)
+                if (File.Exists(AppConfig.AppIniFile) == false)
                 {
-                    BrineNix.ToolBox.Common.IniFileHelper.WriteFileKeyContent("App", "TextRead", "0", AppConfig.asl);
+                    BrineNix.ToolBox.Common.IniFileHelper.WriteFileKeyContent("App", "TextRead", "0", AppConfig.AppIniFile);
                 }
 
                 // int.Parse throws on a non-numeric value; the catch then rewrites "0".
-                ReadRow = int.Parse(BrineNix.ToolBox.Common.IniFileHelper.ReadFileKeyContent("App", "TextRead", AppConfig.asl));
+                ReadRow = int.Parse(BrineNix.ToolBox.Common.IniFileHelper.ReadFileKeyContent("App", "TextRead", AppConfig.AppIniFile));
             }
             catch
             {
-                BrineNix.ToolBox.Common.IniFileHelper.WriteFileKeyContent("App", "TextRead", "0", AppConfig.asl);
+                BrineNix.ToolBox.Common.IniFileHelper.WriteFileKeyContent("App", "TextRead", "0", AppConfig.AppIniFile);
             }
         }
 
@@ -290,7 +290,7 @@ namespace App.Views
         private void SetWhichRow(int row)
         {
             // This is the same App/TextRead key that Init reads at start-up.
-            BrineNix.ToolBox.Common.IniFileHelper.WriteFileKeyContent("App", "TextRead", ReadRow.ToString(), AppConfig.asl);
+            BrineNix.ToolBox.Common.IniFileHelper.WriteFileKeyContent("App", "TextRead", ReadRow.ToString(), AppConfig.AppIniFile);
         }
 
         /// <summary>

@@ -23,7 +23,7 @@ namespace BrineNix.ToolBox.Common
             { "PublicAddr2", Settings["PublicAddr2"] }
         };
 
-        public static Dictionary<string, object> aso = new Dictionary<string, object>();
+        public static Dictionary<string, object> Values = new Dictionary<string, object>();
 
         public static Dictionary<string, string> Items = new Dictionary<string, string>();
 
@@ -31,7 +31,7 @@ namespace BrineNix.ToolBox.Common
         /// 登录由登录程序完成，它把登录状态写入注册表 "Login"。
         /// 已登录时取出用户与令牌并返回 true。
         /// </summary>
-        public static bool asp()
+        public static bool LoadLogin()
         {
             if (!RegistryHelper.GetRegistryValue(RegistryType.CurrentUser, "Login", "IsLogin").ToBool())
             {
@@ -41,7 +41,7 @@ namespace BrineNix.ToolBox.Common
             user.ID = RegistryHelper.GetRegistryValue(RegistryType.CurrentUser, "Login", "UserId");
             user.UserName = RegistryHelper.GetRegistryValue(RegistryType.CurrentUser, "Login", "UserName");
             user.UnionId = RegistryHelper.GetRegistryValue(RegistryType.CurrentUser, "Login", "UnionId");
-            aso["UserId"] = user.ID;
+            Values["UserId"] = user.ID;
             Items["token"] = RegistryHelper.GetRegistryValue(RegistryType.CurrentUser, "Login", "Token");
             return true;
         }
