@@ -13,11 +13,11 @@ namespace App.Views
 {
 	public sealed partial class MainWindow : Window, IComponentConnector, IStyleConnector
 	{
-		private void OnShowPanelsClick(object sender, RoutedEventArgs e)
+		private void OnSettingsClick(object sender, RoutedEventArgs e)
 		{
-			updateHelper.Visibility = Visibility.Visible;
-			progressBar.Visibility = Visibility.Visible;
-			updateHelper.ShowMode(2, this);
+			settingsPanel.Visibility = Visibility.Visible;
+			settingsMask.Visibility = Visibility.Visible;
+			settingsPanel.ShowMode(2, this);
 		}
 		private void OnMenuItemMouseMove(object sender, MouseEventArgs e)
 		{
@@ -66,12 +66,12 @@ namespace App.Views
 				}
 			}
 		}
-		private void OnRadioIconMouseMove(object sender, MouseEventArgs e)
+		private void OnUpdatesTabMouseMove(object sender, MouseEventArgs e)
 		{
 			 Image image = updatesTabButton.Template.FindName("SysDownImg", updatesTabButton) as Image;
 			image.Source = new BitmapImage(new Uri("\u0006ÄÀÆÅÈÇÊÉÌÉÌÉÈÉÌÇÍÉÍÍÄÉÃÉÁÍÀËÆÁÈÊÄÊÅÉÎÊÅÊÈÊÂÈÈÌÄÅÄÈÀÀÀÉÆÅÊÂÏÂÉÆárp.cei", UriKind.Relative));
 		}
-		private void OnRadioIconMouseLeave(object sender, MouseEventArgs e)
+		private void OnUpdatesTabMouseLeave(object sender, MouseEventArgs e)
 		{
 			bool isUpground = IsUpdating;
 			bool flag = isUpground;
@@ -86,31 +86,31 @@ namespace App.Views
 				image2.Source = new BitmapImage(new Uri("\u0006ÄÀÆÅÈÇÊÉÌÉÌÉÈÉÌÇÍÉÍÍÄÉÃÉÁÍÀËÆÁÈÊÄÊÅÉÎÊÅÊÈÊÂÈÈÌÄÅÄÈÀÀÀÉÆÅÊÂÏÂÉÆármèÂçÊÂár", UriKind.Relative));
 			}
 		}
-		private void OnDismissClick(object sender, RoutedEventArgs e)
+		private void OnSignOutClick(object sender, RoutedEventArgs e)
 		{
 			SyncLocalWorksListState(false);
-			updateHelper.SignOutAndRestart();
+			settingsPanel.SignOutAndRestart();
 		}
-		private void OnCancelClick(object sender, RoutedEventArgs e)
+		private void OnSwitchAccountClick(object sender, RoutedEventArgs e)
 		{
 			SyncLocalWorksListState(false);
-			updateHelper.SignOutAndRestart();
+			settingsPanel.SignOutAndRestart();
 		}
-		private void OnFirstLinkMouseDown(object sender, MouseButtonEventArgs e)
+		private void OnSearchLinkMouseDown(object sender, MouseButtonEventArgs e)
 		{
 			Navigate("https://www.baidu.com", true);
 		}
-		private void UpdateFooterMargin(object sender, RoutedEventArgs e)
+		private void UpdateNoFavoritesTextMargin(object sender, RoutedEventArgs e)
 		{
-			statusText = (sender as TextBlock);
+			noFavoritesText = (sender as TextBlock);
 			bool flag = favoritesListBox.Items.Count >= 5;
 			if (flag)
 			{
-				statusText.Margin = new Thickness(0.0, 30.0 + (double)(favoritesListBox.Items.Count * 35), 0.0, 0.0);
+				noFavoritesText.Margin = new Thickness(0.0, 30.0 + (double)(favoritesListBox.Items.Count * 35), 0.0, 0.0);
 			}
 			else
 			{
-				statusText.Margin = new Thickness(0.0, 140.0, 0.0, 0.0);
+				noFavoritesText.Margin = new Thickness(0.0, 140.0, 0.0, 0.0);
 			}
 		}
 		private void OnCloseMenuClick(object sender, RoutedEventArgs e)
@@ -127,7 +127,7 @@ namespace App.Views
 			};
 			ResourceHost.GetLogger().SyncProcessWindowOpenUrl(ResourceHost.GetResourceStream(), "", array);
 		}
-		private void OnHidePanelClick(object sender, RoutedEventArgs e)
+		private void OnHideDragHintClick(object sender, RoutedEventArgs e)
 		{
 			BorderDragPanel.Visibility = Visibility.Collapsed;
 		}
@@ -141,51 +141,51 @@ namespace App.Views
 			};
 			ResourceHost.GetLogger().SyncProcessWindowOpenUrl(ResourceHost.GetResourceStream(), "", array);
 		}
-		private void RunAnimationLoop()
+		private void RunHoverLoop()
 		{
 			while (true)
 			{
-				 int num = collapsedHeight;
+				 int num = hoverDelay;
 				bool flag = num < 0;
 				if (!flag)
 				{
-					bool isInto = isNoticeVisible;
+					bool isInto = isHoverPending;
 					if (isInto)
 					{
-						collapsedHeight -= 10;
+						hoverDelay -= 10;
 					}
 					Thread.Sleep(10);
 					continue;
 				}
-				collapsedHeight = 140;
-				isNoticeVisible = false;
-				bool flag2 = isSearchActive;
+				hoverDelay = 140;
+				isHoverPending = false;
+				bool flag2 = isOverToolItem;
 				if (flag2)
 				{
-					RefreshOnUiThread();
+					InvokeHoverElapsed();
 				}
 				else
 				{
-					layoutHelper.RequestHide();
+					toolPopup.RequestHide();
 				}
 			}
 		}
-		private void OnPreviewMouseEnter(object sender, MouseEventArgs e)
+		private void OnToolItemMouseEnter(object sender, MouseEventArgs e)
 		{
-			isSearchActive = true;
-			lastState = sender;
-			collapsedHeight = 140;
-			isNoticeVisible = true;
+			isOverToolItem = true;
+			hoveredItem = sender;
+			hoverDelay = 140;
+			isHoverPending = true;
 		}
-		private void RefreshOnUiThread()
+		private void InvokeHoverElapsed()
 		{
 			Dispatcher.Invoke(new Action(OnHoverElapsed));
 		}
-		private void OnPreviewMouseLeave(object sender, MouseEventArgs e)
+		private void OnToolItemMouseLeave(object sender, MouseEventArgs e)
 		{
-			isSearchActive = false;
-			collapsedHeight = 140;
-			isNoticeVisible = true;
+			isOverToolItem = false;
+			hoverDelay = 140;
+			isHoverPending = true;
 		}
 		private void OnFirstListScrolled(object sender, ScrollChangedEventArgs e)
 		{
@@ -193,7 +193,7 @@ namespace App.Views
 			bool flag = scrollViewer != null;
 			if (flag)
 			{
-				targetWidth = scrollViewer.VerticalOffset;
+				developersScrollOffset = scrollViewer.VerticalOffset;
 			}
 		}
 		private void OnSecondListScrolled(object sender, ScrollChangedEventArgs e)
@@ -202,7 +202,7 @@ namespace App.Views
 			bool flag = scrollViewer != null;
 			if (flag)
 			{
-				targetLeft = scrollViewer.VerticalOffset;
+				recommendsScrollOffset = scrollViewer.VerticalOffset;
 			}
 		}
 		private void OnThirdListScrolled(object sender, ScrollChangedEventArgs e)
@@ -211,7 +211,7 @@ namespace App.Views
 			bool flag = scrollViewer != null;
 			if (flag)
 			{
-				targetTop = scrollViewer.VerticalOffset;
+				allToolsScrollOffset = scrollViewer.VerticalOffset;
 			}
 		}
 		private void OnFourthListScrolled(object sender, ScrollChangedEventArgs e)
@@ -220,7 +220,7 @@ namespace App.Views
 			bool flag = scrollViewer != null;
 			if (flag)
 			{
-				scrollOffset = scrollViewer.VerticalOffset;
+				favoritesScrollOffset = scrollViewer.VerticalOffset;
 			}
 		}
 		private void OnScrollWheel(object sender, MouseWheelEventArgs e)
@@ -250,11 +250,11 @@ namespace App.Views
 		}
 		private void OnListMouseEnter(object sender, MouseEventArgs e)
 		{
-			isAnimating = true;
+			isOverToolList = true;
 		}
-		private void OnAltListMouseEnter(object sender, MouseEventArgs e)
+		private void OnListMouseLeave(object sender, MouseEventArgs e)
 		{
-			isAnimating = false;
+			isOverToolList = false;
 		}
 		private void OnFooterMouseDown(object sender, MouseButtonEventArgs e)
 		{
@@ -262,9 +262,9 @@ namespace App.Views
 		}
 		private void ShowBalloon(string message)
 		{
-			trayMenuHelper = new BalloonNotificationPanel(this, trayIcon);
-			trayMenuHelper.MessageText.Text = message;
-			trayIcon.ShowCustomBalloon(trayMenuHelper, PopupAnimation.None, 8000);
+			balloonPanel = new BalloonNotificationPanel(this, trayIcon);
+			balloonPanel.MessageText.Text = message;
+			trayIcon.ShowCustomBalloon(balloonPanel, PopupAnimation.None, 8000);
 		}
 		private void ShowMessage(string caption, string message, string detail)
 		{
@@ -286,17 +286,17 @@ namespace App.Views
 		}
 		private void OnWorksScrolled(object sender, ScrollChangedEventArgs e)
 		{
-			noticeScrollViewer = sender as ScrollViewer;
+			worksScrollViewer = sender as ScrollViewer;
 			worksEndText.Visibility = Visibility.Collapsed;
-			bool flag = noticeScrollViewer.VerticalOffset == 0.0 || !(noticeScrollViewer.VerticalOffset + 10.0 >= noticeScrollViewer.ScrollableHeight);
+			bool flag = worksScrollViewer.VerticalOffset == 0.0 || !(worksScrollViewer.VerticalOffset + 10.0 >= worksScrollViewer.ScrollableHeight);
 			if (!flag)
 			{
-				maxToolCount += 20;
+				shownWorksCount += 20;
 				bool flag2 = worksViewResult != null && worksViewResult.Data != null;
 				if (flag2)
 				{
-					updatesListBox.ItemsSource = worksViewResult.Data.Take(maxToolCount);
-					bool flag3 = worksViewResult.Data.Count + 20 <= maxToolCount;
+					worksListBox.ItemsSource = worksViewResult.Data.Take(shownWorksCount);
+					bool flag3 = worksViewResult.Data.Count + 20 <= shownWorksCount;
 					if (flag3)
 					{
 						worksEndText.Visibility = Visibility.Visible;
@@ -310,28 +310,28 @@ namespace App.Views
 		}
 		private void ShowFilteredWorks(object sender, MouseButtonEventArgs e)
 		{
-			separatorLineTop.Visibility = Visibility.Collapsed;
-			separatorLineBottom.Visibility = Visibility.Visible;
-			maxToolCount = 20;
+			allWorksUnderline.Visibility = Visibility.Collapsed;
+			filteredWorksUnderline.Visibility = Visibility.Visible;
+			shownWorksCount = 20;
 			IsTrialMode = true;
-			noticeScrollViewer.ScrollToVerticalOffset(0.0);
+			worksScrollViewer.ScrollToVerticalOffset(0.0);
 			bool flag = worksViewResult != null && worksViewResult.Data != null;
 			if (flag)
 			{
-				updatesListBox.ItemsSource = worksViewResult.Data.Take(maxToolCount);
+				worksListBox.ItemsSource = worksViewResult.Data.Take(shownWorksCount);
 			}
 		}
 		private void ShowAllWorks(object sender, MouseButtonEventArgs e)
 		{
-			separatorLineTop.Visibility = Visibility.Visible;
-			separatorLineBottom.Visibility = Visibility.Collapsed;
-			maxToolCount = 20;
+			allWorksUnderline.Visibility = Visibility.Visible;
+			filteredWorksUnderline.Visibility = Visibility.Collapsed;
+			shownWorksCount = 20;
 			IsTrialMode = false;
-			noticeScrollViewer.ScrollToVerticalOffset(0.0);
+			worksScrollViewer.ScrollToVerticalOffset(0.0);
 			bool flag = worksViewResult != null && worksViewResult.Data != null;
 			if (flag)
 			{
-				updatesListBox.ItemsSource = worksViewResult.Data.Take(maxToolCount);
+				worksListBox.ItemsSource = worksViewResult.Data.Take(shownWorksCount);
 			}
 		}
 		private void OnTagLinkMouseDown(object sender, MouseButtonEventArgs e)

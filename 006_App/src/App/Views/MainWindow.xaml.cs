@@ -59,8 +59,8 @@ namespace App.Views
         private Point lastCursorPosition;
         private ToolKitsContext toolKitsContext;
         private ToolKits toolKits;
-        private TextBlock statusText;
-        private BalloonNotificationPanel trayMenuHelper;
+        private TextBlock noFavoritesText;
+        private BalloonNotificationPanel balloonPanel;
         private bool isSidePanelOpen;
         private double pendingOffset;
 
@@ -97,7 +97,7 @@ namespace App.Views
         public new bool IsInitialized = false;
         private WindowHelper.WindowRect windowRect = default(WindowHelper.WindowRect);
         private bool isHidden = false;
-        private int maxToolCount = 20;
+        private int shownWorksCount = 20;
         private List<Tool> developerTools = new List<Tool>();
         private List<Tool> recommendTools = new List<Tool>();
         private Dictionary<string, FileResult> fileResults = new Dictionary<string, FileResult>();
@@ -111,23 +111,23 @@ namespace App.Views
         private ToolCodeResult toolCodeResult = null;
         private bool isBusy = false;
         private int retryCount = 0;
-        private TcpMessenger appInitializer = new TcpMessenger();
+        private TcpMessenger tcpMessenger = new TcpMessenger();
         private bool isLoggedIn = false;
         private POINT lastCursorInfo = default(POINT);
         public bool IsUpdating = false;
-        private object lastState = null;
-        private bool isNoticeVisible = false;
-        private bool isSearchActive = false;
-        private int collapsedHeight = 140;
-        private ToolPopupWindow layoutHelper = new ToolPopupWindow();
-        private double targetWidth = 0;
-        private double targetLeft = 0;
-        private double targetTop = 0;
-        private double scrollOffset = 0;
-        private bool isAnimating = false;
+        private object hoveredItem = null;
+        private bool isHoverPending = false;
+        private bool isOverToolItem = false;
+        private int hoverDelay = 140;
+        private ToolPopupWindow toolPopup = new ToolPopupWindow();
+        private double developersScrollOffset = 0;
+        private double recommendsScrollOffset = 0;
+        private double allToolsScrollOffset = 0;
+        private double favoritesScrollOffset = 0;
+        private bool isOverToolList = false;
         private int currentPage = 0;
         private bool isPageLoading = false;
-        private ScrollViewer noticeScrollViewer = new ScrollViewer();
+        private ScrollViewer worksScrollViewer = new ScrollViewer();
 
         private static bool isDebugMode = false;
         public static bool IsTrialMode = false;
@@ -146,36 +146,36 @@ namespace App.Views
             else
                 this.Left = 0;
             Storyboard sbMoveStart = (Storyboard)this.FindResource("MoveStart");
-            sbMoveStart.Completed += new EventHandler(OnTimerTick);
+            sbMoveStart.Completed += new EventHandler(OnMoveStartCompleted);
             sbMoveStart.Begin();
 
             LoadTools();
 
             try
             {
-                if (appInitializer.ClientSocket == null)
+                if (tcpMessenger.ClientSocket == null)
                 {
-                    appInitializer.Stop();
+                    tcpMessenger.Stop();
 
-                    appInitializer = new TcpMessenger();
-                    appInitializer.MessageReceived += new TcpMessenger.MessageReceivedHandler(LoadTools);
-                    appInitializer.Disconnected += new TcpMessenger.DisconnectedHandler(RestartAppInitializer);
-                    appInitializer.StartServer();
+                    tcpMessenger = new TcpMessenger();
+                    tcpMessenger.MessageReceived += new TcpMessenger.MessageReceivedHandler(LoadTools);
+                    tcpMessenger.Disconnected += new TcpMessenger.DisconnectedHandler(RestartTcpMessenger);
+                    tcpMessenger.StartServer();
                 }
 
             }
             catch (Exception ex)
             {
                 ErrorLogger.GetInstance().LogException(ex);
-                if (appInitializer != null)
+                if (tcpMessenger != null)
                 {
-                    appInitializer.Stop();
+                    tcpMessenger.Stop();
                 }
             }
 
             Task.Factory.StartNew(() =>
             {
-                CheckConnection();
+                LoadWorks();
             });
 
             StartRefreshTimer();
@@ -236,16 +236,16 @@ namespace App.Views
             e.CanExecute = true;
         }
 
-        private void RestartAppInitializer()
+        private void RestartTcpMessenger()
         {
-            if (appInitializer.ClientSocket == null)
+            if (tcpMessenger.ClientSocket == null)
             {
-                appInitializer.Stop();
+                tcpMessenger.Stop();
 
-                appInitializer = new TcpMessenger();
-                appInitializer.MessageReceived += new TcpMessenger.MessageReceivedHandler(LoadTools);
-                appInitializer.Disconnected += new TcpMessenger.DisconnectedHandler(RestartAppInitializer);
-                appInitializer.StartServer();
+                tcpMessenger = new TcpMessenger();
+                tcpMessenger.MessageReceived += new TcpMessenger.MessageReceivedHandler(LoadTools);
+                tcpMessenger.Disconnected += new TcpMessenger.DisconnectedHandler(RestartTcpMessenger);
+                tcpMessenger.StartServer();
             }
         }
 
@@ -263,18 +263,18 @@ namespace App.Views
             ResourceHost.GetLogger().DefaultSource(ResourceHost.GetResourceStream(), "", objs);
         }
 
-        private void OnTimerTick(object sender, EventArgs e)
+        private void OnMoveStartCompleted(object sender, EventArgs e)
         {
             UpdateView();
             RefreshLayout();
         }
 
-        private System.Drawing.Bitmap ComposeBitmap(System.Drawing.Bitmap[] firstBitmap)
+        private System.Drawing.Bitmap ComposeBitmap(System.Drawing.Bitmap[] bitmaps)
         {
 
             object[] objs = new object[2];
             objs[0] = this;
-            objs[1] = firstBitmap;
+            objs[1] = bitmaps;
             return (System.Drawing.Bitmap)ResourceHost.GetLogger().SourceStatus(ResourceHost.GetResourceStream(), "", objs);
         }
 
@@ -328,9 +328,9 @@ namespace App.Views
             ResourceHost.GetLogger().DefaultSource(ResourceHost.GetResourceStream(), "", objs);
         }
 
-        private void OnHideBarClick(object sender, RoutedEventArgs e)
+        private void OnHideSearchHintClick(object sender, RoutedEventArgs e)
         {
-            commonSearchWindow.Visibility = Visibility.Collapsed;
+            searchHintBar.Visibility = Visibility.Collapsed;
         }
 
         private void OnToggleSidePanelClick(object sender, RoutedEventArgs e)
@@ -351,11 +351,11 @@ namespace App.Views
             this.sidePanel.BeginAnimation(Grid.MarginProperty, animation);
         }
 
-        public void NotifyEvent(string index)
+        public void NotifyEvent(string eventName)
         {
             object[] objs = new object[2];
             objs[0] = this;
-            objs[1] = index;
+            objs[1] = eventName;
             ResourceHost.GetLogger().DefaultSource(ResourceHost.GetResourceStream(), "", objs);
         }
 
@@ -379,7 +379,7 @@ namespace App.Views
                 if (this.Width != 1000)
                 {
                     this.Width = 1000;
-                    mainWindowBorder.Left -= 345;
+                    mainWindow.Left -= 345;
                 }
                 sidePanel.Visibility = Visibility.Visible;
                 sidePanelController.Visibility = Visibility.Visible;
@@ -387,13 +387,13 @@ namespace App.Views
             else
             {
                 this.Width = 310;
-                mainWindowBorder.Left += 345;
+                mainWindow.Left += 345;
                 sidePanel.Visibility = Visibility.Collapsed;
                 sidePanelController.Visibility = Visibility.Collapsed;
             }
         }
 
-        private void OnShowSettingsClick(object sender, RoutedEventArgs e)
+        private void OnShowEmptyWindowClick(object sender, RoutedEventArgs e)
         {
             EmptyWindow window;
             try
@@ -425,7 +425,7 @@ namespace App.Views
             pendingOffset = yOffset;
         }
 
-        private void OnMouseLeaveHide(object sender, MouseEventArgs e)
+        private void OnMouseEnterShow(object sender, MouseEventArgs e)
         {
             if (!isHidden)
                 return;
@@ -435,7 +435,7 @@ namespace App.Views
             isHidden = false;//限制缩回条功能的操作，用户操作窗口不进行处理
         }
 
-        private void OnMouseEnterShow(object sender, MouseEventArgs e)
+        private void OnMouseLeaveHide(object sender, MouseEventArgs e)
         {
             if (isHidden)
                 return;
@@ -557,7 +557,7 @@ namespace App.Views
             this.Dispatcher.Invoke(new Action(UpdateView));
         }
 
-        private void UpdateStatusTexts()
+        private void ShowNextNotices()
         {
             string url = string.Empty;
             firstNoticeText.Text = FindNextNotice(firstNoticeText.Text, out url);
@@ -568,7 +568,7 @@ namespace App.Views
             secondNoticeText.Tag = url;
         }
 
-        private void OnCategoryMouseDown(object sender, MouseButtonEventArgs e)
+        private void OnNoticeMouseDown(object sender, MouseButtonEventArgs e)
         {
             TextBlock textBlock = sender as TextBlock;
             if (textBlock.Tag != null && !string.IsNullOrWhiteSpace(textBlock.Tag.ToString()))
@@ -673,17 +673,17 @@ namespace App.Views
             }
         }
 
-        private void OnAutoStartToggle(object sender, RoutedEventArgs e)
+        private void OnThemeButtonClick(object sender, RoutedEventArgs e)
         {
-            if (autoStartButton.Content.ToString() == ResourceStrings.GetString(1161743156))
+            if (themeButton.Content.ToString() == ResourceStrings.GetString(1161743156))
             {
-                autoStartButton.Content = ResourceStrings.GetString(1161743171);
+                themeButton.Content = ResourceStrings.GetString(1161743171);
                 IniFileHelper.WriteFileKeyContent(ResourceStrings.GetString(1161745571), ResourceStrings.GetString(1161745563), ResourceStrings.GetString(1161745546), AppConfig.IniFilePath);
                 ThemeManager.SetThemeName(ResourceStrings.GetString(1161745420));
             }
             else
             {
-                autoStartButton.Content = ResourceStrings.GetString(1161743156);
+                themeButton.Content = ResourceStrings.GetString(1161743156);
                 IniFileHelper.WriteFileKeyContent(ResourceStrings.GetString(1161745571), ResourceStrings.GetString(1161745563), ResourceStrings.GetString(1161743138), AppConfig.IniFilePath);
                 ThemeManager.SetThemeName(ResourceStrings.GetString(1161745917));
             }
@@ -723,8 +723,8 @@ namespace App.Views
         /// </summary>
         public void ShowSettingsPanel(bool isShow)
         {
-            updateHelper.Visibility = isShow ? Visibility.Visible : Visibility.Collapsed;
-            progressBar.Visibility = updateHelper.Visibility;
+            settingsPanel.Visibility = isShow ? Visibility.Visible : Visibility.Collapsed;
+            settingsMask.Visibility = settingsPanel.Visibility;
         }
 
         /// <summary>
@@ -739,7 +739,7 @@ namespace App.Views
         /// <summary>
         /// 连接服务器取名人作品（一次取全部，界面每次显示 20 个）
         /// </summary>
-        private async void CheckConnection()
+        private async void LoadWorks()
         {
             worksViewResult = await ToolRepository.GetWorksView("100", AppSession.Values["UserId"].ToString(), AppSession.Settings["RequestToolsUrl"]);
             Dispatcher.Invoke(new Action(() => ShowAllWorks(null, null)));
@@ -762,7 +762,7 @@ namespace App.Views
 
         private void DoBackgroundWork(object state)
         {
-            RunAnimationLoop();
+            RunHoverLoop();
         }
 
         private void OnNoticeTimerTick(object sender, EventArgs e)
@@ -775,7 +775,7 @@ namespace App.Views
         /// </summary>
         private void OnScrollAnimationCompleted(object sender, EventArgs e)
         {
-            UpdateStatusTexts();
+            ShowNextNotices();
             scrollStoryboard.Stop();
         }
 
@@ -795,10 +795,10 @@ namespace App.Views
         /// </summary>
         private void OnHoverElapsed()
         {
-            ListBoxItem item = lastState as ListBoxItem;
+            ListBoxItem item = hoveredItem as ListBoxItem;
             ListBox list = ItemsControl.ItemsControlFromItemContainer(item) as ListBox;
-            double offset = list == developersListBox ? targetWidth : list == recommendsListBox ? targetLeft : list == allToolsListBox ? targetTop : scrollOffset;
-            layoutHelper.ShowBesideItem(this, list.Items.Count, list.ItemContainerGenerator.IndexFromContainer(item), offset, item.Content as Tool);
+            double offset = list == developersListBox ? developersScrollOffset : list == recommendsListBox ? recommendsScrollOffset : list == allToolsListBox ? allToolsScrollOffset : favoritesScrollOffset;
+            toolPopup.ShowBesideItem(this, list.Items.Count, list.ItemContainerGenerator.IndexFromContainer(item), offset, item.Content as Tool);
         }
     }
 }
