@@ -18,7 +18,7 @@ public sealed class ImageUrlConverter : System.Windows.Data.IMultiValueConverter
         bool isCorrect = !MainWindow.IsTrialMode;
         if (!isCorrect)
         {
-            path = value[0].ToString(); ;
+            path = value[0].ToString();
         }
         else
         {
@@ -29,8 +29,7 @@ public sealed class ImageUrlConverter : System.Windows.Data.IMultiValueConverter
         using (System.Drawing.Image img = Image.FromStream(the_webresponse.GetResponseStream()))
         using (System.Drawing.Bitmap bmp = new Bitmap(img))
         {
-            var source = ConvertToBitmapImage(bmp);
-            return source;
+            return ConvertToBitmapImage(bmp);
         }
     }
 

@@ -145,8 +145,7 @@ namespace App.Views
         /// <returns>WebBrowser.</returns>
 		public System.Windows.Forms.WebBrowser GetBrowser()
 		{
-			var br = Browser;
-			return br;
+			return Browser;
 		}
 		/// <summary>
 		/// Raises the <see cref="E:Closing" /> event.

@@ -16,8 +16,7 @@ namespace App.Views
 
     public string GetStoredText()
     {
-      string storedText = this.storedText;
-      return storedText;
+      return this.storedText;
     }
 
     public void SetStoredText(string storedText)
@@ -34,13 +33,13 @@ namespace App.Views
         // notice.
         if (string.IsNullOrEmpty(this.CopyTextBox.Text))
           return;
-        System.Windows.Clipboard.SetDataObject((object) this.CopyTextBox.Text);
-        Navigator.ShowNotification(NotificationKind.Success, this.FindResource((object) ResourceStrings.md(1161742830)).ToString(), (string) null);
+        System.Windows.Clipboard.SetDataObject(this.CopyTextBox.Text);
+        Navigator.ShowNotification(NotificationKind.Success, this.FindResource(ResourceStrings.md(1161742830)).ToString(), null);
       }
       catch (Exception ex)
       {
         ErrorLogger.GetInstance().LogException(ex);
-        Navigator.ShowNotification(NotificationKind.Error, this.FindResource((object) ResourceStrings.md(1161742811)).ToString(), (string) null);
+        Navigator.ShowNotification(NotificationKind.Error, this.FindResource(ResourceStrings.md(1161742811)).ToString(), null);
       }
     }
 

@@ -24,15 +24,13 @@ namespace App.Views
 			 MenuItem menuItem = sender as MenuItem;
 			menuItem.Foreground = new SolidColorBrush(Colors.White);
 			 StackPanel stackPanel = menuItem.Icon as StackPanel;
-			bool flag = stackPanel != null;
-			if (flag)
+			if (stackPanel != null)
 			{
 				 Image image = (stackPanel.Children[0] as Image);
 				 string text = image.Source.ToString().Replace("\u0012J", "\u0012O");
 				try
 				{
-					bool flag3 = !image.Source.ToString().Contains("\u0012O");
-					if (flag3)
+					if (!image.Source.ToString().Contains("\u0012O"))
 					{
 						image.Source = new BitmapImage(new Uri(text, UriKind.RelativeOrAbsolute));
 					}
@@ -47,15 +45,13 @@ namespace App.Views
 			MenuItem menuItem = sender as MenuItem;
 			menuItem.Foreground = new SolidColorBrush(Colors.Black);
 			 StackPanel stackPanel = menuItem.Icon as StackPanel;
-			bool flag = stackPanel != null;
-			if (flag)
+			if (stackPanel != null)
 			{
 				 Image image = (stackPanel.Children[0] as Image);
 				 string text = image.Source.ToString().Replace("\u0012O", "\u0012J");
 				try
 				{
-					bool flag3 = image.Source.ToString().Contains("\u0012O");
-					if (flag3)
+					if (image.Source.ToString().Contains("\u0012O"))
 					{
 						image.Source = new BitmapImage(new Uri(text, UriKind.RelativeOrAbsolute));
 					}
@@ -73,17 +69,15 @@ namespace App.Views
 		}
 		private void OnUpdatesTabMouseLeave(object sender, MouseEventArgs e)
 		{
-			bool isUpground = IsUpdating;
-			bool flag = isUpground;
-			if (flag)
+			if (IsUpdating)
 			{
 				 Image image = updatesTabButton.Template.FindName("SysDownImg", updatesTabButton) as Image;
 				image.Source = new BitmapImage(new Uri("\u0006ÄÀÆÅÈÇÊÉÌÉÌÉÈÉÌÇÍÉÍÍÄÉÃÉÁÍÀËÆÁÈÊÄÊÅÉÎÊÅÊÈÊÂÈÈÌÄÅÄÈÀÀÀÉÆÅÊÂÏÂÉÆárp.cei", UriKind.Relative));
 			}
 			else
 			{
-				 Image image2 = updatesTabButton.Template.FindName("SysDownImg", updatesTabButton) as Image;
-				image2.Source = new BitmapImage(new Uri("\u0006ÄÀÆÅÈÇÊÉÌÉÌÉÈÉÌÇÍÉÍÍÄÉÃÉÁÍÀËÆÁÈÊÄÊÅÉÎÊÅÊÈÊÂÈÈÌÄÅÄÈÀÀÀÉÆÅÊÂÏÂÉÆármèÂçÊÂár", UriKind.Relative));
+				 Image image = updatesTabButton.Template.FindName("SysDownImg", updatesTabButton) as Image;
+				image.Source = new BitmapImage(new Uri("\u0006ÄÀÆÅÈÇÊÉÌÉÌÉÈÉÌÇÍÉÍÍÄÉÃÉÁÍÀËÆÁÈÊÄÊÅÉÎÊÅÊÈÊÂÈÈÌÄÅÄÈÀÀÀÉÆÅÊÂÏÂÉÆármèÂçÊÂár", UriKind.Relative));
 			}
 		}
 		private void OnSignOutClick(object sender, RoutedEventArgs e)
@@ -103,10 +97,9 @@ namespace App.Views
 		private void UpdateNoFavoritesTextMargin(object sender, RoutedEventArgs e)
 		{
 			noFavoritesText = (sender as TextBlock);
-			bool flag = favoritesListBox.Items.Count >= 5;
-			if (flag)
+			if (favoritesListBox.Items.Count >= 5)
 			{
-				noFavoritesText.Margin = new Thickness(0.0, 30.0 + (double)(favoritesListBox.Items.Count * 35), 0.0, 0.0);
+				noFavoritesText.Margin = new Thickness(0.0, 30.0 + favoritesListBox.Items.Count * 35, 0.0, 0.0);
 			}
 			else
 			{
@@ -145,12 +138,9 @@ namespace App.Views
 		{
 			while (true)
 			{
-				 int num = hoverDelay;
-				bool flag = num < 0;
-				if (!flag)
+				if (hoverDelay >= 0)
 				{
-					bool isInto = isHoverPending;
-					if (isInto)
+					if (isHoverPending)
 					{
 						hoverDelay -= 10;
 					}
@@ -159,8 +149,7 @@ namespace App.Views
 				}
 				hoverDelay = 140;
 				isHoverPending = false;
-				bool flag2 = isOverToolItem;
-				if (flag2)
+				if (isOverToolItem)
 				{
 					InvokeHoverElapsed();
 				}
@@ -190,8 +179,7 @@ namespace App.Views
 		private void OnFirstListScrolled(object sender, ScrollChangedEventArgs e)
 		{
 			 ScrollViewer scrollViewer = e.OriginalSource as ScrollViewer;
-			bool flag = scrollViewer != null;
-			if (flag)
+			if (scrollViewer != null)
 			{
 				developersScrollOffset = scrollViewer.VerticalOffset;
 			}
@@ -199,8 +187,7 @@ namespace App.Views
 		private void OnSecondListScrolled(object sender, ScrollChangedEventArgs e)
 		{
 			 ScrollViewer scrollViewer = e.OriginalSource as ScrollViewer;
-			bool flag = scrollViewer != null;
-			if (flag)
+			if (scrollViewer != null)
 			{
 				recommendsScrollOffset = scrollViewer.VerticalOffset;
 			}
@@ -208,8 +195,7 @@ namespace App.Views
 		private void OnThirdListScrolled(object sender, ScrollChangedEventArgs e)
 		{
 			 ScrollViewer scrollViewer = e.OriginalSource as ScrollViewer;
-			bool flag = scrollViewer != null;
-			if (flag)
+			if (scrollViewer != null)
 			{
 				allToolsScrollOffset = scrollViewer.VerticalOffset;
 			}
@@ -217,33 +203,29 @@ namespace App.Views
 		private void OnFourthListScrolled(object sender, ScrollChangedEventArgs e)
 		{
 			 ScrollViewer scrollViewer = e.OriginalSource as ScrollViewer;
-			bool flag = scrollViewer != null;
-			if (flag)
+			if (scrollViewer != null)
 			{
 				favoritesScrollOffset = scrollViewer.VerticalOffset;
 			}
 		}
 		private void OnScrollWheel(object sender, MouseWheelEventArgs e)
 		{
-			 ScrollViewer contentview = toolsScrollViewer;
-			bool flag = contentview == null;
-			if (!flag)
+			 ScrollViewer viewer = toolsScrollViewer;
+			if (viewer != null)
 			{
-				 double num = Math.Abs(e.Delta / 2);
-				 double num2 = 0.0;
-				bool flag2 = e.Delta > 0;
-				if (flag2)
+				 double step = Math.Abs(e.Delta / 2);
+				 double offset = 0.0;
+				if (e.Delta > 0)
 				{
-					num2 = Math.Max(0.0, contentview.VerticalOffset - num);
+					offset = Math.Max(0.0, viewer.VerticalOffset - step);
 				}
 				else
 				{
-					num2 = Math.Min(contentview.ScrollableHeight, contentview.VerticalOffset + num);
+					offset = Math.Min(viewer.ScrollableHeight, viewer.VerticalOffset + step);
 				}
-				flag2 = (num2 != contentview.VerticalOffset);
-				if (flag2)
+				if (offset != viewer.VerticalOffset)
 				{
-					contentview.ScrollToVerticalOffset(num2);
+					viewer.ScrollToVerticalOffset(offset);
 					e.Handled = true;
 				}
 			}
@@ -288,16 +270,14 @@ namespace App.Views
 		{
 			worksScrollViewer = sender as ScrollViewer;
 			worksEndText.Visibility = Visibility.Collapsed;
-			bool flag = worksScrollViewer.VerticalOffset == 0.0 || !(worksScrollViewer.VerticalOffset + 10.0 >= worksScrollViewer.ScrollableHeight);
-			if (!flag)
+			bool notAtEnd = worksScrollViewer.VerticalOffset == 0.0 || !(worksScrollViewer.VerticalOffset + 10.0 >= worksScrollViewer.ScrollableHeight);
+			if (!notAtEnd)
 			{
 				shownWorksCount += 20;
-				bool flag2 = worksViewResult != null && worksViewResult.Data != null;
-				if (flag2)
+				if (worksViewResult != null && worksViewResult.Data != null)
 				{
 					worksListBox.ItemsSource = worksViewResult.Data.Take(shownWorksCount);
-					bool flag3 = worksViewResult.Data.Count + 20 <= shownWorksCount;
-					if (flag3)
+					if (worksViewResult.Data.Count + 20 <= shownWorksCount)
 					{
 						worksEndText.Visibility = Visibility.Visible;
 					}
@@ -315,8 +295,7 @@ namespace App.Views
 			shownWorksCount = 20;
 			IsTrialMode = true;
 			worksScrollViewer.ScrollToVerticalOffset(0.0);
-			bool flag = worksViewResult != null && worksViewResult.Data != null;
-			if (flag)
+			if (worksViewResult != null && worksViewResult.Data != null)
 			{
 				worksListBox.ItemsSource = worksViewResult.Data.Take(shownWorksCount);
 			}
@@ -328,8 +307,7 @@ namespace App.Views
 			shownWorksCount = 20;
 			IsTrialMode = false;
 			worksScrollViewer.ScrollToVerticalOffset(0.0);
-			bool flag = worksViewResult != null && worksViewResult.Data != null;
-			if (flag)
+			if (worksViewResult != null && worksViewResult.Data != null)
 			{
 				worksListBox.ItemsSource = worksViewResult.Data.Take(shownWorksCount);
 			}

@@ -195,20 +195,17 @@ namespace App.Views
 
         private List<Tool> GetTools()
         {
-            var result = GetToolKits().Tools != null ? GetToolKits().Tools : new List<Tool>();
-            return result;
+            return GetToolKits().Tools != null ? GetToolKits().Tools : new List<Tool>();
         }
 
         private ObservableCollection<Tool> GetDevelopers()
         {
-            var result = GetToolKits().Developers != null ? new ObservableCollection<Tool>(GetToolKits().Developers) : new ObservableCollection<Tool>();
-            return result;
+            return GetToolKits().Developers != null ? new ObservableCollection<Tool>(GetToolKits().Developers) : new ObservableCollection<Tool>();
         }
 
         private ObservableCollection<Tool> GetRecommends()
         {
-            var result = GetToolKits().Recommends != null ? new ObservableCollection<Tool>(GetToolKits().Recommends) : new ObservableCollection<Tool>();
-            return result;
+            return GetToolKits().Recommends != null ? new ObservableCollection<Tool>(GetToolKits().Recommends) : new ObservableCollection<Tool>();
         }
 
         private void SetTools(List<Tool> menus)

@@ -30,24 +30,24 @@ namespace App.Views
     public BitmapImage ToBitmapImage(Bitmap img)
     {
       Bitmap bitmap = new Bitmap(img.Width, img.Height);
-      for (int index1 = 0; index1 < img.Width; ++index1)
+      for (int x = 0; x < img.Width; ++x)
       {
-        for (int index2 = 0; index2 < img.Height; ++index2)
+        for (int y = 0; y < img.Height; ++y)
         {
-          System.Drawing.Color pixel = img.GetPixel(index1, index2);
+          System.Drawing.Color pixel = img.GetPixel(x, y);
           // Alpha is dropped, so every pixel becomes opaque. For example, ARGB (128, 10, 20, 30)
           // becomes (255, 10, 20, 30).
-          System.Drawing.Color color = System.Drawing.Color.FromArgb((int) pixel.R, (int) pixel.G, (int) pixel.B);
-          bitmap.SetPixel(index1, index2, color);
+          System.Drawing.Color color = System.Drawing.Color.FromArgb(pixel.R, pixel.G, pixel.B);
+          bitmap.SetPixel(x, y, color);
         }
       }
       MemoryStream memoryStream = new MemoryStream();
-      bitmap.Save((Stream) memoryStream, ImageFormat.Bmp);
+      bitmap.Save(memoryStream, ImageFormat.Bmp);
       bitmap.Dispose();
       BitmapImage bitmapImage = new BitmapImage();
       bitmapImage.BeginInit();
       // Decodes from a copy of the BMP bytes, not from the first stream.
-      bitmapImage.StreamSource = (Stream) new MemoryStream(memoryStream.ToArray());
+      bitmapImage.StreamSource = new MemoryStream(memoryStream.ToArray());
       bitmapImage.EndInit();
       return bitmapImage;
     }

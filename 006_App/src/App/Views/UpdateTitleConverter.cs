@@ -73,8 +73,7 @@ namespace App.Views
             // The prefix stays joined to the first part, and date and time land in separate parts,
             // so the result has five strings.
             string text = (string)value;
-            string[] parts = text.Split(' ');
-            return parts;
+            return text.Split(' ');
         }
 
         #endregion
