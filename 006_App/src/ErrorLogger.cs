@@ -11,7 +11,7 @@ public sealed class ErrorLogger
     /// <summary>
     /// 单例实例
     /// </summary>
-    private static readonly ErrorLogger instanceHelper = new ErrorLogger();
+    private static readonly ErrorLogger instance = new ErrorLogger();
 
     /// <summary>
     /// 获取异常写入类
@@ -19,7 +19,7 @@ public sealed class ErrorLogger
     /// <returns></returns>
     public static ErrorLogger GetInstance() {
 
-        return instanceHelper;
+        return instance;
     
     }
 

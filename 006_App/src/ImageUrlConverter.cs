@@ -24,9 +24,9 @@ public sealed class ImageUrlConverter : System.Windows.Data.IMultiValueConverter
         {
             path = value[1].ToString();
         }
-        var the_webreq = (System.Net.HttpWebRequest)WebRequest.Create(path);
-        using (var the_webresponse = the_webreq.GetResponse())
-        using (System.Drawing.Image img = Image.FromStream(the_webresponse.GetResponseStream()))
+        var request = (System.Net.HttpWebRequest)WebRequest.Create(path);
+        using (var response = request.GetResponse())
+        using (System.Drawing.Image img = Image.FromStream(response.GetResponseStream()))
         using (System.Drawing.Bitmap bmp = new Bitmap(img))
         {
             return ConvertToBitmapImage(bmp);
@@ -42,19 +42,19 @@ public sealed class ImageUrlConverter : System.Windows.Data.IMultiValueConverter
 
     public BitmapImage ConvertToBitmapImage(System.Drawing.Bitmap bitmap)
     {
-        System.Drawing.Bitmap bitmap2 = new System.Drawing.Bitmap(bitmap.Width, bitmap.Height);
+        System.Drawing.Bitmap copy = new System.Drawing.Bitmap(bitmap.Width, bitmap.Height);
         for (int i = 0; i < bitmap.Width; i++)
         {
             for (int j = 0; j < bitmap.Height; j++)
             {
-                Color pc = bitmap.GetPixel(i, j);
-                Color c = Color.FromArgb(pc.R, pc.G, pc.B);
-                bitmap2.SetPixel(i, j, c);
+                Color pixel = bitmap.GetPixel(i, j);
+                Color c = Color.FromArgb(pixel.R, pixel.G, pixel.B);
+                copy.SetPixel(i, j, c);
             }
         }
         MemoryStream ms = new MemoryStream();
-        bitmap2.Save(ms, ImageFormat.Bmp);
-        bitmap2.Dispose();
+        copy.Save(ms, ImageFormat.Bmp);
+        copy.Dispose();
         BitmapImage bitmapImg = new BitmapImage();
         bitmapImg.BeginInit();
         bitmapImg.StreamSource = new MemoryStream(ms.ToArray());

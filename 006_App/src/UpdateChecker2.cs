@@ -16,7 +16,7 @@ public sealed class UpdateChecker2
     /// <summary>
     /// 强制升级
     /// </summary>
-    public static bool UpdateAvailable = false;
+    public static bool ForceUpdate = false;
     /// <summary>
     /// 最新版本
     /// </summary>
@@ -32,7 +32,7 @@ public sealed class UpdateChecker2
     /// 分测试服务器及正式服务器
     /// </summary>
     /// <returns></returns>
-    public static async Task<bool> CheckForUpdateAsync(string cpath)
+    public static async Task<bool> CheckForUpdateAsync(string encryptedAddress)
     {
         UpdateChecker2.LatestVersion = string.Empty;
         bool result = false;
@@ -43,17 +43,17 @@ public sealed class UpdateChecker2
         {
             UpdateAddr_Path = EncryptHelper.Decrypt(AppSession.Public_UpdateCodeDic["PublicAddr2"]);
         }
-        if (!string.IsNullOrWhiteSpace(cpath))
+        if (!string.IsNullOrWhiteSpace(encryptedAddress))
         {
-            UpdateAddr_Path = EncryptHelper.Decrypt(cpath);
+            UpdateAddr_Path = EncryptHelper.Decrypt(encryptedAddress);
         }
 
         Version localVer = Assembly.GetExecutingAssembly().GetName().Version;
         using var client = new HttpClient();
-        using var response1 = await client.GetAsync(UpdateAddr_Path);
-        if (response1.IsSuccessStatusCode)
+        using var response = await client.GetAsync(UpdateAddr_Path);
+        if (response.IsSuccessStatusCode)
         {
-            Stream resStream = await response1.Content.ReadAsStreamAsync();
+            Stream resStream = await response.Content.ReadAsStreamAsync();
 
             ///读取完整消息
             var resMessage = "";
@@ -65,20 +65,20 @@ public sealed class UpdateChecker2
 
             var xele = xdoc.Element("UpdateInfo");
             version = xele.Element("Version").Value;
-            bool.TryParse(xele.Element("ForceUpdate").Value, out UpdateAvailable);
+            bool.TryParse(xele.Element("ForceUpdate").Value, out ForceUpdate);
             if (!string.IsNullOrEmpty(version))
             {
                 Version newVer = Version.Parse(version);
 
                 //强制升级
-                if (UpdateAvailable)
+                if (ForceUpdate)
                 {
                     if (newVer != localVer)
                     {
-                        var path1 = System.Environment.CurrentDirectory + @"\UpdateVersion.exe";
-                        if (System.IO.File.Exists(path1))
+                        var updaterPath = System.Environment.CurrentDirectory + @"\UpdateVersion.exe";
+                        if (System.IO.File.Exists(updaterPath))
                         {
-                            string fileVersion = System.Diagnostics.FileVersionInfo.GetVersionInfo(path1).FileVersion;
+                            string fileVersion = System.Diagnostics.FileVersionInfo.GetVersionInfo(updaterPath).FileVersion;
                             if (string.IsNullOrWhiteSpace(fileVersion) || Version.Parse(fileVersion) == localVer)
                             {
                                 Navigator.Alert(AppConfig.s_string124);
@@ -97,16 +97,16 @@ public sealed class UpdateChecker2
                 }
                 else if (localVer != newVer)
                 {
-                    var path1 = System.Environment.CurrentDirectory + @"\UpdateVersion.exe";
-                    if (System.IO.File.Exists(path1))
+                    var updaterPath = System.Environment.CurrentDirectory + @"\UpdateVersion.exe";
+                    if (System.IO.File.Exists(updaterPath))
                     {
-                        var fileExe = System.Diagnostics.FileVersionInfo.GetVersionInfo(path1);
+                        var fileExe = System.Diagnostics.FileVersionInfo.GetVersionInfo(updaterPath);
                         var fileVersion = fileExe.FileVersion;
                         if (newVer.ToString() == fileVersion)
                         {
                             try
                             {
-                                System.IO.File.Delete(path1);
+                                System.IO.File.Delete(updaterPath);
                             }
                             catch (Exception ex)
                             {

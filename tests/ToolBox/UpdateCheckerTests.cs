@@ -54,7 +54,7 @@ namespace Tests.ToolBox
 
                 info = "<UpdateInfo><Version>2.0.0.0</Version><ForceUpdate>true</ForceUpdate></UpdateInfo>";
                 Assert.True(await UpdateChecker2.CheckForUpdateAsync(string.Empty));
-                Assert.True(UpdateChecker2.UpdateAvailable);
+                Assert.True(UpdateChecker2.ForceUpdate);
             }
             finally
             {

@@ -23,15 +23,15 @@ namespace App.Views
         /// <summary>
         /// Initializes a new instance of the <see cref="BrowserHostWindow"/> class.
         /// </summary>
-        /// <param name="fe">The element the browser is placed over.</param>
-        public BrowserHostWindow(FrameworkElement fe)
+        /// <param name="element">The element the browser is placed over.</param>
+        public BrowserHostWindow(FrameworkElement element)
 		{
 			InitializeComponent();
 
 			WindowStartupLocation = WindowStartupLocation.CenterOwner;
-			frameElement = fe;
-			// fe must already belong to a window. The assert checks this only in debug builds.
-			var ownerWindow = Window.GetWindow(fe);
+			frameElement = element;
+			// element must already belong to a window. The assert checks this only in debug builds.
+			var ownerWindow = Window.GetWindow(element);
 			System.Diagnostics.Debug.Assert(ownerWindow != null);
 
 			// Either an owner move or an element resize re-aligns the browser window over the
@@ -71,24 +71,24 @@ namespace App.Views
             // TranslatePoint and ActualWidth/Height are device-independent units, but MoveWindow
             // takes physical pixels, so both are scaled by TransformToDevice. Example at 150%:
             // offset (10,20) and size 200x100 become (15,30) and 300x150.
-            var rt = frameElement.TranslatePoint(new System.Windows.Point(), Owner);
+            var offset = frameElement.TranslatePoint(new System.Windows.Point(), Owner);
             // The size is held as a Point so the same transform can scale it.
             var size = new System.Windows.Point(frameElement.ActualWidth, frameElement.ActualHeight);
 
             // 开启 高分屏
             var source = (HwndSource)PresentationSource.FromVisual(Owner);
-            var factor = source.CompositionTarget;
-            rt = factor.TransformToDevice.Transform(rt);
-            size = factor.TransformToDevice.Transform(size);
+            var target = source.CompositionTarget;
+            offset = target.TransformToDevice.Transform(offset);
+            size = target.TransformToDevice.Transform(size);
 
 
-            WindowNative.NativePoint position = new WindowNative.NativePoint(rt);
+            WindowNative.NativePoint position = new WindowNative.NativePoint(offset);
             // Converts the owner-client offset into the screen coordinates that MoveWindow expects
             // for this top-level window.
             WindowNative.ClientToScreen(source.Handle, ref position);
-            var size2 = new WindowNative.NativePoint(size);
+            var nativeSize = new WindowNative.NativePoint(size);
             WindowNative.MoveWindow(((HwndSource)PresentationSource.FromVisual(this)).Handle, position.X,
-                position.Y, size2.X, size2.Y, true);
+                position.Y, nativeSize.X, nativeSize.Y, true);
 
             // Subscribers run after the move, so they see the new bounds.
             if (onBrowserSizeChanged != null)

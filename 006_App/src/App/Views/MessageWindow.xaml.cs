@@ -25,7 +25,7 @@ namespace App.Views
         /// <summary>
         /// 计时器，用于关闭窗口
         /// </summary>
-        private DispatcherTimer _appTipsOut = new DispatcherTimer();
+        private DispatcherTimer _closeTimer = new DispatcherTimer();
 
         /// <summary>
         /// 消息文本
@@ -171,7 +171,7 @@ namespace App.Views
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             // The link row starts hidden and is shown below only when link text is set.
-            lbl_TaskId.Visibility = System.Windows.Visibility.Collapsed;
+            LinkRow.Visibility = System.Windows.Visibility.Collapsed;
 
             // Task id 0 selects App_DownLoadProc, and any other id selects App_HavingWeixin.
             // FindResource throws if the key is not found.
@@ -188,30 +188,30 @@ namespace App.Views
             if (!string.IsNullOrEmpty(this.GetMessage()))
             {
                 // 显示消息
-                this.tkName.Text = this.GetMessage();
+                this.MessageText.Text = this.GetMessage();
 
                 // 如果包含特定关键字，则显示说明
                 if (this.GetMessage().Contains("示例产品"))
                 {
                     // Only messages containing 示例产品 get this line. An empty message leaves
-                    // tbkMoney as it was.
-                    tbkMoney.Text = "专业APP开发推广服务";
+                    // PromotionText as it was.
+                    PromotionText.Text = "专业APP开发推广服务";
                 }
                 else
                 {
-                    this.tbkMoney.Text = string.Empty;
+                    this.PromotionText.Text = string.Empty;
                 }
             }
 
             // 如果链接字符串不空的话
             if (!string.IsNullOrEmpty(this.GetLinkText()))
             {
-                // The link text is appended to the message. With an empty message, tkName holds
+                // The link text is appended to the message. With an empty message, MessageText holds
                 // only the link part.
-                this.tkName.Text += "【链接：" + this.GetLinkText() + "】";
+                this.MessageText.Text += "【链接：" + this.GetLinkText() + "】";
 
                 // 则显示链接
-                this.lbl_TaskId.Visibility = System.Windows.Visibility.Visible;
+                this.LinkRow.Visibility = System.Windows.Visibility.Visible;
             }
 
             // 判断模式
@@ -251,7 +251,7 @@ namespace App.Views
                 case NotificationKind.AutoClose:
                     // No buttons are shown here, only the × in the title row. A timer close raises
                     // no CloseEvent.
-                    this.spWay.Visibility = Visibility.Collapsed;
+                    this.ButtonPanel.Visibility = Visibility.Collapsed;
                     this.PopOutUpdate();
                     break;
             }
@@ -265,7 +265,7 @@ namespace App.Views
         private void Timer_Tick(object sender, EventArgs e)
         {
             // The timer is stopped before Close so a later tick cannot close the window again.
-            this._appTipsOut.Stop();
+            this._closeTimer.Stop();
             this.Close();
         }
 
@@ -351,13 +351,13 @@ namespace App.Views
         private void PopOutUpdate()
         {
             // 退出动画
-            DoubleAnimation TopAni = new DoubleAnimation();
+            DoubleAnimation topAnimation = new DoubleAnimation();
             // The window slides up 100 units over 1 s while opacity falls from 1 to 0.005 over 2
             // s.
-            TopAni.From = this.Top;
-            TopAni.To = this.Top - 100;
-            TopAni.Duration = new Duration(TimeSpan.Parse("0:0:1"));
-            this.BeginAnimation(Window.TopProperty, TopAni);
+            topAnimation.From = this.Top;
+            topAnimation.To = this.Top - 100;
+            topAnimation.Duration = new Duration(TimeSpan.Parse("0:0:1"));
+            this.BeginAnimation(Window.TopProperty, topAnimation);
 
             DoubleAnimation OpacityAnimation = new DoubleAnimation();
             OpacityAnimation.From = 1.0;
@@ -366,11 +366,11 @@ namespace App.Views
             this.BeginAnimation(Window.OpacityProperty, OpacityAnimation);
 
             // 定时关闭窗体
-            this._appTipsOut.Tick += new EventHandler(Timer_Tick);
+            this._closeTimer.Tick += new EventHandler(Timer_Tick);
             // The timer closes after 1 s. The slide is done by then, but the fade is about
             // halfway, at opacity near 0.5.
-            this._appTipsOut.Interval = new TimeSpan(0, 0, 1);
-            this._appTipsOut.Start();
+            this._closeTimer.Interval = new TimeSpan(0, 0, 1);
+            this._closeTimer.Start();
         }
 
         /// <summary>
@@ -393,7 +393,7 @@ namespace App.Views
         /// <summary>
         /// 访问推广链接
         /// </summary>
-        private void rec_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void PromotionMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             System.Diagnostics.Process.Start("http://ads.example/apu/index.html");
         }

@@ -39,31 +39,31 @@ namespace App.Views
 			LoadSettings();
 			_window = window;
 			// All four panels are hidden first so that only the one picked below is visible.
-			ModeOnePanel.Visibility = Visibility.Collapsed;
-			ModeTwoPanel.Visibility = Visibility.Collapsed;
-			ModeThreePanel.Visibility = Visibility.Collapsed;
-			ModeFourPanel.Visibility = Visibility.Collapsed;
+			BasicPanel.Visibility = Visibility.Collapsed;
+			HotKeyPanel.Visibility = Visibility.Collapsed;
+			ScreenPanel.Visibility = Visibility.Collapsed;
+			AboutPanel.Visibility = Visibility.Collapsed;
 			switch (type)
 			{
 				case 0:
 					TitleText.Text = this.FindResource("SettingBasic").ToString();
-					ModeOnePanel.Visibility = Visibility.Visible;
+					BasicPanel.Visibility = Visibility.Visible;
 					break;
 				case 1:
 					TitleText.Text = this.FindResource("SettingSoft").ToString();
-					ModeTwoPanel.Visibility = Visibility.Visible;
+					HotKeyPanel.Visibility = Visibility.Visible;
 					break;
 				case 2:
 					TitleText.Text = this.FindResource("SettingScreen").ToString();
-					ModeThreePanel.Visibility = Visibility.Visible;
+					ScreenPanel.Visibility = Visibility.Visible;
 					break;
 				case 3:
 					TitleText.Text = this.FindResource("SettingAbout").ToString();
-					ModeFourPanel.Visibility = Visibility.Visible;
+					AboutPanel.Visibility = Visibility.Visible;
 					break;
 				default:
 					TitleText.Text = this.FindResource("SettingBasic").ToString();
-					ModeThreePanel.Visibility = Visibility.Visible;
+					ScreenPanel.Visibility = Visibility.Visible;
 					break;
 			}
 		}
@@ -107,13 +107,13 @@ namespace App.Views
 				IniFileHelper.ReadFileKeyContent("基础设置", "仪表盘快捷键", AppConfig.ConfigFile)
 					.Replace("+", " + ");
 			////////////// 读取开机自启动状态/////////////
-			OptionThreeCheckBox.IsChecked =
+			AutoStartCheckBox.IsChecked =
 				IniFileHelper.ReadFileKeyContent("基础设置", "开机自动启动", AppConfig.ConfigFile).ToBool();
 			////////////// 读取工具自动展开状态/////////////
-			OptionTwoCheckBox.IsChecked =
+			AutoExpandCheckBox.IsChecked =
 				IniFileHelper.ReadFileKeyContent("基础设置", "工具自动展开", AppConfig.ConfigFile).ToBool();
 			////////////// 读取软件自动消失状态/////////////
-			OptionOneCheckBox.IsChecked =
+			AutoHideCheckBox.IsChecked =
 				IniFileHelper.ReadFileKeyContent("基础设置", "软件自动消失", AppConfig.ConfigFile).ToBool();
 			////////////// 读取版本号/////////////
 			VersionText.Text =
@@ -140,9 +140,9 @@ namespace App.Views
 			if (!Navigator.NetworkStatus) return;////离线状态直接退出
 			// The auto-login flag is read before the registry entry is rewritten, so its value
 			// carries over.
-			bool flag = RegistryHelper.GetRegistryValue(RegistryType.CurrentUser, "Login", "IsAutoLogin").ToBool();
+			bool isAutoLogin = RegistryHelper.GetRegistryValue(RegistryType.CurrentUser, "Login", "IsAutoLogin").ToBool();
 			////清除登录状态
-			RegistryHelper.WriteRegistry(AppConfig.GetCurrentUser().ID, AppConfig.GetCurrentUser().UserName, flag, false, null);
+			RegistryHelper.WriteRegistry(AppConfig.GetCurrentUser().ID, AppConfig.GetCurrentUser().UserName, isAutoLogin, false, null);
 
 			////退出用户登录状态
 			UserRepository.UserSignOut(AppConfig.GetCurrentUser().UserName, AppSession.Items["token"]);
@@ -156,16 +156,16 @@ namespace App.Views
 			Process.GetCurrentProcess().Kill();
 		}
 		/// <summary>
-		/// Handles the Click event of the buttonCalendar control.
+		/// Handles the Click event of the buttonBrowse control.
 		/// </summary>
 		/// <param name="sender">The source of the event.</param>
 		/// <param name="e">The <see cref="RoutedEventArgs"/> instance containing the event data.</param>
-		private void buttonCalendar_Click(object sender, RoutedEventArgs e)
+		private void buttonBrowse_Click(object sender, RoutedEventArgs e)
 		{
-			System.Windows.Forms.FolderBrowserDialog jHFolderBrowserDialog = new System.Windows.Forms.FolderBrowserDialog();
-			if (jHFolderBrowserDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+			System.Windows.Forms.FolderBrowserDialog folderDialog = new System.Windows.Forms.FolderBrowserDialog();
+			if (folderDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 			{
-				PathTextBox.Text = jHFolderBrowserDialog.SelectedPath;
+				PathTextBox.Text = folderDialog.SelectedPath;
 			}
 		}
 
@@ -223,8 +223,8 @@ namespace App.Views
 		private void buttonSave_Click(object sender, RoutedEventArgs e)
 		{
 			// With no config file or an empty path, the panel closes without writing anything.
-			bool isFile = File.Exists(AppConfig.ConfigFile);
-			if (!isFile)
+			bool configExists = File.Exists(AppConfig.ConfigFile);
+			if (!configExists)
 			{
 				_window.ShowSettingsPanel(false);
 				return;
@@ -238,16 +238,16 @@ namespace App.Views
 				return;
 			}
 			////保存失败提示
-			var flag4 = IniFileHelper.WriteFileKeyContent("基础设置", "保存路径", path, AppConfig.ConfigFile);
-			if (!flag4)
+			var pathSaved = IniFileHelper.WriteFileKeyContent("基础设置", "保存路径", path, AppConfig.ConfigFile);
+			if (!pathSaved)
 			{
-				ErrorClick();
+				ShowSaveError();
 				return;
 			}
 			AppConfig.GetSavePath();
 			// IsChecked.Value throws for the null (indeterminate) state, so these checkboxes must
 			// stay two-state. bool.ToString writes "True" or "False".
-			var hide = OptionOneCheckBox.IsChecked.Value.ToString();
+			var hide = AutoHideCheckBox.IsChecked.Value.ToString();
 			IniFileHelper.WriteFileKeyContent("基础设置", "软件自动消失", hide, AppConfig.ConfigFile);
 			// Reverses the display spacing, e.g. "Ctrl + Shift + Space" becomes
 			// "Ctrl+Shift+Space".
@@ -259,24 +259,24 @@ namespace App.Views
 				_window.ShowSettingsPanel(false);
 				return;
 			}
-			var isFlagKey = IniFileHelper.WriteFileKeyContent("基础设置", "仪表盘快捷键", hotKey, AppConfig.ConfigFile);
-			if (!isFlagKey)
+			var hotKeySaved = IniFileHelper.WriteFileKeyContent("基础设置", "仪表盘快捷键", hotKey, AppConfig.ConfigFile);
+			if (!hotKeySaved)
 			{
-				ErrorClick();
+				ShowSaveError();
 				return;
 			}
-			var autoStart = OptionThreeCheckBox.IsChecked.Value.ToString();
-			var isFlag1 = IniFileHelper.WriteFileKeyContent("基础设置", "开机自动启动", autoStart.ToString(), AppConfig.ConfigFile);
-			if (!isFlag1)
+			var autoStart = AutoStartCheckBox.IsChecked.Value.ToString();
+			var autoStartSaved = IniFileHelper.WriteFileKeyContent("基础设置", "开机自动启动", autoStart.ToString(), AppConfig.ConfigFile);
+			if (!autoStartSaved)
 			{
-				ErrorClick();
+				ShowSaveError();
 				return;
 			}
-			var autoDetails = OptionTwoCheckBox.IsChecked.Value.ToString();
-			var isFlag3 = IniFileHelper.WriteFileKeyContent("基础设置", "工具自动展开", autoDetails.ToString(), AppConfig.ConfigFile);
-			if (!isFlag3)
+			var autoExpand = AutoExpandCheckBox.IsChecked.Value.ToString();
+			var autoExpandSaved = IniFileHelper.WriteFileKeyContent("基础设置", "工具自动展开", autoExpand.ToString(), AppConfig.ConfigFile);
+			if (!autoExpandSaved)
 			{
-				ErrorClick();
+				ShowSaveError();
 				return;
 			}
 			_window.ShowSettingsPanel(false);
@@ -285,7 +285,7 @@ namespace App.Views
 		/// <summary>
 		/// Shows the save failure message.
 		/// </summary>
-		void ErrorClick()
+		void ShowSaveError()
 		{
 			Navigator.ShowMessage(NotificationKind.Warning, this.FindResource("SafetyAddVison").ToString(), null);
 		}

@@ -77,7 +77,7 @@ namespace App.Views
         /// </summary>
         /// <param name="sender">对象</param>
         /// <param name="e">事件参数</param>
-        private void BuyButton(object sender, RoutedEventArgs e)
+        private void ToggleSidePanelButtonClick(object sender, RoutedEventArgs e)
         {
             HostWindow.ToggleSidePanel();
         }
@@ -205,8 +205,8 @@ namespace App.Views
         /// <summary>
         /// 检查是否可以显示资讯的提示窗口
         /// </summary>
-        /// <param name="obj">任务列表</param>
-        private void CheckShowAlarm(System.Collections.Generic.List<BrineNix.ToolBox.Model.Data.TaskDetails> obj)
+        /// <param name="tasks">任务列表</param>
+        private void CheckShowAlarm(System.Collections.Generic.List<BrineNix.ToolBox.Model.Data.TaskDetails> tasks)
         {
             try
             {
@@ -229,20 +229,20 @@ namespace App.Views
                     // 如果是上次弹出时间
 
                     // 转换成时间
-                    DateTime value = DateTime.Parse(time);
+                    DateTime lastAlarmTime = DateTime.Parse(time);
 
                     // 获得最大的时间
 
-                    var model = (from m in obj orderby m.CreateTime descending select m).FirstOrDefault();
+                    var newest = (from m in tasks orderby m.CreateTime descending select m).FirstOrDefault();
 
                     // An empty task list has no newest time, so no notice is raised.
-                    if (model == null)
+                    if (newest == null)
                     {
                         return;
                     }
 
                     // 如果最大的时间大于自动保存的时间，则弹出气泡
-                    if (model.CreateTime > value)
+                    if (newest.CreateTime > lastAlarmTime)
                     {
                         // The notice is raised only when the newest task is strictly later than
                         // the stored time. Equal times stay quiet.
@@ -336,29 +336,29 @@ namespace App.Views
             }
 
             // 获得滚动条的长度
-            double g = System.Math.Abs(e.Delta / 2);
+            double step = System.Math.Abs(e.Delta / 2);
             // The step is half the wheel delta in integer division. One notch of 120 moves 60
             // units, and a delta of 121 also moves 60.
-            double num = 0;
+            double offset = 0;
 
             // 如果是向上滚动
             if (e.Delta > 0)
             {
                 // 则用 Math.Max 获得最大值
-                num = System.Math.Max(0, scroll.VerticalOffset - g);
+                offset = System.Math.Max(0, scroll.VerticalOffset - step);
             }
             else
             {
                 // 则用 Min   获得最小值
-                num = System.Math.Min(scroll.ScrollableHeight, scroll.VerticalOffset + g);
+                offset = System.Math.Min(scroll.ScrollableHeight, scroll.VerticalOffset + step);
             }
 
             // 如果位置有变化
-            if (num != scroll.VerticalOffset)
+            if (offset != scroll.VerticalOffset)
             {
                 // The offset is clamped to 0..ScrollableHeight. The event is handled only when the
                 // offset changed, so at either end it keeps travelling.
-                scroll.ScrollToVerticalOffset(num);
+                scroll.ScrollToVerticalOffset(offset);
                 e.Handled = true;
             }
         }
@@ -368,7 +368,7 @@ namespace App.Views
         /// </summary>
         /// <param name="sender">对象</param>
         /// <param name="e">参数</param>
-        private void rec3_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void PromotionMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             System.Diagnostics.Process.Start("http://ads.example/400/");
         }
@@ -396,7 +396,7 @@ namespace App.Views
         /// </summary>
         /// <param name="sender">对象</param>
         /// <param name="e">参数</param>
-        private void rec4_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void NewsMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             System.Diagnostics.Process.Start("http://news.example/message/index.html");
         }
@@ -406,7 +406,7 @@ namespace App.Views
         /// </summary>
         /// <param name="sender">对象</param>
         /// <param name="e">参数</param>
-        private void rec5_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void ShopMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             System.Diagnostics.Process.Start("http://ads.example/shop/");
         }
@@ -416,7 +416,7 @@ namespace App.Views
         /// </summary>
         /// <param name="sender">对象</param>
         /// <param name="e">参数</param>
-        private void rec7_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void ActivityMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             System.Diagnostics.Process.Start("http://ads.example/apu/index.html");
         }

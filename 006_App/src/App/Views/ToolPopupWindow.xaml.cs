@@ -41,31 +41,31 @@ namespace App.Views
             // Rows are 35 apart, starting 220 below Win.Top, and the scroll offset is scaled by
             // 1.035. Example: Win.Top=100, itemIndex 3, scrollOffset 40, itemIndex < itemCount
             // gives 100+220+105-20-41.4 = 363.6.
-            double ltop = 0;
+            double top = 0;
             if (itemCount > itemIndex)
             {
-                ltop = Win.Top + 220 + itemIndex * 35 - 20 - scrollOffset * 1.035;
+                top = Win.Top + 220 + itemIndex * 35 - 20 - scrollOffset * 1.035;
             }
             else
             {
-                ltop = Win.Top + 220 + itemIndex * 35 - scrollOffset * 1.035;
+                top = Win.Top + 220 + itemIndex * 35 - scrollOffset * 1.035;
             }
 
             // Until the main window has finished initializing, the popup sits another 50 higher.
             if (!Win.IsInitialized)
             {
-                ltop = ltop - 50;
+                top = top - 50;
             } 
             // UnFold still holds the state from the previous show here, because BeginFadeIn sets
             // it later. A popup that is already showing glides to the new row in 0.1 s; a fresh
             // one takes 0.5 s.
             if (UnFold)
             {
-                SetTop(ltop, "0:0:00.1");
+                SetTop(top, "0:0:00.1");
             }
             else
             {
-                SetTop(ltop, "0:0:00.5");
+                SetTop(top, "0:0:00.5");
             }
             ShowTool(tool);
 
@@ -94,27 +94,27 @@ namespace App.Views
             }
             this.Left = Win.Left - shift - this.Width + 350;////跳转位置调整:在窗体左侧跳转后,定位在窗口边缘位置
 
-            double ltop = 0;
+            double top = 0;
             if (itemCount > itemIndex)
             {
-                ltop = Win.Top + 220 + itemIndex * 35 - 20 - scrollOffset * 1.035 + height;
+                top = Win.Top + 220 + itemIndex * 35 - 20 - scrollOffset * 1.035 + height;
             }
             else
             {
-                ltop = Win.Top + 220 + itemIndex * 35 - scrollOffset * 1.035 + height;
+                top = Win.Top + 220 + itemIndex * 35 - scrollOffset * 1.035 + height;
             }
 
             if (!Win.IsInitialized)
             {
-                ltop = ltop - 50;
+                top = top - 50;
             }
             if (UnFold)
             {
-                SetTop(ltop, "0:0:00.1");
+                SetTop(top, "0:0:00.1");
             }
             else
             {
-                SetTop(ltop, "0:0:00.5");
+                SetTop(top, "0:0:00.5");
             }
             ShowTool(tool);
 
@@ -139,18 +139,18 @@ namespace App.Views
             }
             this.Left = Win.Left - shift - this.Width + 350;////跳转位置调整:在窗体左侧跳转后,定位在窗口边缘位置
 
-            double ltop = 0;
+            double top = 0;
             // Here rows are 50 apart, the scroll offset is unscaled, and there is neither the -20
             // row shift nor the initialization correction.
-            ltop = Win.Top + 220 + itemIndex * 50 - scrollOffset;
+            top = Win.Top + 220 + itemIndex * 50 - scrollOffset;
 
             if (UnFold)
             {
-                SetTop(ltop, "0:0:00.1");
+                SetTop(top, "0:0:00.1");
             }
             else
             {
-                SetTop(ltop, "0:0:00.5");
+                SetTop(top, "0:0:00.5");
             }
             ShowTool(tool);
 
@@ -177,12 +177,12 @@ namespace App.Views
             UnFold = true;
             Storyboard _storyboard = (Storyboard)this.FindResource("UnfoldToolTip");
             _storyboard.Begin();
-            var parseWindow = new System.Windows.Interop.WindowInteropHelper(this);
+            var interopHelper = new System.Windows.Interop.WindowInteropHelper(this);
             // -20 is GWL_EXSTYLE and 128 is WS_EX_TOOLWINDOW, which keeps the popup out of
             // Alt+Tab. ORing it again on a later fade-in changes nothing.
-            var exStyle = (int)GetWindowLong(parseWindow.Handle, -20);
+            var exStyle = (int)GetWindowLong(interopHelper.Handle, -20);
             exStyle |= 128;
-            SetWindowLongChecked(parseWindow.Handle, -20, new IntPtr(exStyle));
+            SetWindowLongChecked(interopHelper.Handle, -20, new IntPtr(exStyle));
         }
 
 
@@ -244,29 +244,29 @@ namespace App.Views
         /// 声明Y坐标动画
         /// 目的:修复多次调用工具提示时,动画执行不顺畅问题
         /// </summary>
-        DoubleAnimation ta = null;
+        DoubleAnimation topAnimation = null;
         /// <summary>
         /// 按声明的时间缓动修改Y坐标
         /// </summary>
         /// <param name="y">目标Y坐标</param>
-        /// <param name="dur">动画时长</param>
-        void SetTop(double y, string dur)
+        /// <param name="duration">动画时长</param>
+        void SetTop(double y, string duration)
         {
             // One animation is reused for all moves. With no From, it starts at the current
             // animated Top, so retargeting mid-glide continues from where the popup is instead of
             // jumping.
-            if (ta == null)
+            if (topAnimation == null)
             {
-                ta = new DoubleAnimation();
-                ta.Completed += ta_Completed;
+                topAnimation = new DoubleAnimation();
+                topAnimation.Completed += OnTopAnimationCompleted;
             }
-            ta.To = y;
-            // dur is in TimeSpan format, e.g. "0:0:00.1" is 100 ms.
-            ta.Duration = new Duration(TimeSpan.Parse(dur));
-            BeginAnimation(Window.TopProperty, ta);
+            topAnimation.To = y;
+            // duration is in TimeSpan format, e.g. "0:0:00.1" is 100 ms.
+            topAnimation.Duration = new Duration(TimeSpan.Parse(duration));
+            BeginAnimation(Window.TopProperty, topAnimation);
         }
 
-        private void ta_Completed(object pSender, EventArgs pE)
+        private void OnTopAnimationCompleted(object pSender, EventArgs pE)
         {
             
         }
