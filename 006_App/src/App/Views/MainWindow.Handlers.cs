@@ -13,26 +13,24 @@ namespace App.Views
 {
 	public sealed partial class MainWindow : Window, IComponentConnector, IStyleConnector
 	{
-		private void OnShowPanelsClick(object sender, RoutedEventArgs e)
+		private void OnSettingsClick(object sender, RoutedEventArgs e)
 		{
-			updateHelper.Visibility = Visibility.Visible;
-			progressBar.Visibility = Visibility.Visible;
-			updateHelper.ShowMode(2, this);
+			settingsPanel.Visibility = Visibility.Visible;
+			settingsMask.Visibility = Visibility.Visible;
+			settingsPanel.ShowMode(2, this);
 		}
 		private void OnMenuItemMouseMove(object sender, MouseEventArgs e)
 		{
 			 MenuItem menuItem = sender as MenuItem;
 			menuItem.Foreground = new SolidColorBrush(Colors.White);
 			 StackPanel stackPanel = menuItem.Icon as StackPanel;
-			bool flag = stackPanel != null;
-			if (flag)
+			if (stackPanel != null)
 			{
 				 Image image = (stackPanel.Children[0] as Image);
 				 string text = image.Source.ToString().Replace("\u0012J", "\u0012O");
 				try
 				{
-					bool flag3 = !image.Source.ToString().Contains("\u0012O");
-					if (flag3)
+					if (!image.Source.ToString().Contains("\u0012O"))
 					{
 						image.Source = new BitmapImage(new Uri(text, UriKind.RelativeOrAbsolute));
 					}
@@ -47,15 +45,13 @@ namespace App.Views
 			MenuItem menuItem = sender as MenuItem;
 			menuItem.Foreground = new SolidColorBrush(Colors.Black);
 			 StackPanel stackPanel = menuItem.Icon as StackPanel;
-			bool flag = stackPanel != null;
-			if (flag)
+			if (stackPanel != null)
 			{
 				 Image image = (stackPanel.Children[0] as Image);
 				 string text = image.Source.ToString().Replace("\u0012O", "\u0012J");
 				try
 				{
-					bool flag3 = image.Source.ToString().Contains("\u0012O");
-					if (flag3)
+					if (image.Source.ToString().Contains("\u0012O"))
 					{
 						image.Source = new BitmapImage(new Uri(text, UriKind.RelativeOrAbsolute));
 					}
@@ -66,51 +62,48 @@ namespace App.Views
 				}
 			}
 		}
-		private void OnRadioIconMouseMove(object sender, MouseEventArgs e)
+		private void OnUpdatesTabMouseMove(object sender, MouseEventArgs e)
 		{
 			 Image image = updatesTabButton.Template.FindName("SysDownImg", updatesTabButton) as Image;
 			image.Source = new BitmapImage(new Uri("\u0006ÄÀÆÅÈÇÊÉÌÉÌÉÈÉÌÇÍÉÍÍÄÉÃÉÁÍÀËÆÁÈÊÄÊÅÉÎÊÅÊÈÊÂÈÈÌÄÅÄÈÀÀÀÉÆÅÊÂÏÂÉÆárp.cei", UriKind.Relative));
 		}
-		private void OnRadioIconMouseLeave(object sender, MouseEventArgs e)
+		private void OnUpdatesTabMouseLeave(object sender, MouseEventArgs e)
 		{
-			bool isUpground = IsUpdating;
-			bool flag = isUpground;
-			if (flag)
+			if (IsUpdating)
 			{
 				 Image image = updatesTabButton.Template.FindName("SysDownImg", updatesTabButton) as Image;
 				image.Source = new BitmapImage(new Uri("\u0006ÄÀÆÅÈÇÊÉÌÉÌÉÈÉÌÇÍÉÍÍÄÉÃÉÁÍÀËÆÁÈÊÄÊÅÉÎÊÅÊÈÊÂÈÈÌÄÅÄÈÀÀÀÉÆÅÊÂÏÂÉÆárp.cei", UriKind.Relative));
 			}
 			else
 			{
-				 Image image2 = updatesTabButton.Template.FindName("SysDownImg", updatesTabButton) as Image;
-				image2.Source = new BitmapImage(new Uri("\u0006ÄÀÆÅÈÇÊÉÌÉÌÉÈÉÌÇÍÉÍÍÄÉÃÉÁÍÀËÆÁÈÊÄÊÅÉÎÊÅÊÈÊÂÈÈÌÄÅÄÈÀÀÀÉÆÅÊÂÏÂÉÆármèÂçÊÂár", UriKind.Relative));
+				 Image image = updatesTabButton.Template.FindName("SysDownImg", updatesTabButton) as Image;
+				image.Source = new BitmapImage(new Uri("\u0006ÄÀÆÅÈÇÊÉÌÉÌÉÈÉÌÇÍÉÍÍÄÉÃÉÁÍÀËÆÁÈÊÄÊÅÉÎÊÅÊÈÊÂÈÈÌÄÅÄÈÀÀÀÉÆÅÊÂÏÂÉÆármèÂçÊÂár", UriKind.Relative));
 			}
 		}
-		private void OnDismissClick(object sender, RoutedEventArgs e)
+		private void OnSignOutClick(object sender, RoutedEventArgs e)
 		{
 			SyncLocalWorksListState(false);
-			updateHelper.SignOutAndRestart();
+			settingsPanel.SignOutAndRestart();
 		}
-		private void OnCancelClick(object sender, RoutedEventArgs e)
+		private void OnSwitchAccountClick(object sender, RoutedEventArgs e)
 		{
 			SyncLocalWorksListState(false);
-			updateHelper.SignOutAndRestart();
+			settingsPanel.SignOutAndRestart();
 		}
-		private void OnFirstLinkMouseDown(object sender, MouseButtonEventArgs e)
+		private void OnSearchLinkMouseDown(object sender, MouseButtonEventArgs e)
 		{
 			Navigate("https://www.baidu.com", true);
 		}
-		private void UpdateFooterMargin(object sender, RoutedEventArgs e)
+		private void UpdateNoFavoritesTextMargin(object sender, RoutedEventArgs e)
 		{
-			statusText = (sender as TextBlock);
-			bool flag = favoritesListBox.Items.Count >= 5;
-			if (flag)
+			noFavoritesText = (sender as TextBlock);
+			if (favoritesListBox.Items.Count >= 5)
 			{
-				statusText.Margin = new Thickness(0.0, 30.0 + (double)(favoritesListBox.Items.Count * 35), 0.0, 0.0);
+				noFavoritesText.Margin = new Thickness(0.0, 30.0 + favoritesListBox.Items.Count * 35, 0.0, 0.0);
 			}
 			else
 			{
-				statusText.Margin = new Thickness(0.0, 140.0, 0.0, 0.0);
+				noFavoritesText.Margin = new Thickness(0.0, 140.0, 0.0, 0.0);
 			}
 		}
 		private void OnCloseMenuClick(object sender, RoutedEventArgs e)
@@ -127,7 +120,7 @@ namespace App.Views
 			};
 			ResourceHost.GetLogger().SyncProcessWindowOpenUrl(ResourceHost.GetResourceStream(), "", array);
 		}
-		private void OnHidePanelClick(object sender, RoutedEventArgs e)
+		private void OnHideDragHintClick(object sender, RoutedEventArgs e)
 		{
 			BorderDragPanel.Visibility = Visibility.Collapsed;
 		}
@@ -141,120 +134,109 @@ namespace App.Views
 			};
 			ResourceHost.GetLogger().SyncProcessWindowOpenUrl(ResourceHost.GetResourceStream(), "", array);
 		}
-		private void RunAnimationLoop()
+		private void RunHoverLoop()
 		{
 			while (true)
 			{
-				 int num = collapsedHeight;
-				bool flag = num < 0;
-				if (!flag)
+				if (hoverDelay >= 0)
 				{
-					bool isInto = isNoticeVisible;
-					if (isInto)
+					if (isHoverPending)
 					{
-						collapsedHeight -= 10;
+						hoverDelay -= 10;
 					}
 					Thread.Sleep(10);
 					continue;
 				}
-				collapsedHeight = 140;
-				isNoticeVisible = false;
-				bool flag2 = isSearchActive;
-				if (flag2)
+				hoverDelay = 140;
+				isHoverPending = false;
+				if (isOverToolItem)
 				{
-					RefreshOnUiThread();
+					InvokeHoverElapsed();
 				}
 				else
 				{
-					layoutHelper.RequestHide();
+					toolPopup.RequestHide();
 				}
 			}
 		}
-		private void OnPreviewMouseEnter(object sender, MouseEventArgs e)
+		private void OnToolItemMouseEnter(object sender, MouseEventArgs e)
 		{
-			isSearchActive = true;
-			lastState = sender;
-			collapsedHeight = 140;
-			isNoticeVisible = true;
+			isOverToolItem = true;
+			hoveredItem = sender;
+			hoverDelay = 140;
+			isHoverPending = true;
 		}
-		private void RefreshOnUiThread()
+		private void InvokeHoverElapsed()
 		{
 			Dispatcher.Invoke(new Action(OnHoverElapsed));
 		}
-		private void OnPreviewMouseLeave(object sender, MouseEventArgs e)
+		private void OnToolItemMouseLeave(object sender, MouseEventArgs e)
 		{
-			isSearchActive = false;
-			collapsedHeight = 140;
-			isNoticeVisible = true;
+			isOverToolItem = false;
+			hoverDelay = 140;
+			isHoverPending = true;
 		}
 		private void OnFirstListScrolled(object sender, ScrollChangedEventArgs e)
 		{
 			 ScrollViewer scrollViewer = e.OriginalSource as ScrollViewer;
-			bool flag = scrollViewer != null;
-			if (flag)
+			if (scrollViewer != null)
 			{
-				targetWidth = scrollViewer.VerticalOffset;
+				developersScrollOffset = scrollViewer.VerticalOffset;
 			}
 		}
 		private void OnSecondListScrolled(object sender, ScrollChangedEventArgs e)
 		{
 			 ScrollViewer scrollViewer = e.OriginalSource as ScrollViewer;
-			bool flag = scrollViewer != null;
-			if (flag)
+			if (scrollViewer != null)
 			{
-				targetLeft = scrollViewer.VerticalOffset;
+				recommendsScrollOffset = scrollViewer.VerticalOffset;
 			}
 		}
 		private void OnThirdListScrolled(object sender, ScrollChangedEventArgs e)
 		{
 			 ScrollViewer scrollViewer = e.OriginalSource as ScrollViewer;
-			bool flag = scrollViewer != null;
-			if (flag)
+			if (scrollViewer != null)
 			{
-				targetTop = scrollViewer.VerticalOffset;
+				allToolsScrollOffset = scrollViewer.VerticalOffset;
 			}
 		}
 		private void OnFourthListScrolled(object sender, ScrollChangedEventArgs e)
 		{
 			 ScrollViewer scrollViewer = e.OriginalSource as ScrollViewer;
-			bool flag = scrollViewer != null;
-			if (flag)
+			if (scrollViewer != null)
 			{
-				scrollOffset = scrollViewer.VerticalOffset;
+				favoritesScrollOffset = scrollViewer.VerticalOffset;
 			}
 		}
 		private void OnScrollWheel(object sender, MouseWheelEventArgs e)
 		{
-			 ScrollViewer contentview = toolsScrollViewer;
-			bool flag = contentview == null;
-			if (!flag)
+			 ScrollViewer viewer = toolsScrollViewer;
+			if (viewer != null)
 			{
-				 double num = Math.Abs(e.Delta / 2);
-				 double num2 = 0.0;
-				bool flag2 = e.Delta > 0;
-				if (flag2)
+				 double step = Math.Abs(e.Delta / 2);
+				 double offset = 0.0;
+				if (e.Delta > 0)
 				{
-					num2 = Math.Max(0.0, contentview.VerticalOffset - num);
+					offset = Math.Max(0.0, viewer.VerticalOffset - step);
 				}
 				else
 				{
-					num2 = Math.Min(contentview.ScrollableHeight, contentview.VerticalOffset + num);
+					offset = Math.Min(viewer.ScrollableHeight, viewer.VerticalOffset + step);
 				}
-				flag2 = (num2 != contentview.VerticalOffset);
-				if (flag2)
+				if (offset != viewer.VerticalOffset)
 				{
-					contentview.ScrollToVerticalOffset(num2);
+					viewer.ScrollToVerticalOffset(offset);
 					e.Handled = true;
 				}
 			}
 		}
 		private void OnListMouseEnter(object sender, MouseEventArgs e)
 		{
-			isAnimating = true;
+			isOverToolList = true;
 		}
-		private void OnAltListMouseEnter(object sender, MouseEventArgs e)
+		private void OnListMouseLeave(object sender, MouseEventArgs e)
 		{
-			isAnimating = false;
+			isOverToolList = false;
 		}
 		private void OnFooterMouseDown(object sender, MouseButtonEventArgs e)
 		{
@@ -262,9 +244,9 @@ namespace App.Views
 		}
 		private void ShowBalloon(string message)
 		{
-			trayMenuHelper = new BalloonNotificationPanel(this, trayIcon);
-			trayMenuHelper.MessageText.Text = message;
-			trayIcon.ShowCustomBalloon(trayMenuHelper, PopupAnimation.None, 8000);
+			balloonPanel = new BalloonNotificationPanel(this, trayIcon);
+			balloonPanel.MessageText.Text = message;
+			trayIcon.ShowCustomBalloon(balloonPanel, PopupAnimation.None, 8000);
 		}
 		private void ShowMessage(string caption, string message, string detail)
 		{
@@ -286,18 +268,16 @@ namespace App.Views
 		}
 		private void OnWorksScrolled(object sender, ScrollChangedEventArgs e)
 		{
-			noticeScrollViewer = sender as ScrollViewer;
+			worksScrollViewer = sender as ScrollViewer;
 			worksEndText.Visibility = Visibility.Collapsed;
-			bool flag = noticeScrollViewer.VerticalOffset == 0.0 || !(noticeScrollViewer.VerticalOffset + 10.0 >= noticeScrollViewer.ScrollableHeight);
-			if (!flag)
+			bool notAtEnd = worksScrollViewer.VerticalOffset == 0.0 || !(worksScrollViewer.VerticalOffset + 10.0 >= worksScrollViewer.ScrollableHeight);
+			if (!notAtEnd)
 			{
-				maxToolCount += 20;
-				bool flag2 = worksViewResult != null && worksViewResult.Data != null;
-				if (flag2)
+				shownWorksCount += 20;
+				if (worksViewResult != null && worksViewResult.Data != null)
 				{
-					updatesListBox.ItemsSource = worksViewResult.Data.Take(maxToolCount);
-					bool flag3 = worksViewResult.Data.Count + 20 <= maxToolCount;
-					if (flag3)
+					worksListBox.ItemsSource = worksViewResult.Data.Take(shownWorksCount);
+					if (worksViewResult.Data.Count + 20 <= shownWorksCount)
 					{
 						worksEndText.Visibility = Visibility.Visible;
 					}
@@ -310,28 +290,26 @@ namespace App.Views
 		}
 		private void ShowFilteredWorks(object sender, MouseButtonEventArgs e)
 		{
-			separatorLineTop.Visibility = Visibility.Collapsed;
-			separatorLineBottom.Visibility = Visibility.Visible;
-			maxToolCount = 20;
+			allWorksUnderline.Visibility = Visibility.Collapsed;
+			filteredWorksUnderline.Visibility = Visibility.Visible;
+			shownWorksCount = 20;
 			IsTrialMode = true;
-			noticeScrollViewer.ScrollToVerticalOffset(0.0);
-			bool flag = worksViewResult != null && worksViewResult.Data != null;
-			if (flag)
+			worksScrollViewer.ScrollToVerticalOffset(0.0);
+			if (worksViewResult != null && worksViewResult.Data != null)
 			{
-				updatesListBox.ItemsSource = worksViewResult.Data.Take(maxToolCount);
+				worksListBox.ItemsSource = worksViewResult.Data.Take(shownWorksCount);
 			}
 		}
 		private void ShowAllWorks(object sender, MouseButtonEventArgs e)
 		{
-			separatorLineTop.Visibility = Visibility.Visible;
-			separatorLineBottom.Visibility = Visibility.Collapsed;
-			maxToolCount = 20;
+			allWorksUnderline.Visibility = Visibility.Visible;
+			filteredWorksUnderline.Visibility = Visibility.Collapsed;
+			shownWorksCount = 20;
 			IsTrialMode = false;
-			noticeScrollViewer.ScrollToVerticalOffset(0.0);
-			bool flag = worksViewResult != null && worksViewResult.Data != null;
-			if (flag)
+			worksScrollViewer.ScrollToVerticalOffset(0.0);
+			if (worksViewResult != null && worksViewResult.Data != null)
 			{
-				updatesListBox.ItemsSource = worksViewResult.Data.Take(maxToolCount);
+				worksListBox.ItemsSource = worksViewResult.Data.Take(shownWorksCount);
 			}
 		}
 		private void OnTagLinkMouseDown(object sender, MouseButtonEventArgs e)
