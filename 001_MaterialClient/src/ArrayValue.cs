@@ -1,6 +1,6 @@
 using System;
 
-internal sealed class ArrayValue : k {
+internal sealed class ArrayValue : ReferenceValue {
     public ArrayValue() {
     }
     public System.Array GetArray() {
@@ -19,11 +19,11 @@ internal sealed class ArrayValue : k {
         this.indices = value;
     }
 
-    public override object __n27a53c3418ba79eab11097f0() {
+    public override object GetTargetValue() {
         return this.GetArray().GetValue(this.GetIndices());
     }
 
-    public override void __n27a53c3418ba79eab11097f0(object value) {
+    public override void SetTargetValue(object value) {
         this.GetArray().SetValue(value, this.GetIndices());
     }
 
@@ -32,7 +32,7 @@ internal sealed class ArrayValue : k {
         that.SetArray(this.GetArray());
         that.SetIndices(this.GetIndices());
         that.ma(this.ma());
-        that.anp(this.anp());
+        that.SetTag(this.GetTag());
         return that;
     }
 
@@ -41,7 +41,7 @@ internal sealed class ArrayValue : k {
     }
 
     public override ValueBase CopyFrom(ValueBase source) {
-        anp(source.anp());
+        SetTag(source.GetTag());
 
         switch (source.ValueKind) {
             case 5:
@@ -57,9 +57,9 @@ internal sealed class ArrayValue : k {
         return this;
     }
 
-    public override bool __n27a53c3418ba79eab11097f0(k other) {
+    public override bool HasSameTarget(ReferenceValue other) {
         ArrayValue array = (ArrayValue)(other);
-        return ((object)this.GetArray() == (object)array.GetArray()) && IntArrays.AreEqual(this.GetIndices(), array.GetIndices());
+        return (this.GetArray() == array.GetArray()) && IntArrays.AreEqual(this.GetIndices(), array.GetIndices());
     }
 
     System.Array array { get; set; }

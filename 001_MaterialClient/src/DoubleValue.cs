@@ -20,7 +20,7 @@ internal sealed class DoubleValue : ValueBase {
     public override ValueBase Clone() {
         DoubleValue that = new DoubleValue();
         that.SetValue(this.number);
-        that.anp(this.anp());
+        that.SetTag(this.GetTag());
         return that;
     }
 
@@ -29,7 +29,7 @@ internal sealed class DoubleValue : ValueBase {
     }
 
     public override ValueBase CopyFrom(ValueBase source) {
-        anp(source.anp());
+        SetTag(source.GetTag());
         switch (source.ValueKind) {
             case 11:
                 SetValue(((DoubleValue)source).GetValue());
@@ -38,19 +38,19 @@ internal sealed class DoubleValue : ValueBase {
                 SetValue((double)((FloatValue)source).GetValue());
                 break;
             case 9:
-                SetValue((double)((cu)source).anv());
+                SetValue((double)((IntValue)source).GetValue());
                 break;
             case 24:
-                SetValue((double)((cd)source).alt());
+                SetValue((double)((SByteValue)source).GetValue());
                 break;
             case 14:
-                SetValue((double)((dr)source).aqo());
+                SetValue((double)((ShortValue)source).GetValue());
                 break;
             case 17:
                 SetValue((double)((Int64Value)source).GetValue());
                 break;
             case 20:
-                SetValue((double)((g)source).ku());
+                SetValue((double)((CharValue)source).GetValue());
                 break;
             case 18:
                 SetValue((double)((UShortValue)source).GetValue());
@@ -59,10 +59,10 @@ internal sealed class DoubleValue : ValueBase {
                 SetValue((double)((UIntValue)source).Number);
                 break;
             case 8:
-                SetValue((double)((cw)source).aoe());
+                SetValue((double)((ULongValue)source).GetValue());
                 break;
             case 2:
-                SetValue(System.Convert.ToDouble(((d)source).kn()));
+                SetValue(System.Convert.ToDouble(((BoolValue)source).GetValue()));
                 break;
             case 13:
                 SetValue((double)((ObjectValue)source).GetValue());

@@ -20,7 +20,7 @@ internal sealed class FloatValue : ValueBase {
     public override ValueBase Clone() {
         FloatValue that = new FloatValue();
         that.SetValue(this.number);
-        that.anp(this.anp());
+        that.SetTag(this.GetTag());
         return that;
     }
 
@@ -29,26 +29,26 @@ internal sealed class FloatValue : ValueBase {
     }
 
     public override ValueBase CopyFrom(ValueBase source) {
-        anp(source.anp());
+        SetTag(source.GetTag());
 
         switch (source.ValueKind) {
             case 23:
                 SetValue(((FloatValue)source).GetValue());
                 break;
             case 9:
-                SetValue((float)((cu)source).anv());
+                SetValue((float)((IntValue)source).GetValue());
                 break;
             case 24:
-                SetValue((float)((cd)source).alt());
+                SetValue((float)((SByteValue)source).GetValue());
                 break;
             case 14:
-                SetValue((float)((dr)source).aqo());
+                SetValue((float)((ShortValue)source).GetValue());
                 break;
             case 17:
                 SetValue((float)((Int64Value)source).GetValue());
                 break;
             case 20:
-                SetValue((float)((g)source).ku());
+                SetValue((float)((CharValue)source).GetValue());
                 break;
             case 18:
                 SetValue((float)((UShortValue)source).GetValue());
@@ -57,13 +57,13 @@ internal sealed class FloatValue : ValueBase {
                 SetValue((float)((UIntValue)source).Number);
                 break;
             case 8:
-                SetValue((float)((cw)source).aoe());
+                SetValue((float)((ULongValue)source).GetValue());
                 break;
             case 11:
                 SetValue((float)((DoubleValue)source).GetValue());
                 break;
             case 2:
-                SetValue(System.Convert.ToSingle(((d)source).kn()));
+                SetValue(System.Convert.ToSingle(((BoolValue)source).GetValue()));
                 break;
             case 13:
                 SetValue((float)((ObjectValue)source).GetValue());

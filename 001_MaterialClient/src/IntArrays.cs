@@ -4,23 +4,23 @@ internal static class IntArrays
 	/// Returns true when both are the same reference, including both null, and false when exactly
 	/// one is null.
 	/// </summary>
-	public static bool AreEqual(int[] e, int[] x)
+	public static bool AreEqual(int[] first, int[] second)
 	{
-		if (e == x)
+		if (first == second)
 		{
 			return true;
 		}
-		if (e == null || x == null)
+		if (first == null || second == null)
 		{
 			return false;
 		}
-		if (e.Length != x.Length)
+		if (first.Length != second.Length)
 		{
 			return false;
 		}
-		for (int i = 0; i < e.Length; i++)
+		for (int i = 0; i < first.Length; i++)
 		{
-			if (e[i] != x[i])
+			if (first[i] != second[i])
 			{
 				return false;
 			}

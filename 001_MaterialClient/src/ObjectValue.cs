@@ -20,7 +20,7 @@ internal sealed class ObjectValue : ValueBase {
     }
 
     public override ValueBase CopyFrom(ValueBase source) {
-        anp(source.anp());
+        SetTag(source.GetTag());
         SetValue(source.BoxedValue);
         return this;
     }
@@ -28,7 +28,7 @@ internal sealed class ObjectValue : ValueBase {
     public override ValueBase Clone() {
         ObjectValue that = new ObjectValue();
         that.SetValue(this.content);
-        that.anp(this.anp());
+        that.SetTag(this.GetTag());
         return that;
     }
 

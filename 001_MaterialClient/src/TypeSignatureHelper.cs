@@ -29,8 +29,8 @@ internal static class TypeSignatureHelper
     }
 
     /// <summary>
-    /// Records modifiers from the outermost inward: row 0 is an array with its rank in Column, row
-    /// 1 a pointer, row 2 by-ref. A plain type yields an empty result.
+    /// Records modifiers from the outermost inward: kind 0 is an array with its rank in Rank, kind
+    /// 1 a pointer, kind 2 by-ref. A plain type yields an empty result.
     /// </summary>
     public static RankStack<GridPosition> GetTypeRanks(Type type)
     {
@@ -40,19 +40,19 @@ internal static class TypeSignatureHelper
         {
             if (current.IsArray)
             {
-                result.arx(new GridPosition
+                result.PushItem(new GridPosition
                 {
-                    Row = 0,
-                    Column = current.GetArrayRank()
+                    Kind = 0,
+                    Rank = current.GetArrayRank()
                 });
             }
             else
             {
                 if (current.IsByRef)
                 {
-                    result.arx(new GridPosition
+                    result.PushItem(new GridPosition
                     {
-                        Row = 2
+                        Kind = 2
                     });
                 }
                 else
@@ -62,9 +62,9 @@ internal static class TypeSignatureHelper
                     {
                         break;
                     }
-                    result.arx(new GridPosition
+                    result.PushItem(new GridPosition
                     {
-                        Row = 1
+                        Kind = 1
                     });
                 }
             }
@@ -74,7 +74,7 @@ internal static class TypeSignatureHelper
     }
 
     /// <summary>
-    /// Peels suffixes off the end of the name, rightmost first, using the same row encoding as
+    /// Peels suffixes off the end of the name, rightmost first, using the same kind encoding as
     /// GetTypeRanks.
     /// </summary>
     public static RankStack<GridPosition> ParseRankSuffixes(string name)
@@ -85,9 +85,9 @@ internal static class TypeSignatureHelper
         {
             if (text.EndsWith(StringTable.aor(-1786565248), StringComparison.Ordinal))
             {
-                result.arx(new GridPosition
+                result.PushItem(new GridPosition
                 {
-                    Row = 2
+                    Kind = 2
                 });
                 text = text.Substring(0, text.Length - 1);
             }
@@ -95,9 +95,9 @@ internal static class TypeSignatureHelper
             {
                 if (text.EndsWith(StringTable.aor(-1786565192), StringComparison.Ordinal))
                 {
-                    result.arx(new GridPosition
+                    result.PushItem(new GridPosition
                     {
-                        Row = 1
+                        Kind = 1
                     });
                     text = text.Substring(0, text.Length - 1);
                 }
@@ -105,10 +105,10 @@ internal static class TypeSignatureHelper
                 {
                     if (text.EndsWith(StringTable.aor(-1786565200), StringComparison.Ordinal))
                     {
-                        result.arx(new GridPosition
+                        result.PushItem(new GridPosition
                         {
-                            Row = 0,
-                            Column = 1
+                            Kind = 0,
+                            Rank = 1
                         });
                         // This two-character suffix records rank 1, which ApplyRanks turns into a
                         // single-dimension vector.
@@ -147,10 +147,10 @@ internal static class TypeSignatureHelper
                             throw new InvalidOperationException(StringTable.aor(-1786565168));
                         }
                         text = text.Substring(0, bracketIndex);
-                        result.arx(new GridPosition
+                        result.PushItem(new GridPosition
                         {
-                            Row = 0,
-                            Column = rank
+                            Kind = 0,
+                            Rank = rank
                         });
                     }
                 }
@@ -164,19 +164,19 @@ internal static class TypeSignatureHelper
         Type result = type;
         while (ranks.Count > 0)
         {
-            GridPosition position = ranks.arw();
-            switch (position.Row)
+            GridPosition position = ranks.PopItem();
+            switch (position.Kind)
             {
             case 0:
                 // MakeArrayType() makes a vector. MakeArrayType(1) would make a multi-dimensional
                 // array of rank 1, which is a different type.
-                if (position.Column == 1)
+                if (position.Rank == 1)
                 {
                     result = result.MakeArrayType();
                 }
                 else
                 {
-                    result = result.MakeArrayType(position.Column);
+                    result = result.MakeArrayType(position.Rank);
                 }
                 break;
             case 1:

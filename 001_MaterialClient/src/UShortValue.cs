@@ -45,7 +45,7 @@ internal sealed class UShortValue : ValueBase {
     public override ValueBase Clone() {
         UShortValue that = new UShortValue();
         that.SetValue(this.number);
-        that.anp(this.anp());
+        that.SetTag(this.GetTag());
         return that;
     }
 
@@ -54,22 +54,22 @@ internal sealed class UShortValue : ValueBase {
     }
 
     public override ValueBase CopyFrom(ValueBase source) {
-        anp(source.anp());
+        SetTag(source.GetTag());
         switch (source.ValueKind) {
             case 21:
                 SetValue((ushort)System.Convert.ToByte(((dp)source).aqi()));
                 break;
             case 9:
-                SetValue((ushort)((cu)source).anv());
+                SetValue((ushort)((IntValue)source).GetValue());
                 break;
             case 24:
-                SetValue((ushort)((cd)source).alt());
+                SetValue((ushort)((SByteValue)source).GetValue());
                 break;
             case 14:
-                SetValue((ushort)((dr)source).aqo());
+                SetValue((ushort)((ShortValue)source).GetValue());
                 break;
             case 20:
-                SetValue((ushort)((g)source).ku());
+                SetValue((ushort)((CharValue)source).GetValue());
                 break;
             case 18:
                 SetValue(((UShortValue)source).GetValue());
@@ -81,10 +81,10 @@ internal sealed class UShortValue : ValueBase {
                 SetValue((ushort)((Int64Value)source).GetValue());
                 break;
             case 8:
-                SetValue((ushort)((cw)source).aoe());
+                SetValue((ushort)((ULongValue)source).GetValue());
                 break;
             case 2:
-                SetValue(System.Convert.ToUInt16(((d)source).kn()));
+                SetValue(System.Convert.ToUInt16(((BoolValue)source).GetValue()));
                 break;
             case 13:
                 SetValue(System.Convert.ToUInt16(((ObjectValue)source).GetValue()));

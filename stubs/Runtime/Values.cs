@@ -15,47 +15,47 @@ public abstract class ValueBase
 
     public abstract ValueBase Clone();
 
-    public object anp() { return tag; }
+    public object GetTag() { return tag; }
 
-    public void anp(object value) { tag = value; }
+    public void SetTag(object value) { tag = value; }
 }
 
-public abstract class k : ValueBase
+public abstract class ReferenceValue : ValueBase
 {
     private object owner;
 
-    public abstract object __n27a53c3418ba79eab11097f0();
+    public abstract object GetTargetValue();
 
-    public abstract void __n27a53c3418ba79eab11097f0(object value);
+    public abstract void SetTargetValue(object value);
 
-    public abstract bool __n27a53c3418ba79eab11097f0(k other);
+    public abstract bool HasSameTarget(ReferenceValue other);
 
     public object ma() { return owner; }
 
     public void ma(object value) { owner = value; }
 }
 
-public abstract class d : ValueBase { public abstract bool kn(); }
+public abstract class BoolValue : ValueBase { public abstract bool GetValue(); }
 
 public abstract class NativeUnsignedValue : ValueBase { public abstract nuint GetValue(); }
 
-public abstract class cw : ValueBase { public abstract ulong aoe(); }
+public abstract class ULongValue : ValueBase { public abstract ulong GetValue(); }
 
-public abstract class cu : ValueBase { public abstract int anv(); }
+public abstract class IntValue : ValueBase { public abstract int GetValue(); }
 
 public abstract class du : ValueBase { public abstract int aqr(); }
 
 public abstract class UIntValue : ValueBase { public abstract uint Number { get; } }
 
-public abstract class dr : ValueBase { public abstract short aqo(); }
+public abstract class ShortValue : ValueBase { public abstract short GetValue(); }
 
 public abstract class Int64Value : ValueBase { public abstract long GetValue(); }
 
-public abstract class g : ValueBase { public abstract char ku(); }
+public abstract class CharValue : ValueBase { public abstract char GetValue(); }
 
 public abstract class dp : ValueBase { public abstract object aqi(); }
 
-public abstract class cd : ValueBase { public abstract sbyte alt(); }
+public abstract class SByteValue : ValueBase { public abstract sbyte GetValue(); }
 
 public class ValueHolder
 {
@@ -92,15 +92,15 @@ public interface IByteStream
 
 public struct GridPosition
 {
-    public int Row { get; set; }
+    public int Kind { get; set; }
 
-    public int Column { get; set; }
+    public int Rank { get; set; }
 }
 
 /// <summary>Last in, first out.</summary>
 public class RankStack<T> : Stack<T>
 {
-    public void arx(T item) { Push(item); }
+    public void PushItem(T item) { Push(item); }
 
-    public T arw() { return Pop(); }
+    public T PopItem() { return Pop(); }
 }
