@@ -66,7 +66,7 @@ public static class AppLauncher
 		}
 		finally
 		{
-			((IDisposable)mutex).Dispose();
+			mutex.Dispose();
 		}
 	}
 

@@ -19,7 +19,7 @@ public static class AppSession
     private static DateTime loginTime;
     private static readonly object loginTimeLock = new object();
     public static string DeviceId = StringTable.aor(-1786574278);
-    private static FileServiceConfig currentState;
+    private static FileServiceConfig fileServiceConfig;
     private static LoginRequest currentSession;
 
     /// <summary>
@@ -32,7 +32,7 @@ public static class AppSession
 
     public static string GetAppToken()
     {
-        return (string)ResourceProvider.GetSharedStore().nv(ResourceProvider.GetResourceStream(), "Vr=bVYHG\"/", (object[])null);
+        return (string)ResourceProvider.GetSharedStore().nv(ResourceProvider.GetResourceStream(), "Vr=bVYHG\"/", null);
     }
 
     public static UserInfo GetCurrentUser()
@@ -40,14 +40,14 @@ public static class AppSession
         return AppSession.currentUser;
     }
 
-    public static void SetCurrentUser(UserInfo e)
+    public static void SetCurrentUser(UserInfo user)
     {
         // Assigning the same reference again leaves the clock running undisturbed; any other user
         // resets it from that user's login time, and null (sign-out) leaves it as it is.
-        if (AppSession.currentUser != e)
+        if (AppSession.currentUser != user)
         {
-            AppSession.currentUser = e;
-            if (e != null)
+            AppSession.currentUser = user;
+            if (user != null)
                 AppSession.StartSessionTimer();
         }
     }
@@ -57,10 +57,10 @@ public static class AppSession
         return AppSession.loginTime;
     }
 
-    public static void SetLoginTime(DateTime e)
+    public static void SetLoginTime(DateTime time)
     {
         lock (AppSession.loginTimeLock)
-            AppSession.loginTime = e;
+            AppSession.loginTime = time;
     }
 
     /// <summary>
@@ -106,14 +106,14 @@ public static class AppSession
         }
     }
 
-    public static FileServiceConfig GetCurrentState()
+    public static FileServiceConfig GetFileServiceConfig()
     {
-        return AppSession.currentState;
+        return AppSession.fileServiceConfig;
     }
 
-    public static void SetCurrentState(FileServiceConfig e)
+    public static void SetFileServiceConfig(FileServiceConfig config)
     {
-        AppSession.currentState = e;
+        AppSession.fileServiceConfig = config;
     }
 
     public static bool GetNotifyIcon()
@@ -121,9 +121,9 @@ public static class AppSession
         return Settings.Default.IsNotifyIcon;
     }
 
-    public static void SetNotifyIcon(bool e)
+    public static void SetNotifyIcon(bool value)
     {
-        Settings.Default.IsNotifyIcon = e;
+        Settings.Default.IsNotifyIcon = value;
         // Saving in each setter persists the change immediately rather than at exit.
         Settings.Default.Save();
     }
@@ -210,8 +210,8 @@ public static class AppSession
         return AppSession.currentSession;
     }
 
-    public static void SetCurrentSession(LoginRequest e)
+    public static void SetCurrentSession(LoginRequest session)
     {
-        AppSession.currentSession = e;
+        AppSession.currentSession = session;
     }
 }

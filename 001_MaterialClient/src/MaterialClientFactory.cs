@@ -15,11 +15,10 @@ public sealed class MaterialClientFactory
 		binding = new BasicHttpBinding();
 		// MTOM sends binary content as raw attachments instead of base64 text.
 		binding.MessageEncoding = WSMessageEncoding.Mtom;
-		BasicHttpBinding basicHttpBinding = binding;
 		XmlDictionaryReaderQuotas xmlDictionaryReaderQuotas = new XmlDictionaryReaderQuotas();
 		// Received string content over 65536 characters is rejected.
 		xmlDictionaryReaderQuotas.MaxStringContentLength = 65536;
-		basicHttpBinding.ReaderQuotas = xmlDictionaryReaderQuotas;
+		binding.ReaderQuotas = xmlDictionaryReaderQuotas;
 	}
 
 	public static MaterialUploadClient CreateUploadClient(string serviceAddress)

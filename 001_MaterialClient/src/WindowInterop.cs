@@ -22,7 +22,7 @@ public sealed class WindowInterop
 	/// <summary>
 	/// Returning false stops EnumWindows before it reaches the remaining windows.
 	/// </summary>
-	private delegate bool EnumWindowsProc(nint p0, int p1);
+	private delegate bool EnumWindowsProc(nint hWnd, int lParam);
 
 	/// <summary>
 	/// Handle stays meaningful only while that window exists; once it closes, the same value may
@@ -38,35 +38,35 @@ public sealed class WindowInterop
 	}
 
 	[DllImport("user32.dll", EntryPoint = "EnumWindows")]
-	private static extern bool EnumWindows(EnumWindowsProc p0, int p1);
+	private static extern bool EnumWindows(EnumWindowsProc lpEnumFunc, int lParam);
 
 	/// <summary>
-	/// Copies at most p2 - 1 characters plus a terminator, so the buffer's capacity must be at
-	/// least p2.
+	/// Copies at most nMaxCount - 1 characters plus a terminator, so the buffer's capacity must be
+	/// at least nMaxCount.
 	/// </summary>
 	[DllImport("user32.dll", EntryPoint = "GetWindowTextW")]
-	private static extern int GetWindowTextW(nint p0, [MarshalAs(UnmanagedType.LPWStr)] StringBuilder p1, int p2);
+	private static extern int GetWindowTextW(nint hWnd, [MarshalAs(UnmanagedType.LPWStr)] StringBuilder lpString, int nMaxCount);
 
 	[DllImport("user32.dll", EntryPoint = "GetClassNameW")]
-	private static extern int GetClassNameW(nint p0, [MarshalAs(UnmanagedType.LPWStr)] StringBuilder p1, int p2);
+	private static extern int GetClassNameW(nint hWnd, [MarshalAs(UnmanagedType.LPWStr)] StringBuilder lpClassName, int nMaxCount);
 
 	[DllImport("user32.dll", EntryPoint = "FindWindow", SetLastError = true)]
-	private static extern int FindWindow(string p0, string p1);
+	private static extern int FindWindow(string lpClassName, string lpWindowName);
 
 	[DllImport("user32.dll", EntryPoint = "FindWindowEx")]
-	private static extern int FindWindowEx(int p0, int p1, string p2, string p3);
+	private static extern int FindWindowEx(int hwndParent, int hwndChildAfter, string lpszClass, string lpszWindow);
 
 	[DllImport("user32.dll", EntryPoint = "GetClassName", CharSet = CharSet.Auto)]
-	private static extern int GetClassName([In] nint p0, [In] StringBuilder p1, [In] int p2);
+	private static extern int GetClassName([In] nint hWnd, [In] StringBuilder lpClassName, [In] int nMaxCount);
 
 	/// <summary>
-	/// This overload passes p3 as a pointer to text, for messages whose lParam is a string.
+	/// This overload passes lParam as a pointer to text, for messages whose lParam is a string.
 	/// </summary>
 	[DllImport("user32.dll", EntryPoint = "SendMessage")]
-	public static extern int SendMessage(nint p0, int p1, int p2, string p3);
+	public static extern int SendMessage(nint hWnd, int Msg, int wParam, string lParam);
 
 	[DllImport("user32.dll", EntryPoint = "SendMessage")]
-	public static extern int SendMessage([In] nint p0, [In] int p1, [In] int p2, [In] int p3);
+	public static extern int SendMessage([In] nint hWnd, [In] int Msg, [In] int wParam, [In] int lParam);
 
 	/// <summary>
 	/// Starts as IntPtr.Zero, which is never a valid window handle.
@@ -75,9 +75,9 @@ public sealed class WindowInterop
 
 	public List<nint> childHandles = new List<nint>();
 
-	public void ReadWindowText(nint e, StringBuilder x, int y)
+	public void ReadWindowText(nint windowHandle, StringBuilder text, int maxCount)
 	{
-		object[] args = new object[4] { this, e, x, y };
+		object[] args = new object[4] { this, windowHandle, text, maxCount };
 		ResourceProvider.GetSharedStore().Run(ResourceProvider.GetResourceStream(), "%G\\%`YHG\"/", args);
 	}
 
@@ -87,33 +87,33 @@ public sealed class WindowInterop
 		return (WindowInfo[])ResourceProvider.GetSharedStore().Invoke(ResourceProvider.GetResourceStream(), "J1dq%YHG\"/", args);
 	}
 
-	public void SetWindowText([In] nint e, [In] string x)
+	public void SetWindowText([In] nint windowHandle, [In] string text)
 	{
-		object[] y = new object[3] { this, e, x };
-		ResourceProvider.GetSharedStore().Run(ResourceProvider.GetResourceStream(), "ga9,$YHG\"/", y);
+		object[] args = new object[3] { this, windowHandle, text };
+		ResourceProvider.GetSharedStore().Run(ResourceProvider.GetResourceStream(), "ga9,$YHG\"/", args);
 	}
 
-	public void CloseWindow(nint e)
+	public void CloseWindow(nint windowHandle)
 	{
-		object[] x = new object[2] { this, e };
-		ResourceProvider.GetSharedStore().Run(ResourceProvider.GetResourceStream(), "LH;N8YHG\"/", x);
+		object[] args = new object[2] { this, windowHandle };
+		ResourceProvider.GetSharedStore().Run(ResourceProvider.GetResourceStream(), "LH;N8YHG\"/", args);
 	}
 
-	public void ShowWindow(nint e)
+	public void ShowWindow(nint windowHandle)
 	{
-		object[] x = new object[2] { this, e };
-		ResourceProvider.GetSharedStore().Run(ResourceProvider.GetResourceStream(), "CGMuiYHG\"/", x);
+		object[] args = new object[2] { this, windowHandle };
+		ResourceProvider.GetSharedStore().Run(ResourceProvider.GetResourceStream(), "CGMuiYHG\"/", args);
 	}
 
 	public void SelectWindow(string e)
 	{
-		object[] x = new object[2] { this, e };
-		ResourceProvider.GetSharedStore().Run(ResourceProvider.GetResourceStream(), "V$O0$YHG\"/", x);
+		object[] args = new object[2] { this, e };
+		ResourceProvider.GetSharedStore().Run(ResourceProvider.GetResourceStream(), "V$O0$YHG\"/", args);
 	}
 
-	public void SetOwner(string e, nint x)
+	public void SetOwner(string e, nint windowHandle)
 	{
-		object[] y = new object[3] { this, e, x };
-		ResourceProvider.GetSharedStore().Run(ResourceProvider.GetResourceStream(), "K`\\?SYHG\"/", y);
+		object[] args = new object[3] { this, e, windowHandle };
+		ResourceProvider.GetSharedStore().Run(ResourceProvider.GetResourceStream(), "K`\\?SYHG\"/", args);
 	}
 }

@@ -8,7 +8,7 @@ namespace MaterialClient
     {
         public static void StartUpdate()
         {
-            ResourceProvider.GetSharedStore().crv(ResourceProvider.GetResourceStream(), "bmLGKYHG\"/", (object[])null);
+            ResourceProvider.GetSharedStore().crv(ResourceProvider.GetResourceStream(), "bmLGKYHG\"/", null);
         }
 
         public static bool CheckUpdate(out string versionNo, ref bool mandateUpgrade)
