@@ -38,19 +38,19 @@ public sealed class MaterialService
 		}
 	}
 
-	public static ClientOptions SaveRequest(MaterialDetail detail)
+	public static ClientOptions UploadMaterial(MaterialDetail detail)
 	{
 		object[] args = new object[1] { detail };
 		return (ClientOptions)ResourceProvider.GetSharedStore().Invoke(ResourceProvider.GetResourceStream(), "c5Ng`YHG\"/", args);
 	}
 
-	public static ClientOptions SaveMaterial(Guid materialId, List<Guid> memberIds, Material material)
+	public static ClientOptions UploadMaterialSuccess(Guid materialId, List<Guid> materialFileIds, Material material)
 	{
-		object[] args = new object[3] { materialId, memberIds, material };
+		object[] args = new object[3] { materialId, materialFileIds, material };
 		return (ClientOptions)ResourceProvider.GetSharedStore().Invoke(ResourceProvider.GetResourceStream(), "j_q9\"YHG\"/", args);
 	}
 
-	public static ClientOptions AssignMaterial(Material material, MemberMaterialFrom from)
+	public static ClientOptions SendDeleteMaterial(Material material, MemberMaterialFrom from)
 	{
 		object[] args = new object[2] { material, from };
 		return (ClientOptions)ResourceProvider.GetSharedStore().Invoke(ResourceProvider.GetResourceStream(), "flO9oYHG\"/", args);
@@ -62,19 +62,19 @@ public sealed class MaterialService
 		return (ClientOptions)ResourceProvider.GetSharedStore().Invoke(ResourceProvider.GetResourceStream(), "DFCV*YHG\"/", args);
 	}
 
-	public static ClientOptions QueryMaterials(InfoUpdateRequest request)
+	public static ClientOptions UpdateMaterialInfo(InfoUpdateRequest request)
 	{
 		object[] args = new object[1] { request };
 		return (ClientOptions)ResourceProvider.GetSharedStore().Invoke(ResourceProvider.GetResourceStream(), "&Q>g1YHG\"/", args);
 	}
 
-	public static ClientOptions QueryMembers(CoverFile file)
+	public static ClientOptions UpdateMaterialCover(CoverFile file)
 	{
 		object[] args = new object[1] { file };
 		return (ClientOptions)ResourceProvider.GetSharedStore().Invoke(ResourceProvider.GetResourceStream(), "7['pPYHG\"/", args);
 	}
 
-	public static ClientOptions DeleteMaterials(List<Guid> materialIds, ref List<MemberMaterial> memberMaterials, ref List<Material> materials, ref List<MaterialFile> materialFiles, ref List<TagMaterial> tagMaterials)
+	public static ClientOptions GetMaterialsByIds(List<Guid> materialIds, ref List<MemberMaterial> memberMaterials, ref List<Material> materials, ref List<MaterialFile> materialFiles, ref List<TagMaterial> tagMaterials)
 	{
 		// materialIds in slot 0 is input only. Slots 1 to 4 are copied back to the ref lists even
 		// if the call fails.
@@ -96,7 +96,7 @@ public sealed class MaterialService
 
 	/// <summary>
 	/// The list passed in is sent as the only argument and is replaced by whatever the call leaves
-	/// in args[0]. LoadTags and LoadItem do the same.
+	/// in args[0]. LoadTags and LoadConfig do the same.
 	/// </summary>
 	public static ClientOptions LoadCategories(ref List<MaterialCategory> categories)
 	{
@@ -149,7 +149,7 @@ public sealed class MaterialService
 		}
 	}
 
-	public static ClientOptions LoadItem(ref FileServiceConfig config)
+	public static ClientOptions LoadConfig(ref FileServiceConfig config)
 	{
 		object[] args = new object[1] { config };
 		RemoteInvoker invoker = ResourceProvider.GetSharedStore();

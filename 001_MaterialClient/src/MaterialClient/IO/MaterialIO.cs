@@ -387,7 +387,7 @@ namespace MaterialClient.IO
                     }
 
                     // The service result is returned directly, whether it succeeded or not.
-                    return MaterialService.AssignMaterial(materia, _memberMaterialFrom);
+                    return MaterialService.SendDeleteMaterial(materia, _memberMaterialFrom);
                 }
                 else
                 {
@@ -433,7 +433,7 @@ namespace MaterialClient.IO
                 // The service takes a list of ids, so the single id is wrapped in a one-item list.
                 List<Guid> idList = new List<Guid>();
                 idList.Add(materialId);
-                result = MaterialService.DeleteMaterials(idList, ref MemberMaterials, ref Materials, ref Files, ref Tags);
+                result = MaterialService.GetMaterialsByIds(idList, ref MemberMaterials, ref Materials, ref Files, ref Tags);
             }
             return result;
         }
@@ -703,7 +703,7 @@ namespace MaterialClient.IO
             ClientOptions result = new ClientOptions(false);
             if (IP_HAVE_NET)
             {
-                result = MaterialService.LoadItem(ref config);
+                result = MaterialService.LoadConfig(ref config);
             }
             return result;
         }
@@ -824,11 +824,11 @@ namespace MaterialClient.IO
                     }
                     break;
                 case DataSourceKind.Sqlite:
-                    List<MemberMaterial> memberMaterialList2 = new List<MemberMaterial>();
-                    result = MaterialSqliteDB.LoadMemberMaterial(materialId, ref memberMaterialList2);
+                    List<MemberMaterial> sqliteMemberMaterialList = new List<MemberMaterial>();
+                    result = MaterialSqliteDB.LoadMemberMaterial(materialId, ref sqliteMemberMaterialList);
                     if (result.GetEnabled())
                     {
-                        memberMaterial = ListHelper.FirstOrDefault(memberMaterialList2);
+                        memberMaterial = ListHelper.FirstOrDefault(sqliteMemberMaterialList);
                     }
                     break;
             }
@@ -841,11 +841,8 @@ namespace MaterialClient.IO
         /// <returns></returns>
         public static ClientOptions UploadMaterial(MaterialDetail request)
         {
-            // Not gated by IP_HAVE_NET. The initial value is always replaced by the service
-            // result.
-            ClientOptions result = new ClientOptions(false);
-            result = MaterialService.SaveRequest(request);
-            return result;
+            // Not gated by IP_HAVE_NET.
+            return MaterialService.UploadMaterial(request);
         }
 
         /// <summary>
@@ -855,9 +852,7 @@ namespace MaterialClient.IO
         public static ClientOptions UploadMaterialSuccess(Guid MaterialId, List<Guid> MaterialFieldIds, Material material = null)
         {
             // material is optional and is forwarded as null when omitted.
-            ClientOptions result = new ClientOptions(false);
-            result = MaterialService.SaveMaterial(MaterialId, MaterialFieldIds, material);
-            return result;
+            return MaterialService.UploadMaterialSuccess(MaterialId, MaterialFieldIds, material);
         }
 
         /// <summary>
@@ -866,9 +861,7 @@ namespace MaterialClient.IO
         /// <returns></returns>
         public static ClientOptions UpdateMaterialCover(CoverFile request)
         {
-            ClientOptions result = new ClientOptions(false);
-            result = MaterialService.QueryMembers(request);
-            return result;
+            return MaterialService.UpdateMaterialCover(request);
         }
 
         /// <summary>
@@ -877,9 +870,7 @@ namespace MaterialClient.IO
         /// <returns></returns>
         public static ClientOptions UpdateMaterialInfo(InfoUpdateRequest request)
         {
-            ClientOptions result = new ClientOptions(false);
-            result = MaterialService.QueryMaterials(request);
-            return result;
+            return MaterialService.UpdateMaterialInfo(request);
         }
         #endregion
 
