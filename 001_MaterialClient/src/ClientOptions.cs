@@ -1,12 +1,12 @@
 public sealed class ClientOptions {
     bb mode {get; set;}
 
-    bool enabled { get; set; }
+    bool success { get; set; }
 
-    string endpoint { get; set; }
+    string errorMessage { get; set; }
 
-    public ClientOptions(bool isEnabled = true) {
-        this.enabled = isEnabled;
+    public ClientOptions(bool isSuccess = true) {
+        this.success = isSuccess;
         this.mode = default(bb);
     }
 
@@ -18,20 +18,20 @@ public sealed class ClientOptions {
         mode = value;
     }
 
-    public bool GetEnabled() {
-        return this.enabled;
+    public bool IsSuccess() {
+        return this.success;
     }
 
-    public void SetEnabled(bool value) {
-        this.enabled = value;
+    public void SetSuccess(bool value) {
+        this.success = value;
     }
 
-    public string GetEndpoint() {
-        return this.endpoint;
+    public string GetErrorMessage() {
+        return this.errorMessage;
     }
 
-    public void SetEndpoint(string value) {
-        this.endpoint = value;
+    public void SetErrorMessage(string value) {
+        this.errorMessage = value;
     }
 
     /// <summary>The server's error code of a failed report; no readable call sets it.</summary>

@@ -106,7 +106,7 @@ namespace Tests.MaterialStore
             var list = new List<Material>();
             int total = 0;
 
-            Assert.True(MaterialIO.LoadMaterial(MemberMaterialFrom.Upload, Guid.Empty, Guid.Empty, null, 0, 10, ref total, ref list).GetEnabled());
+            Assert.True(MaterialIO.LoadMaterial(MemberMaterialFrom.Upload, Guid.Empty, Guid.Empty, null, 0, 10, ref total, ref list).IsSuccess());
 
             Assert.Equal(uploaded.MaterialId, Assert.Single(list).MaterialId);
         }
@@ -183,10 +183,10 @@ namespace Tests.MaterialStore
             var material = SavedMaterial();
             MemberMaterial member = null;
 
-            Assert.True(MaterialIO.LoadMemberMaterial(material.MaterialId, ref member).GetEnabled());
+            Assert.True(MaterialIO.LoadMemberMaterial(material.MaterialId, ref member).IsSuccess());
 
             Assert.Equal(MaterialClient.Net.MemberMaterialFrom.Purchased, member.MemberMaterialFrom);
-            Assert.True(MaterialIO.LoadMemberMaterial(Guid.NewGuid(), ref member).GetEnabled());
+            Assert.True(MaterialIO.LoadMemberMaterial(Guid.NewGuid(), ref member).IsSuccess());
             Assert.Null(member);
         }
     }

@@ -50,7 +50,7 @@ namespace Tests.MaterialStore
         {
             var list = new List<Material>();
             totalCount = 0;
-            Assert.True(MaterialIO.LoadMaterial(MemberMaterialFrom.Purchased, mainCategoryId, Guid.Empty, tag, startIndex, num, ref totalCount, ref list).GetEnabled());
+            Assert.True(MaterialIO.LoadMaterial(MemberMaterialFrom.Purchased, mainCategoryId, Guid.Empty, tag, startIndex, num, ref totalCount, ref list).IsSuccess());
             return list;
         }
 

@@ -130,7 +130,7 @@ namespace Tests.MaterialStore
             Assert.True(MaterialIO.SaveGroupMapping(new MaterialGroupMapping { GroupId = group.GroupId, MaterialId = material.MaterialId }));
 
             var groups = new List<MaterialGroupInfo>();
-            Assert.True(MaterialIO.LoadGroup(ref groups).GetEnabled());
+            Assert.True(MaterialIO.LoadGroup(ref groups).IsSuccess());
             Assert.Equal("renamed", Assert.Single(groups).GroupName);
             Assert.True(MaterialIO.DeleteGroup(group));
             groups.Clear();

@@ -252,7 +252,7 @@ namespace MaterialClient.DB
         /// </summary>
         public static bool CheckSql(string server, string database, string user, string pwd)
         {
-            return CreateTable(server, database, user, pwd).GetEnabled() && UpdateTable(server, database, user, pwd).GetEnabled();
+            return CreateTable(server, database, user, pwd).IsSuccess() && UpdateTable(server, database, user, pwd).IsSuccess();
         }
         #endregion
 

@@ -760,7 +760,7 @@ where mm.[From] = @2 and mm.IsAttention = 0";
 
             List<MaterialFavoriteHit> list;
             ClientOptions result = RecentlyUsed.LoadRecentlyUsed(Guid.Empty, out list, true);
-            if (!result.GetEnabled())
+            if (!result.IsSuccess())
             {
                 return false;
             }

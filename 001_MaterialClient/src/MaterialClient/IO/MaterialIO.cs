@@ -30,7 +30,7 @@ namespace MaterialClient.IO
         private static DataSourceKind _DatabaseType = DataSourceKind.Sqlite;
 
         /// <summary>
-        /// Gates the server calls in this class. While false, those methods return a disabled
+        /// Gates the server calls in this class. While false, those methods return a failed
         /// ClientOptions without contacting the server. Login, the upload methods and the cover and
         /// info updates do not check it.
         /// </summary>
@@ -102,7 +102,7 @@ namespace MaterialClient.IO
         /// <param name="pw">数据库密码</param>
         public static ClientOptions UpdateTable(string server, string db, string user, string pw)
         {
-            // Schema updates go only through MySql. Under SQLite a disabled result here does not
+            // Schema updates go only through MySql. Under SQLite a failed result here does not
             // by itself mean the database is unusable.
             switch (_DatabaseType)
             {
@@ -119,7 +119,7 @@ namespace MaterialClient.IO
         public static ClientOptions CreateTable(string server, string db, string user, string pw)
         {
             // As with UpdateTable, only MySql creates tables through this path, and other kinds
-            // get a disabled result.
+            // get a failed result.
             switch (_DatabaseType)
             {
                 case DataSourceKind.MySql:
@@ -352,7 +352,7 @@ namespace MaterialClient.IO
             ClientOptions result;
             ClientOptions operResult = new ClientOptions(false);
 
-            // Offline, nothing is looked up or sent and a disabled result is returned. materia
+            // Offline, nothing is looked up or sent and a failed result is returned. materia
             // must not be null once online, because its MaterialId is read below.
             if (IP_HAVE_NET)
             {
@@ -361,7 +361,7 @@ namespace MaterialClient.IO
                 MemberMaterial _memberMaterial;
 
                 List<MemberMaterial> memberMaterials = new List<MemberMaterial>();
-                // Stays disabled when no store case matches. In that case the failure is returned
+                // Stays failed when no store case matches. In that case the failure is returned
                 // without contacting the server.
                 result = new ClientOptions(false);
 
@@ -376,7 +376,7 @@ namespace MaterialClient.IO
                 }
                 // A failed local lookup is returned as is. The server is only told about materials
                 // whose records could be read.
-                if (result.GetEnabled())
+                if (result.IsSuccess())
                 {
                     // Only the first membership record's origin is sent; any later records are
                     // ignored.
@@ -734,7 +734,7 @@ namespace MaterialClient.IO
         public static ClientOptions LoadGroup(ref List<MaterialGroupInfo> groupList)
         {
             ClientOptions result = new ClientOptions(false);
-            // Stays disabled, and groupList is left untouched, when no store case matches.
+            // Stays failed, and groupList is left untouched, when no store case matches.
             switch (_DatabaseType)
             {
                 case DataSourceKind.MySql:
@@ -818,7 +818,7 @@ namespace MaterialClient.IO
                     // share a scope and cannot declare the same name twice.
                     List<MemberMaterial> memberMaterialList = new List<MemberMaterial>();
                     result = MaterialMysqlDB.LoadMemberMaterial(materialId, ref memberMaterialList);
-                    if (result.GetEnabled())
+                    if (result.IsSuccess())
                     {
                         memberMaterial = ListHelper.FirstOrDefault(memberMaterialList);
                     }
@@ -826,7 +826,7 @@ namespace MaterialClient.IO
                 case DataSourceKind.Sqlite:
                     List<MemberMaterial> sqliteMemberMaterialList = new List<MemberMaterial>();
                     result = MaterialSqliteDB.LoadMemberMaterial(materialId, ref sqliteMemberMaterialList);
-                    if (result.GetEnabled())
+                    if (result.IsSuccess())
                     {
                         memberMaterial = ListHelper.FirstOrDefault(sqliteMemberMaterialList);
                     }
@@ -905,7 +905,7 @@ namespace MaterialClient.IO
         public static ClientOptions SendViolationMaterial(Guid materialId, string materialName, string remark, ViolationType violationType, string email)
         {
             ClientOptions result = new ClientOptions(false);
-            // Offline, the report is dropped and a disabled result is returned. Nothing is queued
+            // Offline, the report is dropped and a failed result is returned. Nothing is queued
             // for a later retry.
             if (IP_HAVE_NET)
             {

@@ -1025,8 +1025,8 @@ namespace MaterialClient.ViewModels
 			if (Check3Step())
 			{
 				MaterialDetail pack = NewUploadPackage();
-				if (MaterialIO.UploadMaterial(pack).GetEnabled()
-					&& MaterialIO.UploadMaterialSuccess(pack.MaterialId, pack.Files.Select(file => file.MaterialFileId).ToList()).GetEnabled())
+				if (MaterialIO.UploadMaterial(pack).IsSuccess()
+					&& MaterialIO.UploadMaterialSuccess(pack.MaterialId, pack.Files.Select(file => file.MaterialFileId).ToList()).IsSuccess())
 				{
 					ShowSaveMessage();
 				}

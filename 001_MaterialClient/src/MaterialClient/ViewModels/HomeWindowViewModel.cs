@@ -64,7 +64,7 @@ namespace MaterialClient.ViewModels
             {
                 List<MaterialFile> files = new List<MaterialFile>();
                 MaterialIO.LoadMaterialFile(materialId, ref files);
-                local.ServerState = MaterialIO.UploadMaterialSuccess(materialId, files.ConvertAll(file => file.MaterialFileId)).GetEnabled() ? MaterialState.Uploaded : MaterialState.Local;
+                local.ServerState = MaterialIO.UploadMaterialSuccess(materialId, files.ConvertAll(file => file.MaterialFileId)).IsSuccess() ? MaterialState.Uploaded : MaterialState.Local;
             });
         }
     }

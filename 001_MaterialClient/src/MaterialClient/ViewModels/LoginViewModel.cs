@@ -286,9 +286,9 @@ namespace MaterialClient.ViewModels {
                     {
                         return;
                     }
-                    if (!result.GetEnabled())
+                    if (!result.IsSuccess())
                     {
-                        ErrorText = result.GetEndpoint();
+                        ErrorText = result.GetErrorMessage();
                         ErrorShow = true;
                         return;
                     }

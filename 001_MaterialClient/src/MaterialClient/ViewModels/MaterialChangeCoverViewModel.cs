@@ -180,7 +180,7 @@ namespace MaterialClient.ViewModels
             coverFile.MaterialId = materialvm.MaterialId;
             coverFile.Files = CoverVMs.Select((cover, index) => new MaterialFileModel { MaterialFileId = cover.FileId, FileName = Path.GetFileName(cover.SrcFileName), FileExt = Path.GetExtension(cover.SrcFileName), FileType = MaterialFileType.Cover, IsDefaultCover = cover.DefaultCover, ServerFilePath = cover.SrcFileName, ServerFileName = cover.Md5FileName, SortNo = index }).ToList();
             ClientOptions rs = IO.MaterialIO.UpdateMaterialCover(coverFile);
-            BrineNixMessageBox.Show(rs.GetEnabled() ? "修改成功" : "修改失败，请联系服务器管理员(错误：" + rs.GetEndpoint() + ")", "", PromptBoxButton.OK);
+            BrineNixMessageBox.Show(rs.IsSuccess() ? "修改成功" : "修改失败，请联系服务器管理员(错误：" + rs.GetErrorMessage() + ")", "", PromptBoxButton.OK);
         }
         /// <summary>
         /// 取消更改

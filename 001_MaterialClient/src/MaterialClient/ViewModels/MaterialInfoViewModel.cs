@@ -108,12 +108,12 @@ namespace MaterialClient.ViewModels
 
                 // On failure the parent material view model is left unchanged, and the button is
                 // re-enabled so the user can retry.
-                if (rs.GetEnabled() == false)
+                if (rs.IsSuccess() == false)
                 {
                     Application.Current.Dispatcher.BeginInvoke(new System.Action(() =>
                     {
                         IsEnabled = true;
-                        BrineNixMessageBox.Show("修改失败，请联系服务器管理员(错误：" + rs.GetEndpoint() + ")");
+                        BrineNixMessageBox.Show("修改失败，请联系服务器管理员(错误：" + rs.GetErrorMessage() + ")");
                     }));
                     return;
                 }

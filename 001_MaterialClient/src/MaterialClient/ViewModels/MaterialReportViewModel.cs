@@ -96,7 +96,7 @@ namespace MaterialClient.ViewModels
                         var thread = new Thread(() =>
                         {
                     var rs = IO.MaterialIO.SendViolationMaterial(materialVm.MaterialId, materialVm.MaterialName, Remark, (ViolationType)ViolationType.EnumValue, Email);
-                    if (rs.GetEnabled())
+                    if (rs.IsSuccess())
                     {
                         BrineNixMessageBox.Show("举报信息提交成功，工作人员将在7个工作日内回复.谢谢合作", "", PromptBoxButton.OK);
                     }
@@ -123,7 +123,7 @@ namespace MaterialClient.ViewModels
                                 BrineNixMessageBox.Show("服务错误", "", PromptBoxButton.OK);
                                 break;
                             default:
-                                BrineNixMessageBox.Show("服务器出错:" + rs.GetEndpoint(), "", PromptBoxButton.OK);
+                                BrineNixMessageBox.Show("服务器出错:" + rs.GetErrorMessage(), "", PromptBoxButton.OK);
                                 break;
                         }
                     }

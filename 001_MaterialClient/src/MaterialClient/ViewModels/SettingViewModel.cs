@@ -424,7 +424,7 @@ namespace MaterialClient.ViewModels
                 Settings.Default.Reload();
                 // The saved paths are reloaded from the database only when CreateTable reports
                 // success.
-                if (MaterialIO.CreateTable(Server, Database, UserId, Pwd).GetEnabled())
+                if (MaterialIO.CreateTable(Server, Database, UserId, Pwd).IsSuccess())
                 {
                     MaterialIO.UpdateTable(Server, Database, UserId, Pwd);
                     LoadAuthority();
@@ -540,7 +540,7 @@ namespace MaterialClient.ViewModels
         private void TestSql()
         {
             // CreateTable's result is used as the connection-test outcome.
-            var valid = MaterialIO.CreateTable(Server, Database, UserId, Pwd).GetEnabled();
+            var valid = MaterialIO.CreateTable(Server, Database, UserId, Pwd).IsSuccess();
             // Past this point the test only proceeds while IsEnabled is false; otherwise it
             // returns after CreateTable without showing any message.
             if (IsEnabled)
