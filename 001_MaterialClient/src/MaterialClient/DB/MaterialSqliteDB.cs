@@ -21,8 +21,7 @@ namespace MaterialClient.DB
         {
             // The file name is relative, so the database lives in the process's current working
             // directory. Each call opens a new connection that the caller must close or dispose.
-            SQLiteConnection db = new SQLiteConnection(dbname + ".db");
-            return db;
+            return new SQLiteConnection(dbname + ".db");
         }
 
         #region 安装检测与创建   

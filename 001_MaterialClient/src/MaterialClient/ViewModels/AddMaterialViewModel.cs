@@ -8,6 +8,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Caliburn.Micro;
+using MaterialClient.Common;
 using MaterialClient.Common.Providers.Service;
 using MaterialClient.IO;
 using MaterialClient.Models;
@@ -292,7 +293,7 @@ namespace MaterialClient.ViewModels
 			set { _allDrop = value; NotifyOfPropertyChange(() => AllDrop); }
 		}
 
-		private string _coverFile = "pack://application:,,,/MaterialClient;component/Resources/Image/loading.png";
+		private string _coverFile = DefaultCover;
 		public string CoverFile
 		{
 			get { return _coverFile; }
@@ -319,7 +320,7 @@ namespace MaterialClient.ViewModels
 				// The render settings panel is shown for this single category id only. It is
 				// computed on every read, so the SelectedCategory setter has to raise its change
 				// notification.
-				if (SelectedCategory.CategoryId == Guid.Parse("0C61924D-571D-44E5-9D49-301039F64AC9"))
+				if (SelectedCategory.CategoryId == Guid.Parse(SystemConfig.RenderCategoryId))
 				{
 					return Visibility.Visible;
 				}

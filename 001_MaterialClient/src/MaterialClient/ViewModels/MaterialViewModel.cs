@@ -23,7 +23,7 @@ namespace MaterialClient.ViewModels
         /// <summary>
         /// Preview sizes chosen by SizeIndex. The last entry equals MaxImageSize.
         /// </summary>
-        private readonly List<int> sizes = new List<int> { 100, 240, 400 };
+        private readonly List<int> sizes = new List<int> { 100, 240, MaxImageSize };
 
         private readonly Guid transparent = Guid.Empty;
 
