@@ -42,13 +42,13 @@ public sealed class VersionHelper {
         }
 
         public int Compare(object first, object second) {
-            string office1 = (string)first;
-            string office2 = (string)second;
-            int o1 = Convert.ToInt32(office1.EndsWith("Click-to-Run") ? office1.Substring(office1.Length - 5, 4) : office1.Substring(office1.Length - 4, 4));
-            int o2 = Convert.ToInt32(office2.EndsWith("Click-to-Run") ? office2.Substring(office2.Length - 5, 4) : office2.Substring(office2.Length - 4, 4));
-            if (o1 > o2)
+            string firstOffice = (string)first;
+            string secondOffice = (string)second;
+            int firstYear = Convert.ToInt32(firstOffice.EndsWith("Click-to-Run") ? firstOffice.Substring(firstOffice.Length - 5, 4) : firstOffice.Substring(firstOffice.Length - 4, 4));
+            int secondYear = Convert.ToInt32(secondOffice.EndsWith("Click-to-Run") ? secondOffice.Substring(secondOffice.Length - 5, 4) : secondOffice.Substring(secondOffice.Length - 4, 4));
+            if (firstYear > secondYear)
                 return 1;
-            else if (o1 < o2)
+            else if (firstYear < secondYear)
                 return -1;
             else
                 return 0;

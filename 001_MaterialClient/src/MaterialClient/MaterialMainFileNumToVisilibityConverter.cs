@@ -49,9 +49,9 @@ namespace MaterialClient
                 {
                     return (int)value > 1 ? Visibility.Collapsed : Visibility.Visible;
                 }
-                catch (Exception ex2)
+                catch (Exception fallbackEx)
                 {
-                    LogManager.GetLogger(GetType()).Error(this, ex2);
+                    LogManager.GetLogger(GetType()).Error(this, fallbackEx);
                     return Visibility.Collapsed;
                 }
 

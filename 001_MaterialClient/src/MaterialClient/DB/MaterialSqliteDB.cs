@@ -672,12 +672,12 @@ where mm.[From] = @2 and mm.IsAttention = 0";
                 //先删素材与标签的关系表里的数据，再插入
                 sql = "delete from TagMaterial where MaterialId=@1";
                 var result = db.Execute(sql, materialId);
-                foreach (var tagName2 in tags)
+                foreach (var tagName in tags)
                 {
                     //确认是否存在这个标签ID了
                     var tagId = string.Empty;
                     sql = "select * from Tag where TagName=@1";
-                    var isExist = db.Query<TagInfo>(sql, tagName2);
+                    var isExist = db.Query<TagInfo>(sql, tagName);
 
                     //将标签名转成标签ID、并更新标签表
                     if (isExist.Count == 0)
@@ -687,7 +687,7 @@ where mm.[From] = @2 and mm.IsAttention = 0";
                         var insertTag = new TagInfo
                         {
                             TagId = tagId,
-                            TagName = tagName2
+                            TagName = tagName
                         };
                         result = db.InsertOrReplace(insertTag);
                     }
@@ -714,8 +714,8 @@ where mm.[From] = @2 and mm.IsAttention = 0";
                         {
                             sql = "select * from Tag where TagId=@1";
                             // Indexing [0] throws if a relation points at a TagId with no Tag row.
-                            var ttt = db.Query<TagInfo>(sql, item.TagContent)[0];
-                            tagstr += string.Format("{0}{1}", Config.SplitTagSign, ttt.TagName);
+                            var tagInfo = db.Query<TagInfo>(sql, item.TagContent)[0];
+                            tagstr += string.Format("{0}{1}", Config.SplitTagSign, tagInfo.TagName);
                         }
                     }
                     // After the loop, tag holds the last name in tagStr. It stays null when tagStr
@@ -723,7 +723,7 @@ where mm.[From] = @2 and mm.IsAttention = 0";
                     tag = new TagInfo
                     {
                         TagId = tagId,
-                        TagName = tagName2
+                        TagName = tagName
                     };
                     result = db.Execute("update Material set Tag = @1 where MaterialId = @2", tagstr, materialId);
                 }

@@ -314,16 +314,16 @@ namespace MaterialClient.ViewModels
                 {
                     // Example: if "D:\Share" is picked, the general path becomes "D:\Share" plus
                     // whatever IsSetAllName returns for the old general path.
-                    var isSetName1 = IsSetAllName(GeneralShareVm.SavePath);
-                    var newSavepath1 = dlg.SelectedPath + isSetName1;
-                    GeneralShareVm.SavePath = newSavepath1;
+                    var generalSetName = IsSetAllName(GeneralShareVm.SavePath);
+                    var generalSavepath = dlg.SelectedPath + generalSetName;
+                    GeneralShareVm.SavePath = generalSavepath;
 
                     // Each category path is built on the new general path, not on the picked
                     // folder directly.
                     foreach (var shareVm in ShareSettingVMs)
                     {
                         var isSetName = IsSetAllName(shareVm.SavePath);
-                        var newSavepath = newSavepath1 + isSetName;
+                        var newSavepath = generalSavepath + isSetName;
                         shareVm.SavePath = newSavepath;
                     }
 
@@ -332,8 +332,8 @@ namespace MaterialClient.ViewModels
                     // it.
                     if (sender != null)
                     {
-                        var newSavepath3 = dlg.SelectedPath + IsSetAllName(savepath);
-                        SelectedTab.SavePath = newSavepath3;
+                        var selectedSavepath = dlg.SelectedPath + IsSetAllName(savepath);
+                        SelectedTab.SavePath = selectedSavepath;
                     }
                    
                 }
