@@ -30,7 +30,7 @@ namespace MaterialClient.IO
         private static DataSourceKind _DatabaseType = DataSourceKind.Sqlite;
 
         /// <summary>
-        /// Gates the server calls in this class. While false, those methods return a disabled
+        /// Gates the server calls in this class. While false, those methods return a failed
         /// ClientOptions without contacting the server. Login, the upload methods and the cover and
         /// info updates do not check it.
         /// </summary>
@@ -102,7 +102,7 @@ namespace MaterialClient.IO
         /// <param name="pw">数据库密码</param>
         public static ClientOptions UpdateTable(string server, string db, string user, string pw)
         {
-            // Schema updates go only through MySql. Under SQLite a disabled result here does not
+            // Schema updates go only through MySql. Under SQLite a failed result here does not
             // by itself mean the database is unusable.
             switch (_DatabaseType)
             {
@@ -119,7 +119,7 @@ namespace MaterialClient.IO
         public static ClientOptions CreateTable(string server, string db, string user, string pw)
         {
             // As with UpdateTable, only MySql creates tables through this path, and other kinds
-            // get a disabled result.
+            // get a failed result.
             switch (_DatabaseType)
             {
                 case DataSourceKind.MySql:
@@ -352,7 +352,7 @@ namespace MaterialClient.IO
             ClientOptions result;
             ClientOptions operResult = new ClientOptions(false);
 
-            // Offline, nothing is looked up or sent and a disabled result is returned. materia
+            // Offline, nothing is looked up or sent and a failed result is returned. materia
             // must not be null once online, because its MaterialId is read below.
             if (IP_HAVE_NET)
             {
@@ -361,7 +361,7 @@ namespace MaterialClient.IO
                 MemberMaterial _memberMaterial;
 
                 List<MemberMaterial> memberMaterials = new List<MemberMaterial>();
-                // Stays disabled when no store case matches. In that case the failure is returned
+                // Stays failed when no store case matches. In that case the failure is returned
                 // without contacting the server.
                 result = new ClientOptions(false);
 
@@ -376,7 +376,7 @@ namespace MaterialClient.IO
                 }
                 // A failed local lookup is returned as is. The server is only told about materials
                 // whose records could be read.
-                if (result.GetEnabled())
+                if (result.IsSuccess())
                 {
                     // Only the first membership record's origin is sent; any later records are
                     // ignored.
@@ -387,7 +387,7 @@ namespace MaterialClient.IO
                     }
 
                     // The service result is returned directly, whether it succeeded or not.
-                    return MaterialService.AssignMaterial(materia, _memberMaterialFrom);
+                    return MaterialService.SendDeleteMaterial(materia, _memberMaterialFrom);
                 }
                 else
                 {
@@ -433,7 +433,7 @@ namespace MaterialClient.IO
                 // The service takes a list of ids, so the single id is wrapped in a one-item list.
                 List<Guid> idList = new List<Guid>();
                 idList.Add(materialId);
-                result = MaterialService.DeleteMaterials(idList, ref MemberMaterials, ref Materials, ref Files, ref Tags);
+                result = MaterialService.GetMaterialsByIds(idList, ref MemberMaterials, ref Materials, ref Files, ref Tags);
             }
             return result;
         }
@@ -703,7 +703,7 @@ namespace MaterialClient.IO
             ClientOptions result = new ClientOptions(false);
             if (IP_HAVE_NET)
             {
-                result = MaterialService.LoadItem(ref config);
+                result = MaterialService.LoadConfig(ref config);
             }
             return result;
         }
@@ -734,7 +734,7 @@ namespace MaterialClient.IO
         public static ClientOptions LoadGroup(ref List<MaterialGroupInfo> groupList)
         {
             ClientOptions result = new ClientOptions(false);
-            // Stays disabled, and groupList is left untouched, when no store case matches.
+            // Stays failed, and groupList is left untouched, when no store case matches.
             switch (_DatabaseType)
             {
                 case DataSourceKind.MySql:
@@ -818,17 +818,17 @@ namespace MaterialClient.IO
                     // share a scope and cannot declare the same name twice.
                     List<MemberMaterial> memberMaterialList = new List<MemberMaterial>();
                     result = MaterialMysqlDB.LoadMemberMaterial(materialId, ref memberMaterialList);
-                    if (result.GetEnabled())
+                    if (result.IsSuccess())
                     {
                         memberMaterial = ListHelper.FirstOrDefault(memberMaterialList);
                     }
                     break;
                 case DataSourceKind.Sqlite:
-                    List<MemberMaterial> memberMaterialList2 = new List<MemberMaterial>();
-                    result = MaterialSqliteDB.LoadMemberMaterial(materialId, ref memberMaterialList2);
-                    if (result.GetEnabled())
+                    List<MemberMaterial> sqliteMemberMaterialList = new List<MemberMaterial>();
+                    result = MaterialSqliteDB.LoadMemberMaterial(materialId, ref sqliteMemberMaterialList);
+                    if (result.IsSuccess())
                     {
-                        memberMaterial = ListHelper.FirstOrDefault(memberMaterialList2);
+                        memberMaterial = ListHelper.FirstOrDefault(sqliteMemberMaterialList);
                     }
                     break;
             }
@@ -841,11 +841,8 @@ namespace MaterialClient.IO
         /// <returns></returns>
         public static ClientOptions UploadMaterial(MaterialDetail request)
         {
-            // Not gated by IP_HAVE_NET. The initial value is always replaced by the service
-            // result.
-            ClientOptions result = new ClientOptions(false);
-            result = MaterialService.SaveRequest(request);
-            return result;
+            // Not gated by IP_HAVE_NET.
+            return MaterialService.UploadMaterial(request);
         }
 
         /// <summary>
@@ -855,9 +852,7 @@ namespace MaterialClient.IO
         public static ClientOptions UploadMaterialSuccess(Guid MaterialId, List<Guid> MaterialFieldIds, Material material = null)
         {
             // material is optional and is forwarded as null when omitted.
-            ClientOptions result = new ClientOptions(false);
-            result = MaterialService.SaveMaterial(MaterialId, MaterialFieldIds, material);
-            return result;
+            return MaterialService.UploadMaterialSuccess(MaterialId, MaterialFieldIds, material);
         }
 
         /// <summary>
@@ -866,9 +861,7 @@ namespace MaterialClient.IO
         /// <returns></returns>
         public static ClientOptions UpdateMaterialCover(CoverFile request)
         {
-            ClientOptions result = new ClientOptions(false);
-            result = MaterialService.QueryMembers(request);
-            return result;
+            return MaterialService.UpdateMaterialCover(request);
         }
 
         /// <summary>
@@ -877,9 +870,7 @@ namespace MaterialClient.IO
         /// <returns></returns>
         public static ClientOptions UpdateMaterialInfo(InfoUpdateRequest request)
         {
-            ClientOptions result = new ClientOptions(false);
-            result = MaterialService.QueryMaterials(request);
-            return result;
+            return MaterialService.UpdateMaterialInfo(request);
         }
         #endregion
 
@@ -914,7 +905,7 @@ namespace MaterialClient.IO
         public static ClientOptions SendViolationMaterial(Guid materialId, string materialName, string remark, ViolationType violationType, string email)
         {
             ClientOptions result = new ClientOptions(false);
-            // Offline, the report is dropped and a disabled result is returned. Nothing is queued
+            // Offline, the report is dropped and a failed result is returned. Nothing is queued
             // for a later retry.
             if (IP_HAVE_NET)
             {

@@ -314,16 +314,16 @@ namespace MaterialClient.ViewModels
                 {
                     // Example: if "D:\Share" is picked, the general path becomes "D:\Share" plus
                     // whatever IsSetAllName returns for the old general path.
-                    var isSetName1 = IsSetAllName(GeneralShareVm.SavePath);
-                    var newSavepath1 = dlg.SelectedPath + isSetName1;
-                    GeneralShareVm.SavePath = newSavepath1;
+                    var generalSetName = IsSetAllName(GeneralShareVm.SavePath);
+                    var generalSavepath = dlg.SelectedPath + generalSetName;
+                    GeneralShareVm.SavePath = generalSavepath;
 
                     // Each category path is built on the new general path, not on the picked
                     // folder directly.
                     foreach (var shareVm in ShareSettingVMs)
                     {
                         var isSetName = IsSetAllName(shareVm.SavePath);
-                        var newSavepath = newSavepath1 + isSetName;
+                        var newSavepath = generalSavepath + isSetName;
                         shareVm.SavePath = newSavepath;
                     }
 
@@ -332,8 +332,8 @@ namespace MaterialClient.ViewModels
                     // it.
                     if (sender != null)
                     {
-                        var newSavepath3 = dlg.SelectedPath + IsSetAllName(savepath);
-                        SelectedTab.SavePath = newSavepath3;
+                        var selectedSavepath = dlg.SelectedPath + IsSetAllName(savepath);
+                        SelectedTab.SavePath = selectedSavepath;
                     }
                    
                 }
@@ -424,7 +424,7 @@ namespace MaterialClient.ViewModels
                 Settings.Default.Reload();
                 // The saved paths are reloaded from the database only when CreateTable reports
                 // success.
-                if (MaterialIO.CreateTable(Server, Database, UserId, Pwd).GetEnabled())
+                if (MaterialIO.CreateTable(Server, Database, UserId, Pwd).IsSuccess())
                 {
                     MaterialIO.UpdateTable(Server, Database, UserId, Pwd);
                     LoadAuthority();
@@ -540,7 +540,7 @@ namespace MaterialClient.ViewModels
         private void TestSql()
         {
             // CreateTable's result is used as the connection-test outcome.
-            var valid = MaterialIO.CreateTable(Server, Database, UserId, Pwd).GetEnabled();
+            var valid = MaterialIO.CreateTable(Server, Database, UserId, Pwd).IsSuccess();
             // Past this point the test only proceeds while IsEnabled is false; otherwise it
             // returns after CreateTable without showing any message.
             if (IsEnabled)
